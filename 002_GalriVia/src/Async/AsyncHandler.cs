@@ -1,0 +1,6 @@
+namespace GalriVia.Async
+{
+
+    public delegate void AsyncHandler();
+
+}

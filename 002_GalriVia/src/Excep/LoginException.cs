@@ -1,0 +1,11 @@
+using System;
+
+namespace GalriVia.Excep
+{
+	public class LoginException : Exception
+	{
+		public LoginException(string msg) : base(msg)
+		{
+		}
+	}
+}

@@ -1,0 +1,4 @@
+namespace GalriVia.IO
+{
+    public delegate bool DirectoryScreeningHandler(string directory);
+}

@@ -1,0 +1,10 @@
+using Calabash.Platform.Extension;
+
+namespace DanmuMusic.Conf {
+    /// <summary>
+    /// Holds no members, so an instance carries no settings.
+    /// </summary>
+    class InfoConf
+    {
+    }
+}

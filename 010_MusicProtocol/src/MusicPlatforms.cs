@@ -1,0 +1,10 @@
+namespace MusicProtocol
+{
+    public enum MusicPlatforms {
+        Local,
+        Cloud163,
+        QQMusic,
+        Kugou,
+        FiveSing
+    };
+}
