@@ -1,4 +1,4 @@
-using Base;
+using static CalabashConvertTools.Base;
 using GalriVia;
 
 namespace CalabashConvertTools {

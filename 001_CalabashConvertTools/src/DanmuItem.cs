@@ -1,5 +1,5 @@
 using System;
-using Base;
+using static CalabashConvertTools.Base;
 using GalriVia;
 
 namespace CalabashConvertTools {

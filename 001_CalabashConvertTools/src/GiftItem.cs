@@ -1,5 +1,4 @@
 using System;
-using Base;
 using GalriVia;
 
 namespace CalabashConvertTools {

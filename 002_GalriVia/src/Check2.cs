@@ -69,7 +69,7 @@ namespace GalriVia
         /// <summary>
         /// 开始检测
         /// </summary>
-        public void start(int platformId, Type type, int version, string roomName, string val1, string val2, string val3)
+        public void start(int platformId, Type type, int version, string roomName = "", string val1 = "", string val2 = "", string val3 = "")
         {
             try
             {

@@ -4,7 +4,7 @@ namespace GalriVia
 {
     public class ChineseConvetBLL
     {
-        [DllImport("kernel32", CharSet = CharSet.Auto, SetLastError = true)]
+        [DllImport("kernel32", CharSet = CharSet.Unicode, SetLastError = true)]
         private static extern int LCMapString(int Locale, int dwMapFlags, string lpSrcStr, int cchSrc, [Out] string lpDestStr, int cchDest);
 
         public static string ToSimplified(string source)

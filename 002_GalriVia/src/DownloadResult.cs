@@ -11,6 +11,11 @@ namespace GalriVia
         NetworkError = -12,//网络连接错误
         HashError = -13,//Hash不匹配
         FilePathError = -14,//文件路径错误
+        Error = -2,//错误
+        Error_Socket = -21,//连接错误
+        Error_AudioEntity = -22,//音频实体错误
+        Error_QueryServer = -23,//查询服务器错误
+        Error_Text = -24,//文本错误
     }
 
 }

@@ -1,17 +1,17 @@
+using GalriVia;
+using Platforms;
+using static Platforms.Base;
+using MusicProtocol;
+using static MusicProtocol.Result;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+
 namespace DanmuMusic
 {
-    using GalriVia;
-    using Platforms;
-    using Platforms.Base;
-    using MusicProtocol;
-    using MusicProtocol.Result;
-    using System;
-    using System.Collections.Generic;
-    using System.Diagnostics;
-    using System.IO;
-    using System.Threading;
-    using System.Windows.Forms;
-
     public partial class ConsoleForm : Form
     {
         /// <summary>
@@ -19,14 +19,14 @@ namespace DanmuMusic
         /// cut, prior or balance command. Any exception is logged, or shown in debug mode, and
         /// never rethrown.
         /// </summary>
-        private void dowork(Queue<Danmu> danmus)
+        private void dowork(Queue<Platforms.Danmu> danmus)
         {
             double num;
             if ((danmus != null) && (danmus.Count != 0))
             {
                 try
                 {
-                    Danmu item = null;
+                    Platforms.Danmu item = null;
                     // The queue is filled from another thread, so the dequeue is locked. The count
                     // check above runs outside the lock.
                     lock (danmus)
@@ -70,7 +70,7 @@ namespace DanmuMusic
                         {
                             // In grab mode no new orders are accepted while a song is playing or
                             // the queue is not empty. The first order after the queue drains wins.
-                            if (grabSongCheckBox.Checked && ((musicSystem.currentPlayItem != null && !musicSystem.currentPlayItem.d) || (musicSystem.playlist.playlist.Count != 0)))
+                            if (grabSongCheckBox.Checked && ((musicSystem.currentPlayItem != null && !musicSystem.currentPlayItem.isIdle) || (musicSystem.playlist.playlist.Count != 0)))
                             {
                                 this.appendSysLogRichTextBox(string.Format(Danmu.Common.TEXT("当前为抢歌模式, 请在歌曲播放完后开始点歌"), new object[0]));
                             }
@@ -97,11 +97,11 @@ namespace DanmuMusic
                                 {
                                     flag = true;
                                 }
-                                if (orderlimitRMFreeCheckBox.Checked && ((item3.role == RoleType.MANAGER) || (item3.role == RoleType.ADMIN)))
+                                if (orderlimitRMFreeCheckBox.Checked && ((item3.role == RoleType.房管) || (item3.role == RoleType.主播)))
                                 {
                                     flag = true;
                                 }
-                                if (item3.role == RoleType.ADMIN)
+                                if (item3.role == RoleType.主播)
                                 {
                                     flag = true;
                                 }
@@ -115,7 +115,7 @@ namespace DanmuMusic
                                     // Credit is drawn further down, only after orderSong has
                                     // succeeded, so a failed order costs the viewer nothing.
                                     DrawResult result2 = musicSystem.giftStat.query(item3.userName, num, true);
-                                    if (result2 == DrawResult.SUCCESS)
+                                    if (result2 == DrawResult.Success)
                                     {
                                         flag = true;
                                     }
@@ -124,7 +124,7 @@ namespace DanmuMusic
                                 {
                                     num = double.Parse(orderlimitPayGiftPriceTextBox.Text.Trim());
                                     DrawResult result3 = musicSystem.giftStat.query(item3.userName, num, false);
-                                    if (result3 == DrawResult.SUCCESS)
+                                    if (result3 == DrawResult.Success)
                                     {
                                         flag = true;
                                     }
@@ -135,7 +135,7 @@ namespace DanmuMusic
                                     // the cooldown box is unticked, so that box must always hold
                                     // an integer.
                                     OrderResult result4 = musicSystem.orderSong(this.getSplitKeys(), grammarSplitCheckBox.Checked, setting.orderSongKey, item3, coldSameUserCheckBox.Checked, int.Parse(coldSameUserSecondTextBox.Text), isDebug);
-                                    if (result4 == OrderResult.SUCCESS)
+                                    if (result4 == OrderResult.Success)
                                     {
                                         this.refershPlaylistListView();
                                         if (grabSongCheckBox.Checked)
@@ -162,7 +162,7 @@ namespace DanmuMusic
                                         // have credit drawn.
                                         if (!flag && orderlimitRMFreeCheckBox.Checked)
                                         {
-                                            if ((item3.role == RoleType.MANAGER) || (item3.role == RoleType.ADMIN))
+                                            if ((item3.role == RoleType.房管) || (item3.role == RoleType.主播))
                                             {
                                                 flag = true;
                                             }
@@ -171,7 +171,7 @@ namespace DanmuMusic
                                         {
                                             num = double.Parse(orderlimitFreeGiftPriceTextBox.Text.Trim());
                                             DrawResult result5 = musicSystem.giftStat.draw(item3.userName, num, true);
-                                            if (result5 == DrawResult.SUCCESS)
+                                            if (result5 == DrawResult.Success)
                                             {
                                                 flag = true;
                                             }
@@ -181,30 +181,30 @@ namespace DanmuMusic
                                         {
                                             num = double.Parse(orderlimitPayGiftPriceTextBox.Text.Trim());
                                             DrawResult result6 = musicSystem.giftStat.draw(item3.userName, num, false);
-                                            if (result6 == DrawResult.SUCCESS)
+                                            if (result6 == DrawResult.Success)
                                             {
                                                 flag = true;
                                             }
                                             this.saveGiftStat();
                                         }
                                     }
-                                    else if (result4 == OrderResult.FAIL_FORMAT)
+                                    else if (result4 == OrderResult.错误点歌命令)
                                     {
                                         this.appendSysLogRichTextBox(item3.userName + Danmu.Common.TEXT("点歌失败, 点歌命令错误: ") + item3.content);
                                     }
-                                    else if (result4 == OrderResult.FAIL_REPETITION)
+                                    else if (result4 == OrderResult.队列中已有歌曲)
                                     {
                                         this.appendSysLogRichTextBox(item3.userName + Danmu.Common.TEXT("点歌失败, 队列中已有此歌曲: ") + item3.content);
                                     }
-                                    else if (result4 == OrderResult.FAIL_BLACK)
+                                    else if (result4 == OrderResult.黑名单歌曲)
                                     {
                                         this.appendSysLogRichTextBox(item3.userName + Danmu.Common.TEXT("点歌失败, 黑名单歌曲禁止点播: ") + item3.content);
                                     }
-                                    else if (result4 == OrderResult.FAIL_COOL)
+                                    else if (result4 == OrderResult.未到冷却时间)
                                     {
                                         this.appendSysLogRichTextBox(item3.userName + Danmu.Common.TEXT("点歌失败, 未到冷却时间: ") + item3.content);
                                     }
-                                    else if (result4 == OrderResult.FAIL_UNKNOW)
+                                    else if (result4 == OrderResult.未知错误)
                                     {
                                         this.appendSysLogRichTextBox(item3.userName + Danmu.Common.TEXT("点歌失败, 未知错误, 请稍后再试: ") + item3.content);
                                     }
@@ -230,7 +230,7 @@ namespace DanmuMusic
                             // flag3 records that some cut rule applies to this viewer, and flag2
                             // records that the rule was met. A viewer who matches no mode at all
                             // gets no log line.
-                            if ((item3.role == RoleType.ADMIN) || (cutmodeRMCheckBox.Checked && (item3.role == RoleType.MANAGER)))
+                            if ((item3.role == RoleType.主播) || (cutmodeRMCheckBox.Checked && (item3.role == RoleType.房管)))
                             {
                                 flag3 = true;
                                 flag2 = true;
@@ -240,7 +240,7 @@ namespace DanmuMusic
                                 flag3 = true;
                                 num = double.Parse(cutmodeFreeGiftPriceTextBox.Text.Trim());
                                 DrawResult result7 = musicSystem.giftStat.query(item3.userName, num, true);
-                                if (result7 == DrawResult.SUCCESS)
+                                if (result7 == DrawResult.Success)
                                 {
                                     flag2 = true;
                                 }
@@ -250,7 +250,7 @@ namespace DanmuMusic
                                 flag3 = true;
                                 num = double.Parse(cutmodePayGiftPriceTextBox.Text.Trim());
                                 DrawResult result8 = musicSystem.giftStat.query(item3.userName, num, false);
-                                if (result8 == DrawResult.SUCCESS)
+                                if (result8 == DrawResult.Success)
                                 {
                                     flag2 = true;
                                 }
@@ -273,14 +273,14 @@ namespace DanmuMusic
                                     // Only admins and managers with the exemption ticked skip
                                     // payment. Free-gift credit is drawn first, and paid credit
                                     // only if that draw did not succeed.
-                                    if (!cutmodeRMCheckBox.Checked || ((item3.role != RoleType.MANAGER) && (item3.role != RoleType.ADMIN)))
+                                    if (!cutmodeRMCheckBox.Checked || ((item3.role != RoleType.房管) && (item3.role != RoleType.主播)))
                                     {
                                         flag2 = false;
                                         if (cutmodeFreeGiftCheckBox.Checked)
                                         {
                                             num = double.Parse(cutmodeFreeGiftPriceTextBox.Text.Trim());
                                             DrawResult result9 = musicSystem.giftStat.draw(item3.userName, num, true);
-                                            if (result9 == DrawResult.SUCCESS)
+                                            if (result9 == DrawResult.Success)
                                             {
                                                 flag2 = true;
                                             }
@@ -292,7 +292,7 @@ namespace DanmuMusic
                                             {
                                                 num = double.Parse(cutmodePayGiftPriceTextBox.Text.Trim());
                                                 DrawResult result10 = musicSystem.giftStat.draw(item3.userName, num, false);
-                                                if (result10 == DrawResult.SUCCESS)
+                                                if (result10 == DrawResult.Success)
                                                 {
                                                     flag2 = true;
                                                 }
@@ -311,7 +311,7 @@ namespace DanmuMusic
                         {
                             bool flag4 = false;
                             bool flag5 = false;
-                            if ((item3.role == RoleType.ADMIN) || (priormodeRMCheckBox.Checked && (item3.role == RoleType.MANAGER)))
+                            if ((item3.role == RoleType.主播) || (priormodeRMCheckBox.Checked && (item3.role == RoleType.房管)))
                             {
                                 flag5 = true;
                                 flag4 = true;
@@ -321,7 +321,7 @@ namespace DanmuMusic
                                 flag5 = true;
                                 num = double.Parse(priormodeFreeGiftPriceTextBox.Text.Trim());
                                 DrawResult result11 = musicSystem.giftStat.query(item3.userName, num, true);
-                                if (result11 == DrawResult.SUCCESS)
+                                if (result11 == DrawResult.Success)
                                 {
                                     flag4 = true;
                                 }
@@ -331,7 +331,7 @@ namespace DanmuMusic
                                 flag5 = true;
                                 num = double.Parse(priormodePayGiftPriceTextBox.Text.Trim());
                                 DrawResult result12 = musicSystem.giftStat.query(item3.userName, num, false);
-                                if (result12 == DrawResult.SUCCESS)
+                                if (result12 == DrawResult.Success)
                                 {
                                     flag4 = true;
                                 }
@@ -343,20 +343,20 @@ namespace DanmuMusic
                                     // priorSong moves a queued song to play next. Credit is drawn
                                     // only when it returns SUCCESS.
                                     PriorResult result13 = musicSystem.priorSong(this.getSplitKeys(), grammarSplitCheckBox.Checked, setting.priorSongKey, item3);
-                                    if (result13 == PriorResult.SUCCESS)
+                                    if (result13 == PriorResult.Success)
                                     {
                                         this.SetText(item3.userName + Danmu.Common.TEXT("优先成功: ") + item3.content + Danmu.Common.TEXT(", 将下一首播放"));
                                         // Same charging rule as for cutting: free credit first,
                                         // then paid credit, and exempt managers and admins pay
                                         // nothing.
-                                        if (!priormodeRMCheckBox.Checked || ((item3.role != RoleType.MANAGER) && (item3.role != RoleType.ADMIN)))
+                                        if (!priormodeRMCheckBox.Checked || ((item3.role != RoleType.房管) && (item3.role != RoleType.主播)))
                                         {
                                             flag4 = false;
                                             if (priormodeFreeGiftCheckBox.Checked)
                                             {
                                                 num = double.Parse(priormodeFreeGiftPriceTextBox.Text.Trim());
                                                 DrawResult result14 = musicSystem.giftStat.draw(item3.userName, num, true);
-                                                if (result14 == DrawResult.SUCCESS)
+                                                if (result14 == DrawResult.Success)
                                                 {
                                                     flag4 = true;
                                                 }
@@ -368,7 +368,7 @@ namespace DanmuMusic
                                                 {
                                                     num = double.Parse(priormodePayGiftPriceTextBox.Text.Trim());
                                                     DrawResult result15 = musicSystem.giftStat.draw(item3.userName, num, false);
-                                                    if (result15 == DrawResult.SUCCESS)
+                                                    if (result15 == DrawResult.Success)
                                                     {
                                                         flag4 = true;
                                                     }
@@ -378,15 +378,15 @@ namespace DanmuMusic
                                         }
                                         this.refershPlaylistListView();
                                     }
-                                    else if (result13 == PriorResult.FAIL_NOT_FOUND)
+                                    else if (result13 == PriorResult.未找到相应歌曲)
                                     {
                                         this.appendSysLogRichTextBox(item3.userName + Danmu.Common.TEXT("优先失败, 未找到相应歌曲: ") + item3.content);
                                     }
-                                    else if (result13 == PriorResult.FAIL_FORMAT)
+                                    else if (result13 == PriorResult.错误优先命令)
                                     {
                                         this.appendSysLogRichTextBox(item3.userName + Danmu.Common.TEXT("优先失败, 优先命令错误: ") + item3.content);
                                     }
-                                    else if (result13 == PriorResult.FAIL_UNKNOW)
+                                    else if (result13 == PriorResult.未知错误)
                                     {
                                         this.appendSysLogRichTextBox(item3.userName + Danmu.Common.TEXT("优先失败, 请稍后再试: ") + item3.content);
                                     }
@@ -429,15 +429,15 @@ namespace DanmuMusic
         /// </summary>
         public CutResult cutSong(DanmuItem danmu)
         {
-            if ((danmu.role == RoleType.ADMIN) || (danmu.role == RoleType.MANAGER))
+            if ((danmu.role == RoleType.主播) || (danmu.role == RoleType.房管))
             {
                 if (danmu.content.Trim() == setting.cutSongKey)
                 {
                     this.NextSong(this.getOutputDevice());
-                    return CutResult.SUCCESS;
+                    return CutResult.Success;
                 }
             }
-            return CutResult.UN_STATE;
+            return CutResult.权限不足;
         }
 
         private void appendSysLogRichTextBox(Exception e)
@@ -471,13 +471,10 @@ namespace DanmuMusic
             // only in debug mode.
             try
             {
-                // Threads other than the UI thread marshal the call to the UI thread. The delegate
-                // takes only the text, so the marshalled call comes back through the one-argument
-                // overload with isShowOBS set to true.
+                // Threads other than the UI thread marshal the call to the UI thread.
                 if (sysLogRichTextBox.InvokeRequired)
                 {
-                    LogRichTextBoxDelegate method = new LogRichTextBoxDelegate(this.appendSysLogRichTextBox);
-                    sysLogRichTextBox.Invoke(method, new object[] { text });
+                    sysLogRichTextBox.Invoke(new Action<string, bool>(this.appendSysLogRichTextBox), text, isShowOBS);
                 }
                 else
                 {
@@ -593,7 +590,7 @@ namespace DanmuMusic
                 // The host's own orders use the name "主播" and pass false and -1, which presumably
                 // turn the cooldown off.
                 OrderResult result = musicSystem.orderSong(this.getSplitKeys(), grammarSplitCheckBox.Checked, grammarOrderTextBox.Text.Trim(), playlistAddTextBox.Text.Trim(), Danmu.Common.TEXT("主播"), false, -1, isDebug);
-                if (result == OrderResult.SUCCESS)
+                if (result == OrderResult.Success)
                 {
                     // After a success the box is reset to the order key plus the first split key,
                     // with the caret at the end, ready for the next title.
@@ -601,15 +598,15 @@ namespace DanmuMusic
                     playlistAddTextBox.Select(playlistAddTextBox.Text.Length, 0);
                     this.refershPlaylistListView();
                 }
-                else if (result == OrderResult.FAIL_FORMAT)
+                else if (result == OrderResult.错误点歌命令)
                 {
                     MessageBox.Show(Danmu.Common.TEXT("点歌失败, 点歌命令错误"));
                 }
-                else if (result == OrderResult.FAIL_REPETITION)
+                else if (result == OrderResult.队列中已有歌曲)
                 {
                     MessageBox.Show(Danmu.Common.TEXT("点歌失败, 队列中已存在此歌曲"));
                 }
-                else if (result == OrderResult.FAIL_BLACK)
+                else if (result == OrderResult.黑名单歌曲)
                 {
                     MessageBox.Show(Danmu.Common.TEXT("点歌失败, 黑名单歌曲, 禁止点播"));
                 }
@@ -738,21 +735,21 @@ namespace DanmuMusic
             try
             {
                 OrderResult result = musicSystem.orderFreeSong(this.getSplitKeys(), grammarSplitCheckBox.Checked, grammarOrderTextBox.Text.Trim(), idlelistAddTextBox.Text, isDebug);
-                if (result == OrderResult.SUCCESS)
+                if (result == OrderResult.Success)
                 {
                     idlelistAddTextBox.Text = grammarOrderTextBox.Text.Trim() + this.getSplitKeys()[0];
                     idlelistAddTextBox.Select(idlelistAddTextBox.Text.Length, 0);
                     this.refershIdlelistListView();
                 }
-                else if (result == OrderResult.FAIL_FORMAT)
+                else if (result == OrderResult.错误点歌命令)
                 {
                     MessageBox.Show(Danmu.Common.TEXT("点歌失败, 点歌命令错误"));
                 }
-                else if (result == OrderResult.FAIL_REPETITION)
+                else if (result == OrderResult.队列中已有歌曲)
                 {
                     MessageBox.Show(Danmu.Common.TEXT("点歌失败, 队列中已存在此歌曲"));
                 }
-                else if (result == OrderResult.FAIL_BLACK)
+                else if (result == OrderResult.黑名单歌曲)
                 {
                     MessageBox.Show(Danmu.Common.TEXT("点歌失败, 黑名单歌曲, 禁止点播"));
                 }
@@ -858,8 +855,8 @@ namespace DanmuMusic
             try
             {
                 int num = 0;
-                // Compares every pair and keeps the earlier item. When either item lacks b, the
-                // pair is compared by f and g. Otherwise it is compared by b.c and b.g.
+                // Compares every pair and keeps the earlier item. When either item lacks songFullMsg,
+                // the pair is compared by name and artist. Otherwise it is compared by the song's.
                 for (int i = 0; i < musicSystem.playlist.idlelist.Count; i++)
                 {
                     for (int j = i + 1; j < musicSystem.playlist.idlelist.Count; j++)
@@ -867,14 +864,14 @@ namespace DanmuMusic
                         bool flag = false;
                         PlayItem item = musicSystem.playlist.idlelist[i];
                         PlayItem item2 = musicSystem.playlist.idlelist[j];
-                        if ((item.b == null) || (item2.b == null))
+                        if ((item.songFullMsg == null) || (item2.songFullMsg == null))
                         {
-                            if ((item.f == item2.f) && (item.g == item2.g))
+                            if ((item.name == item2.name) && (item.artist == item2.artist))
                             {
                                 flag = true;
                             }
                         }
-                        else if (!flag && ((item.b.c == item2.b.c) && (item.b.g == item2.b.g)))
+                        else if (!flag && ((item.songFullMsg.songName == item2.songFullMsg.songName) && (item.songFullMsg.artistsNameString == item2.songFullMsg.artistsNameString)))
                         {
                             flag = true;
                         }
@@ -882,16 +879,16 @@ namespace DanmuMusic
                         {
                             try
                             {
-                                // Cached files of the removed duplicate are deleted, both the ".c"
-                                // file and the same name with extension b.h. Any file error is
+                                // Cached files of the removed duplicate are deleted, both the ".songType"
+                                // file and the same name with extension songFullMsg.fType. Any file error is
                                 // ignored, so the removal still happens.
-                                if ((item2.b != null) && !string.IsNullOrEmpty(item2.c))
+                                if ((item2.songFullMsg != null) && !string.IsNullOrEmpty(item2.songType))
                                 {
                                     string path = this.getCacheIdlePath(item2);
                                     if (File.Exists(path))
                                     {
                                         Danmu.Common.DeleteFile(path);
-                                        string str2 = path.Replace(Danmu.Common.TEXT(".") + item2.c, Danmu.Common.TEXT(".") + item2.b.h);
+                                        string str2 = path.Replace(Danmu.Common.TEXT(".") + item2.songType, Danmu.Common.TEXT(".") + item2.songFullMsg.fType);
                                         Danmu.Common.DeleteFile(str2);
                                     }
                                 }
@@ -927,17 +924,17 @@ namespace DanmuMusic
                 // adder "主播" and the note "主播添加".
                 string text = Danmu.Common.TEXT(blacklistAddTextBox.Text.Trim() + ",,主播,主播添加");
                 OrderResult result = musicSystem.addBlackSong(text);
-                if (result == OrderResult.SUCCESS)
+                if (result == OrderResult.Success)
                 {
                     blacklistAddTextBox.Text = "";
                     blacklistAddTextBox.Select(blacklistAddTextBox.Text.Length, 0);
                     this.refershBlacklistListView();
                 }
-                else if (result == OrderResult.FAIL_FORMAT)
+                else if (result == OrderResult.错误点歌命令)
                 {
                     MessageBox.Show(Danmu.Common.TEXT("添加失败, 添加命令错误"));
                 }
-                else if (result == OrderResult.FAIL_REPETITION)
+                else if (result == OrderResult.队列中已有歌曲)
                 {
                     MessageBox.Show(Danmu.Common.TEXT("添加失败, 黑名单中已存在此歌曲"));
                 }

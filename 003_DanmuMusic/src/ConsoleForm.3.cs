@@ -1,6 +1,4 @@
-using Calabash.Platform.Model;
 using GalriVia.Model;
-using CalabashDialog;
 using GalriVia;
 using Microsoft.Win32;
 using MusicProtocol;
@@ -22,7 +20,7 @@ namespace DanmuMusic
     {
         /// <summary>
         /// Background loop, repeated every 3 seconds until isStop. Request items at zero or below
-        /// are retried on every pass with no limit, and each failure lowers needDoStatus by one.
+        /// are retried on every pass with no limit, and each failure lowers downloadProgress by one.
         /// Idle items are fetched only when no request item is pending, at most three per pass, and
         /// each idle item is dropped after three failures.
         /// </summary>
@@ -35,7 +33,7 @@ namespace DanmuMusic
                     List<PlayItem> needDoPlaylist = new List<PlayItem>();
                     foreach (var item in musicSystem.playlist.playlist)
                     {
-                        if (item.needDoStatus <= 0)
+                        if (item.downloadProgress <= 0)
                         {
                             needDoPlaylist.Add(item);
                         }
@@ -55,7 +53,7 @@ namespace DanmuMusic
                         }
                         if (!downloadSongFromInternet(playItem, downloadPath))
                         {
-                            playItem.needDoStatus--;
+                            playItem.downloadProgress--;
                         }
                         refershPlaylistListView();
                     }
@@ -65,7 +63,7 @@ namespace DanmuMusic
                         List<PlayItem> needDoIdlelist = new List<PlayItem>();
                         foreach (var item in musicSystem.playlist.idlelist)
                         {
-                            if (item.needDoStatus <= 0 && item.needDoStatus > -3)
+                            if (item.downloadProgress <= 0 && item.downloadProgress > -3)
                             {
                                 needDoIdlelist.Add(item);
                                 if (++playlistIdleMaxDownloadCount >= 3) { break; }
@@ -86,10 +84,10 @@ namespace DanmuMusic
                                 }
                                 // An idle item's status can fall to -3 between selection and this
                                 // point, so it is checked again before each attempt.
-                                if (playItem.needDoStatus <= -3) { continue; }
+                                if (playItem.downloadProgress <= -3) { continue; }
                                 if (!downloadSongFromInternet(playItem, downloadPath))
                                 {
-                                    playItem.needDoStatus--;
+                                    playItem.downloadProgress--;
                                 }
                                 else
                                 {
@@ -135,11 +133,11 @@ namespace DanmuMusic
                 PlayItem playItemOnlineSearchHelper = null;
                 if (neteaseSourceRadioButton.Checked)
                 {
-                    playItemOnlineSearchHelper = new PlayItem(playItem.name, playItem.artist, playItem.user, playItem.isRoomer, playItem.cloud163MusicID);
-                    ret = downloadSongFromInternet(playItemOnlineSearchHelper, MusicPlatforms.pNetease, savePath, true);
+                    playItemOnlineSearchHelper = new PlayItem(playItem.name, playItem.artist, playItem.username, playItem.isIdle, playItem.cloud163MusicID);
+                    ret = downloadSongFromInternet(playItemOnlineSearchHelper, MusicPlatforms.Cloud163, savePath, true);
                     if (ret)
                     {
-                        ret = downloadSongFromInternet(playItem, MusicPlatforms.pNetease, savePath, false);
+                        ret = downloadSongFromInternet(playItem, MusicPlatforms.Cloud163, savePath, false);
                         if (ret)
                         {
                             return true;
@@ -148,11 +146,11 @@ namespace DanmuMusic
                 }
                 else if (qqSourceRadioButton.Checked)
                 {
-                    playItemOnlineSearchHelper = new PlayItem(playItem.name, playItem.artist, playItem.user, playItem.isRoomer);
-                    ret = downloadSongFromInternet(playItemOnlineSearchHelper, MusicPlatforms.pQQ, savePath, true);
+                    playItemOnlineSearchHelper = new PlayItem(playItem.name, playItem.artist, playItem.username, playItem.isIdle);
+                    ret = downloadSongFromInternet(playItemOnlineSearchHelper, MusicPlatforms.QQMusic, savePath, true);
                     if (ret)
                     {
-                        ret = downloadSongFromInternet(playItem, MusicPlatforms.pQQ, savePath, false);
+                        ret = downloadSongFromInternet(playItem, MusicPlatforms.QQMusic, savePath, false);
                         if (ret)
                         {
                             return true;
@@ -161,11 +159,11 @@ namespace DanmuMusic
                 }
                 else if (kugouSourceRadioButton.Checked)
                 {
-                    playItemOnlineSearchHelper = new PlayItem(playItem.name, playItem.artist, playItem.user, playItem.isRoomer);
-                    ret = downloadSongFromInternet(playItemOnlineSearchHelper, MusicPlatforms.pKugou, savePath, true);
+                    playItemOnlineSearchHelper = new PlayItem(playItem.name, playItem.artist, playItem.username, playItem.isIdle);
+                    ret = downloadSongFromInternet(playItemOnlineSearchHelper, MusicPlatforms.Kugou, savePath, true);
                     if (ret)
                     {
-                        ret = downloadSongFromInternet(playItem, MusicPlatforms.pKugou, savePath, false);
+                        ret = downloadSongFromInternet(playItem, MusicPlatforms.Kugou, savePath, false);
                         if (ret)
                         {
                             return true;
@@ -173,41 +171,41 @@ namespace DanmuMusic
                     }
                 }
 
-                playItemOnlineSearchHelper = new PlayItem(playItem.name, playItem.artist, playItem.user, playItem.isRoomer, playItem.cloud163MusicID);
-                ret = downloadSongFromInternet(playItemOnlineSearchHelper, MusicPlatforms.pNetease, savePath, true);
+                playItemOnlineSearchHelper = new PlayItem(playItem.name, playItem.artist, playItem.username, playItem.isIdle, playItem.cloud163MusicID);
+                ret = downloadSongFromInternet(playItemOnlineSearchHelper, MusicPlatforms.Cloud163, savePath, true);
                 if (ret)
                 {
-                    ret = downloadSongFromInternet(playItem, MusicPlatforms.pNetease, savePath, false);
+                    ret = downloadSongFromInternet(playItem, MusicPlatforms.Cloud163, savePath, false);
                     if (ret)
                     {
                         return true;
                     }
                 }
-                playItemOnlineSearchHelper = new PlayItem(playItem.name, playItem.artist, playItem.user, playItem.isRoomer);
-                ret = downloadSongFromInternet(playItemOnlineSearchHelper, MusicPlatforms.pQQ, savePath, true);
+                playItemOnlineSearchHelper = new PlayItem(playItem.name, playItem.artist, playItem.username, playItem.isIdle);
+                ret = downloadSongFromInternet(playItemOnlineSearchHelper, MusicPlatforms.QQMusic, savePath, true);
                 if (ret)
                 {
-                    ret = downloadSongFromInternet(playItem, MusicPlatforms.pQQ, savePath, false);
+                    ret = downloadSongFromInternet(playItem, MusicPlatforms.QQMusic, savePath, false);
                     if (ret)
                     {
                         return true;
                     }
                 }
-                playItemOnlineSearchHelper = new PlayItem(playItem.name, playItem.artist, playItem.user, playItem.isRoomer);
-                ret = downloadSongFromInternet(playItemOnlineSearchHelper, MusicPlatforms.pKugou, savePath, true);
+                playItemOnlineSearchHelper = new PlayItem(playItem.name, playItem.artist, playItem.username, playItem.isIdle);
+                ret = downloadSongFromInternet(playItemOnlineSearchHelper, MusicPlatforms.Kugou, savePath, true);
                 if (ret)
                 {
-                    ret = downloadSongFromInternet(playItem, MusicPlatforms.pKugou, savePath, false);
+                    ret = downloadSongFromInternet(playItem, MusicPlatforms.Kugou, savePath, false);
                     if (ret)
                     {
                         return true;
                     }
                 }
-                playItemOnlineSearchHelper = new PlayItem(playItem.name, playItem.artist, playItem.user, playItem.isRoomer);
-                ret = downloadSongFromInternet(playItemOnlineSearchHelper, MusicPlatforms.pXiami, savePath, true);
+                playItemOnlineSearchHelper = new PlayItem(playItem.name, playItem.artist, playItem.username, playItem.isIdle);
+                ret = downloadSongFromInternet(playItemOnlineSearchHelper, MusicPlatforms.FiveSing, savePath, true);
                 if (ret)
                 {
-                    ret = downloadSongFromInternet(playItem, MusicPlatforms.pXiami, savePath, false);
+                    ret = downloadSongFromInternet(playItem, MusicPlatforms.FiveSing, savePath, false);
                     if (ret)
                     {
                         return true;
@@ -215,7 +213,7 @@ namespace DanmuMusic
                 }
                 // Last resort: a full, non-probe Netease attempt. Unlike the probes, this may
                 // accept the first search result even when no title matches.
-                return downloadSongFromInternet(playItem, MusicPlatforms.pNetease, savePath, false);
+                return downloadSongFromInternet(playItem, MusicPlatforms.Cloud163, savePath, false);
             }
             catch (Exception e)
             {
@@ -230,7 +228,7 @@ namespace DanmuMusic
 
         /// <summary>
         /// With isOnlySearch true this returns whether a matching song exists and writes nothing.
-        /// With it false it saves audio and lyric files and fills playItem.song and
+        /// With it false it saves audio and lyric files and fills playItem.songFullMsg and
         /// playItem.artist. Returns false rather than throwing for ordinary misses; exceptions are
         /// logged and also give false.
         /// </summary>
@@ -241,17 +239,17 @@ namespace DanmuMusic
                 MusicPlatform musicPlatform = null;
                 switch (musicPlatforms)
                 {
-                    case MusicPlatforms.pNetease:
+                    case MusicPlatforms.Cloud163:
                         musicPlatform = new Cloud163();
                         break;
-                    case MusicPlatforms.pQQ:
+                    case MusicPlatforms.QQMusic:
                         musicPlatform = new QQMusic();
                         break;
-                    case MusicPlatforms.pKugou:
+                    case MusicPlatforms.Kugou:
                         musicPlatform = new Kugou();
                         break;
-                    case MusicPlatforms.pXiami:
-                        // Xiami has no implementation here, so that step of the fallback chain
+                    case MusicPlatforms.FiveSing:
+                        // Xiami (read as FiveSing, the platform without a client) has no implementation here, so that step of the fallback chain
                         // always fails.
                         return false;
                     default:
@@ -267,25 +265,25 @@ namespace DanmuMusic
                 List<Song> songs = musicPlatform.generateSongByJson(musicPlatform.SearchSong(search));
                 Song mySong = null;
                 if (songs == null) { return false; }
-                // Match order: an exact name or name_origin wins. Otherwise a case-insensitive
-                // prefix match on name_origin is taken when either artist is blank, or when the
+                // Match order: an exact songName wins. Otherwise a case-insensitive
+                // prefix match on songName is taken when either artist is blank, or when the
                 // result's artist contains the requested one. For example, "Hello" with artist
                 // "adele" matches "Hello (Live)" by "Adele".
                 foreach (var song in songs)
                 {
-                    if (song.name == searchName || song.name_origin == searchName)
+                    if (song.songName == searchName)
                     {
                         mySong = song;
                         break;
                     }
-                    if (song.name_origin.ToLower().Trim().StartsWith(searchName.ToLower().Trim()))
+                    if (song.songName.ToLower().Trim().StartsWith(searchName.ToLower().Trim()))
                     {
-                        if (String.IsNullOrEmpty(searchArtist) || String.IsNullOrEmpty(song.artist))
+                        if (String.IsNullOrEmpty(searchArtist) || String.IsNullOrEmpty(song.artistsNameString))
                         {
                             mySong = song;
                             break;
                         }
-                        var isArtistEqual = song.artist.ToLower().Trim().Contains(searchArtist.ToLower().Trim());
+                        var isArtistEqual = song.artistsNameString.ToLower().Trim().Contains(searchArtist.ToLower().Trim());
                         if (isArtistEqual)
                         {
                             mySong = song;
@@ -319,15 +317,15 @@ namespace DanmuMusic
 
                 //根据歌曲ID取得对应歌曲链接 
                 string mp3Url = "";
-                // QQ identifies tracks by location; the other platforms use cloud163MusicID for
+                // QQ identifies tracks by hashid; the other platforms use id for
                 // both the audio URL and the lyric.
-                if (musicPlatform.platform == MusicPlatforms.pQQ)
+                if (musicPlatform.platform == MusicPlatforms.QQMusic)
                 {
-                    mp3Url = musicPlatform.GetMp3URL(mySong.location.ToString());
+                    mp3Url = musicPlatform.GetMp3URL(mySong.hashid.ToString());
                 }
                 else
                 {
-                    mp3Url = musicPlatform.GetMp3URL(mySong.cloud163MusicID.ToString());
+                    mp3Url = musicPlatform.GetMp3URL(mySong.id.ToString());
                 }
 
                 if (String.IsNullOrEmpty(mp3Url)) { return false; }
@@ -351,13 +349,13 @@ namespace DanmuMusic
                         type = item.url.Substring(item.url.LastIndexOf(Danmu.Common.TEXT(".")) + 1);
                         if (type.Contains(Danmu.Common.TEXT("?"))) { type = type.Substring(0, type.IndexOf(Danmu.Common.TEXT("?"))); }
                     }
-                    mySong.f_origin = Song.generateSaveName(Danmu.Common.getLegalChars(mySong.name_origin), Danmu.Common.getLegalChars(mySong.artist), item.musicPlatform);
+                    mySong.songSavedNameInFilesystem = Song.generateSaveName(Danmu.Common.getLegalChars(mySong.songName), Danmu.Common.getLegalChars(mySong.artistsNameString), item.musicPlatform);
                     playItem.songType = type;
-                    string fullFilename = string.Format(Danmu.Common.TEXT("{0}.{1}"), mySong.f_origin, type); //完整保存名
+                    string fullFilename = string.Format(Danmu.Common.TEXT("{0}.{1}"), mySong.songSavedNameInFilesystem, type); //完整保存名
                     string fullPath = System.IO.Path.Combine(savePath, fullFilename);
                     // partPath uses the MD5 of the display name, so a name that fails as a file
                     // path still has an ASCII fallback name for downloadFile to retry with.
-                    string partFilename = string.Format(Danmu.Common.TEXT("{0}.{1}"), Danmu.Common.md5(mySong.f_origin), type); //预保存名
+                    string partFilename = string.Format(Danmu.Common.TEXT("{0}.{1}"), Danmu.Common.md5(mySong.songSavedNameInFilesystem), type); //预保存名
                     string partPath = System.IO.Path.Combine(savePath, partFilename);
                     string cachePath = System.IO.Path.Combine(getCacheCachePath(), fullFilename); //cache完整保存名
 
@@ -367,40 +365,40 @@ namespace DanmuMusic
                     if (GalriVia.FileIO.ExistFile(cachePath))
                     {
                         isGetMp3 = true;
-                        playItem.needDoStatus = 100;
+                        playItem.downloadProgress = 100;
                         // Strips ".type" from the path. For example, "C:\c\A - B.mp3" with type
                         // "mp3" gives "C:\c\A - B", the base used for the lyric file.
                         nameOrigin = cachePath.Substring(0, cachePath.LastIndexOf(playItem.songType) - 1);
                         TagLib.File file = TagLib.File.Create(cachePath);
-                        file.Tag.Title = mySong.name_origin;
-                        file.Tag.Performers = new string[] { mySong.artist };
+                        file.Tag.Title = mySong.songName;
+                        file.Tag.Performers = new string[] { mySong.artistsNameString };
                         file.Save();
                     }
                     string idleCachePath = System.IO.Path.Combine(getCacheIdlePath(), fullFilename); //idleCache完整保存名
                     if (!isGetMp3 && GalriVia.FileIO.ExistFile(idleCachePath))
                     {
                         isGetMp3 = true;
-                        playItem.needDoStatus = 100;
+                        playItem.downloadProgress = 100;
                         nameOrigin = idleCachePath.Substring(0, idleCachePath.LastIndexOf(playItem.songType) - 1);
                         TagLib.File file = TagLib.File.Create(idleCachePath);
-                        file.Tag.Title = mySong.name_origin;
-                        file.Tag.Performers = new string[] { mySong.artist };
+                        file.Tag.Title = mySong.songName;
+                        file.Tag.Performers = new string[] { mySong.artistsNameString };
                         file.Save();
                     }
                     if (!isGetMp3)
                     {
                         // fullPath is replaced by the path actually written, which may be the MD5
-                        // name, so nameOrigin and f_origin follow the real file.
+                        // name, so nameOrigin and songSavedNameInFilesystem follow the real file.
                         bool downLoadResult = downloadFile(item.url, fullPath, partPath, playItem, out fullPath);
                         nameOrigin = fullPath.Substring(0, fullPath.LastIndexOf(playItem.songType) - 1);
-                        mySong.f_origin = nameOrigin.Replace(savePath + Danmu.Common.TEXT("\\"), "");
+                        mySong.songSavedNameInFilesystem = nameOrigin.Replace(savePath + Danmu.Common.TEXT("\\"), "");
                         if (downLoadResult)
                         {
                             #region 判断有效性
                             // Only Netease downloads are checked against the MD5 the service
                             // reports. A mismatched file is deleted and the next DownloadInfo is
                             // tried.
-                            if (musicPlatform.platform == MusicPlatforms.pNetease)
+                            if (musicPlatform.platform == MusicPlatforms.Cloud163)
                             {
                                 string fileMd5 = Danmu.Common.GetMD5HashFromFile(fullPath);
                                 bool equals = fileMd5 == item.md5;
@@ -408,8 +406,8 @@ namespace DanmuMusic
                                 {
                                     isGetMp3 = true;
                                     TagLib.File file = TagLib.File.Create(fullPath);
-                                    file.Tag.Title = mySong.name_origin;
-                                    file.Tag.Performers = new string[] { mySong.artist };
+                                    file.Tag.Title = mySong.songName;
+                                    file.Tag.Performers = new string[] { mySong.artistsNameString };
                                     file.Save();
                                     break;
                                 }
@@ -429,8 +427,8 @@ namespace DanmuMusic
                             {
                                 isGetMp3 = true;
                                 TagLib.File file = TagLib.File.Create(fullPath);
-                                file.Tag.Title = mySong.name_origin;
-                                file.Tag.Performers = new string[] { mySong.artist };
+                                file.Tag.Title = mySong.songName;
+                                file.Tag.Performers = new string[] { mySong.artistsNameString };
                                 file.Save();
                             }
                             #endregion
@@ -462,19 +460,19 @@ namespace DanmuMusic
                 if (!System.IO.File.Exists(lrcName))
                 {
                     string lrc = "";
-                    if (musicPlatform.platform == MusicPlatforms.pQQ)
+                    if (musicPlatform.platform == MusicPlatforms.QQMusic)
                     {
-                        lrc = musicPlatform.GetLyric(mySong.name_origin, mySong.location.ToString());
+                        lrc = musicPlatform.GetLyric(mySong.songName, mySong.hashid.ToString());
                     }
                     else
                     {
-                        lrc = musicPlatform.GetLyric(mySong.name_origin, mySong.cloud163MusicID.ToString());
+                        lrc = musicPlatform.GetLyric(mySong.songName, mySong.id.ToString());
                     }
                     Danmu.Common.write2File(lrcName, lrc, isDebug);
                 }
                 #endregion
-                playItem.song = mySong;
-                playItem.artist = mySong.artist;
+                playItem.songFullMsg = mySong;
+                playItem.artist = mySong.artistsNameString;
 
                 return true;
             }
@@ -483,11 +481,11 @@ namespace DanmuMusic
                 #region 记录错误日志
                 // Failures are logged only after the item has failed three or more times, so
                 // transient errors on retries stay quiet.
-                if (playItem.needDoStatus <= -3)
+                if (playItem.downloadProgress <= -3)
                 {
-                    if (e.ToString().Contains(Danmu.Common.TEXT("远程服务器")) || e.ToString().Contains(Danmu.Common.TEXT("Remove Server")))
+                    if (e.ToString().Contains(Danmu.Common.TEXT("远程服务器")) || e.ToString().Contains(Danmu.Common.TEXT("remote server")))
                     {
-                        appendSysLogRichTextBox(string.Format(Danmu.Common.TEXT("[错误]{0}下载失败"), playItem.song.name_origin));
+                        appendSysLogRichTextBox(string.Format(Danmu.Common.TEXT("[错误]{0}下载失败"), playItem.name));
                     }
                     else
                     {
@@ -534,7 +532,7 @@ namespace DanmuMusic
             usename = filename;
             if (System.IO.File.Exists(filename))
             {
-                playItem.needDoStatus = 100;
+                playItem.downloadProgress = 100;
                 return true;
             }
             float percent = 0;
@@ -568,17 +566,17 @@ namespace DanmuMusic
                     Application.DoEvents();
                     so.Write(by, 0, osize);
                     osize = st.Read(by, 0, (int)by.Length);
-                    // needDoStatus carries the download percentage, 0 to 99, while bytes arrive.
+                    // downloadProgress carries the download percentage, 0 to 99, while bytes arrive.
                     // For example, 2,500,000 of 5,000,000 bytes gives 50. The value 100 is set
                     // only once the byte count equals ContentLength, and readiness checks
                     // elsewhere test for 100 or more.
                     percent = (int)((float)totalDownloadedByte / totalBytes * 100);
-                    playItem.needDoStatus = (int)percent;
+                    playItem.downloadProgress = (int)percent;
                     Application.DoEvents();
                 }
                 if (totalDownloadedByte == totalBytes)
                 {
-                    playItem.needDoStatus = 100;
+                    playItem.downloadProgress = 100;
                 }
 
                 ret = true;
@@ -592,7 +590,7 @@ namespace DanmuMusic
                     // A 403 response marks the item failed once and removes the partial file. If
                     // deletion fails, the file is renamed with ".old" so the cache name can be
                     // used again.
-                    playItem.needDoStatus = -1;
+                    playItem.downloadProgress = -1;
                     if (System.IO.File.Exists(filename))
                     {
                         try
@@ -607,7 +605,7 @@ namespace DanmuMusic
                 }
                 else
                 {
-                    if (!String.IsNullOrEmpty(hashname) && (!e.ToString().Contains(Danmu.Common.TEXT("远程服务器")) && !e.ToString().Contains(Danmu.Common.TEXT("Remove Server"))))
+                    if (!String.IsNullOrEmpty(hashname) && (!e.ToString().Contains(Danmu.Common.TEXT("远程服务器")) && !e.ToString().Contains(Danmu.Common.TEXT("remote server"))))
                     {
                         return downloadFile(URL, hashname, "", playItem, out usename);
                     }
@@ -621,17 +619,17 @@ namespace DanmuMusic
                         // Failure counter: a progress value of zero or more restarts at -1, and a
                         // value already negative goes down by one. So three failures reach -3, the
                         // point where idle items stop being retried and errors start being logged.
-                        if (playItem.needDoStatus >= 0)
+                        if (playItem.downloadProgress >= 0)
                         {
-                            playItem.needDoStatus = -1;
+                            playItem.downloadProgress = -1;
                         }
                         else
                         {
-                            playItem.needDoStatus--;
+                            playItem.downloadProgress--;
                         }
-                        if (playItem.needDoStatus <= -3)
+                        if (playItem.downloadProgress <= -3)
                         {
-                            if (e.ToString().Contains(Danmu.Common.TEXT("远程服务器")) || e.ToString().Contains(Danmu.Common.TEXT("Remove Server")))
+                            if (e.ToString().Contains(Danmu.Common.TEXT("远程服务器")) || e.ToString().Contains(Danmu.Common.TEXT("remote server")))
                             {
                                 appendSysLogRichTextBox(string.Format(Danmu.Common.TEXT("[错误]{0}下载失败, 下载地址:{1}"), filename, URL));
                             }
@@ -714,7 +712,7 @@ namespace DanmuMusic
                                     List<PlayItem> availablePlaylist = new List<PlayItem>();
                                     foreach (var item in musicSystem.playlist.idlelist)
                                     {
-                                        if (item.needDoStatus >= 100)
+                                        if (item.downloadProgress >= 100)
                                         {
                                             availablePlaylist.Add(item);
                                         }
@@ -737,7 +735,7 @@ namespace DanmuMusic
                                     for (int i = 0; i < musicSystem.playlist.idlelist.Count; i++)
                                     {
                                         PlayItem item = musicSystem.playlist.idlelist[i];
-                                        if (item.needDoStatus >= 100)
+                                        if (item.downloadProgress >= 100)
                                         {
                                             if (isFind)
                                             {
@@ -770,9 +768,9 @@ namespace DanmuMusic
                             }
                         }
                     }
-                    else if (idlelistCutCheckBox.Checked && musicSystem.currentPlayItem != null && musicSystem.currentPlayItem.isRoomer)
+                    else if (idlelistCutCheckBox.Checked && musicSystem.currentPlayItem != null && musicSystem.currentPlayItem.isIdle)
                     {
-                        // While a requester's own song (isRoomer) is playing and cutting is
+                        // While a requester's own song (isIdle) is playing and cutting is
                         // enabled, the queue is checked again so that a ready request can replace
                         // it.
                         playPlaylist(outputDevice);
@@ -804,7 +802,7 @@ namespace DanmuMusic
                 {
                     foreach (var item in musicSystem.playlist.playlist)
                     {
-                        if (item.needDoStatus >= 100)
+                        if (item.downloadProgress >= 100)
                         {
                             if (musicSystem.currentPlayItem != null)
                             {
@@ -869,8 +867,8 @@ namespace DanmuMusic
                     ms = 1000.0 * timeSpan.TotalSeconds;
                 }
 
-                refershSongInfoName(musicSystem.currentPlayItem.song.name_origin);
-                refershSongInfoArtist(musicSystem.currentPlayItem.song.artist);
+                refershSongInfoName(musicSystem.currentPlayItem.songFullMsg.songName);
+                refershSongInfoArtist(musicSystem.currentPlayItem.songFullMsg.artistsNameString);
                 string mylrc = "";
                 if (musicSystem.currentPlayItem != null)
                 {

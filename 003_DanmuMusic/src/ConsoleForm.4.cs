@@ -201,6 +201,8 @@ namespace DanmuMusic {
                 refershSongInfoName("");
                 refershSongInfoLyric("");
                 refershSongInfoArtist("");
+                musicSystem.currentPlayItem = null;
+                musicSystem.currentLyric = null;
                 musicSystem.currentSongOverTimestamp = 0;
                 musicSystem.currentSongStartTimestamp = 0;
             } catch (Exception ex) {
@@ -448,42 +450,43 @@ namespace DanmuMusic {
             try {
                 // A missing item or missing song data skips playback and reports false, so the
                 // caller moves on.
-                if (playItem == null || playItem.p == null) {
+                if (playItem == null || playItem.songFullMsg == null) {
                     return false;
                 }
-                // Only a fully cached item (Percent 100) with a cache path is played; a partial
+                // Only a fully cached item (downloadProgress 100) with a cache path is played; a partial
                 // download returns false so the caller picks the next song instead of waiting.
-                if (playItem.Percent < 100 || playItem.p == null || string.IsNullOrEmpty(playItem.cachepath)) {
-                    var msg = string.Format(Danmu.Common.TEXT("歌曲{0}未缓存完成, 将提前播放下一首"), playItem.Name);
+                if (playItem.downloadProgress < 100 || playItem.songFullMsg == null || string.IsNullOrEmpty(playItem.songFullMsg.songSavedNameInFilesystem)) {
+                    var msg = string.Format(Danmu.Common.TEXT("歌曲{0}未缓存完成, 将提前播放下一首"), playItem.name);
                     appendSysLogRichTextBox(msg);
                     return false;
                 }
                 // Fallback songs are looked up in the idle cache first and requested songs in the
                 // request cache; if that file is absent the other cache is tried next.
-                var file = playItem.isFromChuyin ? this.getCacheIdlePath(playItem) : this.getCacheCachePath(playItem);
+                var file = playItem.isIdle ? this.getCacheIdlePath(playItem) : this.getCacheCachePath(playItem);
                 // Local songs ignore both caches and play straight from their own file name.
-                if (playItem.p.From == MusicProtocol.MusicPlatforms.Local) {
-                    file = playItem.p.fileName;
+                if (playItem.songFullMsg.musicPlatform == MusicProtocol.MusicPlatforms.Local) {
+                    file = playItem.songFullMsg.songSavedNameInFilesystem;
                 }
                 var exist = File.Exists(file);
                 if (!exist) {
-                    file = !playItem.isFromChuyin ? this.getCacheIdlePath(playItem) : this.getCacheCachePath(playItem);
+                    file = !playItem.isIdle ? this.getCacheIdlePath(playItem) : this.getCacheCachePath(playItem);
                     exist = File.Exists(file);
                 }
-                // A missing file sets Percent to -1 so the item is cached again; playback still
-                // goes on below, and play(file) then fails on the absent file.
+                // A missing file sets downloadProgress to -1 so the item is cached again, and false is
+                // returned so that the next song plays.
                 if (!exist) {
-                    playItem.Percent = -1;
-                    var msg = string.Format(Danmu.Common.TEXT("歌曲{0}缓存后被删除,将重新缓存,现在提前播放下一首"), playItem.Name);
+                    playItem.downloadProgress = -1;
+                    var msg = string.Format(Danmu.Common.TEXT("歌曲{0}缓存后被删除,将重新缓存,现在提前播放下一首"), playItem.name);
                     appendSysLogRichTextBox(msg);
+                    return false;
                 }
 
                 // The blacklist is checked against both the resolved song name and the name as
                 // requested, so a match on either one blocks the song. Exact or fuzzy matching
                 // follows the radio button.
-                if (musicSystem.playlist.isExistAtBlacklist(playItem.p.Name, playItem.p.AuthorName, this.blacklistExactRadioButton.Checked)
-                    || musicSystem.playlist.isExistAtBlacklist(playItem.Name, playItem.AuthorName, this.blacklistExactRadioButton.Checked)) {
-                    var msg = string.Format(Danmu.Common.TEXT("歌曲{0}为黑名单歌曲, 无法播放"), playItem.Name);
+                if (musicSystem.playlist.isExistAtBlacklist(playItem.songFullMsg.songName, playItem.songFullMsg.artistsNameString, this.blacklistExactRadioButton.Checked)
+                    || musicSystem.playlist.isExistAtBlacklist(playItem.name, playItem.artist, this.blacklistExactRadioButton.Checked)) {
+                    var msg = string.Format(Danmu.Common.TEXT("歌曲{0}为黑名单歌曲, 无法播放"), playItem.name);
                     appendSysLogRichTextBox(msg);
                     // Returning true after removing the item lets the caller treat the blacklisted
                     // song as handled and move on.
@@ -492,13 +495,13 @@ namespace DanmuMusic {
                     return true;
                 }
                 var result = play(file);
-                // A failed play marks the item with Percent -100. Only fallback items are removed
+                // A failed play marks the item with downloadProgress -100. Only fallback items are removed
                 // here; requested items stay in the playlist.
                 if (result != PlayResult.Success) {
-                    var msg = string.Format(Danmu.Common.TEXT("歌曲{0}不支持, 无法播放, 将自动删除"), playItem.Name);
+                    var msg = string.Format(Danmu.Common.TEXT("歌曲{0}不支持, 无法播放, 将自动删除"), playItem.name);
                     appendSysLogRichTextBox(msg);
-                    playItem.Percent = -100;
-                    if (playItem.isFromChuyin) {
+                    playItem.downloadProgress = -100;
+                    if (playItem.isIdle) {
                         musicSystem.playlist.idlelist.Remove(playItem);//删除列表
                         refershIdlelistListView();
                     }
@@ -506,14 +509,14 @@ namespace DanmuMusic {
                 // The start and end timestamps are set even when playback failed, so the end time
                 // is always start plus the song length.
                 musicSystem.currentSongStartTimestamp = Danmu.Common.GetTimeStamp2();
-                musicSystem.currentSongOverTimestamp = playItem.p.Length + musicSystem.currentSongStartTimestamp;
+                musicSystem.currentSongOverTimestamp = playItem.songFullMsg.duration + musicSystem.currentSongStartTimestamp;
                 musicSystem.currentPlayItem = playItem;
                 string lrcfile = "";
                 // Lyrics are looked for only when the song has a suffix. The order is a sibling
                 // .lyric file, then a sibling .lrc file (local songs only), then the same cache
                 // folder as the audio, then the other cache folder.
-                if (!string.IsNullOrEmpty(playItem.p.Suffix)) {
-                    if (playItem.p.From == MusicProtocol.MusicPlatforms.Local) {
+                if (!string.IsNullOrEmpty(playItem.songFullMsg.fType)) {
+                    if (playItem.songFullMsg.musicPlatform == MusicProtocol.MusicPlatforms.Local) {
                         var file2 = new FileInfo(file);
                         // Replace swaps every occurrence of the extension text, not only the one
                         // at the end. For "a.mp3", ".mp3" becomes ".lyric", giving "a.lyric".
@@ -523,22 +526,22 @@ namespace DanmuMusic {
                         }
                     }
                     if (!File.Exists(lrcfile)) {
-                        lrcfile = Path.Combine(playItem.isFromChuyin ? getCacheIdlePath() : getCacheCachePath(), playItem.p.fileName + Danmu.Common.TEXT(".") + playItem.p.Suffix);
+                        lrcfile = Path.Combine(playItem.isIdle ? getCacheIdlePath() : getCacheCachePath(), playItem.songFullMsg.songSavedNameInFilesystem + Danmu.Common.TEXT(".") + playItem.songFullMsg.fType);
                     }
                     if (!File.Exists(lrcfile)) {
-                        lrcfile = Path.Combine(!playItem.isFromChuyin ? getCacheIdlePath() : getCacheCachePath(), playItem.p.fileName + Danmu.Common.TEXT(".") + playItem.p.Suffix);
+                        lrcfile = Path.Combine(!playItem.isIdle ? getCacheIdlePath() : getCacheCachePath(), playItem.songFullMsg.songSavedNameInFilesystem + Danmu.Common.TEXT(".") + playItem.songFullMsg.fType);
                     }
                     if (File.Exists(lrcfile)) {
                         string content = GalriVia.FileIO.ReadFromFile(lrcfile, isDebug).Trim();
                         if (!string.IsNullOrEmpty(content)) {
-                            switch (playItem.p.From) {
+                            switch (playItem.songFullMsg.musicPlatform) {
                                 case MusicProtocol.MusicPlatforms.Cloud163:
                                     musicSystem.currentLyric = MusicProtocol.Cloud163.generateLyricByJson(content);
                                     break;
                                 case MusicProtocol.MusicPlatforms.Kugou:
                                     musicSystem.currentLyric = MusicProtocol.Kugou.generateLyricByJson(content);
                                     break;
-                                case MusicProtocol.MusicPlatforms.QQ:
+                                case MusicProtocol.MusicPlatforms.QQMusic:
                                     musicSystem.currentLyric = MusicProtocol.QQMusic.generateLyricByJson(content);
                                     break;
                                 case MusicProtocol.MusicPlatforms.Local:
@@ -551,7 +554,7 @@ namespace DanmuMusic {
                                     else if (lrcfile.Contains(MusicProtocol.MusicPlatforms.Kugou.ToString())) {
                                         musicSystem.currentLyric = MusicProtocol.Kugou.generateLyricByJson(content);
                                     }
-                                    else if (lrcfile.Contains(MusicProtocol.MusicPlatforms.QQ.ToString())) {
+                                    else if (lrcfile.Contains(MusicProtocol.MusicPlatforms.QQMusic.ToString())) {
                                         musicSystem.currentLyric = MusicProtocol.QQMusic.generateLyricByJson(content);
                                     }
                                     else {
@@ -568,10 +571,10 @@ namespace DanmuMusic {
                     }
                 }
                 //刷新信息
-                appendSysLogRichTextBox(Danmu.Common.TEXT("播放歌曲: ") + playItem.p.Name);
+                appendSysLogRichTextBox(Danmu.Common.TEXT("播放歌曲: ") + playItem.songFullMsg.songName);
                 // A song played from the fallback list and a requested song leave through
                 // different lists, and both land in the played list.
-                if (playItem.isFromChuyin) {
+                if (playItem.isIdle) {
                     musicSystem.flowIdlelist2Playedlist(playItem);
                 }
                 else {
@@ -694,11 +697,11 @@ namespace DanmuMusic {
                 // same song data object is removed. Matching is by reference, not by name. A
                 // removal list is used because the list cannot change while it is being
                 // enumerated.
-                if (musicSystem.currentPlayItem.isFromChuyin || musicSystem.currentPlayItem.UserName == "主播") {
+                if (musicSystem.currentPlayItem.isIdle || musicSystem.currentPlayItem.username == "主播") {
                     List<MusicProtocol.PlayItem> list = new List<MusicProtocol.PlayItem>();
                     foreach (var item in musicSystem.playlist.idlelist) {//删除类似播放过的歌曲
-                        if (item.p != null) {
-                            if (item.p == musicSystem.currentPlayItem.p) {
+                        if (item.songFullMsg != null) {
+                            if (item.songFullMsg == musicSystem.currentPlayItem.songFullMsg) {
                                 list.Add(item);
                             }
                         }
@@ -762,11 +765,11 @@ namespace DanmuMusic {
         private void add2IdlelistButton_Click(object sender, EventArgs e) {
             try {
                 if (musicSystem.currentPlayItem != null) {
-                    string name = musicSystem.currentPlayItem.p.Name;
-                    string authorname = musicSystem.currentPlayItem.p.AuthorName;
+                    string name = musicSystem.currentPlayItem.songFullMsg.songName;
+                    string authorname = musicSystem.currentPlayItem.songFullMsg.artistsNameString;
                     // The item is stored under the streamer's user name and marked as a fallback
                     // song. That matches the delete button's rule for removing fallback entries.
-                    MusicProtocol.PlayItem p = new MusicProtocol.PlayItem(name: name, authorname: authorname, userName: Danmu.Common.TEXT("主播"), isFromChuyin: true);
+                    MusicProtocol.PlayItem p = new MusicProtocol.PlayItem(name, authorname, Danmu.Common.TEXT("主播"), true);
                     musicSystem.playlist.pushIdlelist(p);
                     refershIdlelistListView();
                     appendSysLogRichTextBox(string.Format(Danmu.Common.TEXT("成功添加至空闲列表: {0} - {1}"), name, authorname));
@@ -782,9 +785,9 @@ namespace DanmuMusic {
         private void add2BlacklistButton_Click(object sender, EventArgs e) {
             try {
                 if (musicSystem.currentPlayItem != null) {
-                    string name = musicSystem.currentPlayItem.p.Name;
-                    string authorname = musicSystem.currentPlayItem.p.AuthorName;
-                    MusicProtocol.BlackItem p = new MusicProtocol.BlackItem(name: name, authorname: authorname, userName: Danmu.Common.TEXT("主播"), reason: Danmu.Common.TEXT("主播添加"));
+                    string name = musicSystem.currentPlayItem.songFullMsg.songName;
+                    string authorname = musicSystem.currentPlayItem.songFullMsg.artistsNameString;
+                    MusicProtocol.BlackItem p = new MusicProtocol.BlackItem(name, authorname, Danmu.Common.TEXT("主播"), Danmu.Common.TEXT("主播添加"));
                     var res = musicSystem.playlist.pushBlacklist(p);
                     if (res == MusicProtocol.Result.OrderResult.Success) {
                         refershBlacklistListView();
@@ -792,7 +795,7 @@ namespace DanmuMusic {
                         // A song that has just been blacklisted is skipped at once.
                         NextSong(getOutputDevice());
                     }
-                    else if (res == MusicProtocol.Result.OrderResult.HadExist) {
+                    else if (res == MusicProtocol.Result.OrderResult.队列中已有歌曲) {
                         Danmu.Common.showError(Danmu.Common.TEXT("添加至黑名单失败, 黑名单中已有此歌曲"));
                     }
                     else {

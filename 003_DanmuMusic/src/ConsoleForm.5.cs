@@ -7,19 +7,9 @@ using System.Text;
 using System.Security.Cryptography;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using DanmuMusic.Helper;
-using DanmuMusic.Server;
-using DanmuMusic.Memory;
-using Platforms.Client;
 using GalriVia.Model;
-using Platforms.Model;
-using Platforms.Protocol;
-using DanmuMusic.Config;
-using DanmuMusic.Model;
 using MusicProtocol;
-using MusicProtocol.Result;
-using DanmuMusic.helper;
-using GalriVia.Convert;
+using static MusicProtocol.Result;
 using DanmuMusic.Properties;
 using Danmu;
 
@@ -31,10 +21,10 @@ namespace DanmuMusic
         {
             string result = "";
 
-            if(musicSystem.currentPlayItem != null && musicSystem.currentPlayItem.songInfo != null)
+            if(musicSystem.currentPlayItem != null && musicSystem.currentPlayItem.songFullMsg != null)
             {
-                refershSongInfoName(musicSystem.currentPlayItem.songInfo.title);
-                refershSongInfoArtist(musicSystem.currentPlayItem.songInfo.artists);
+                refershSongInfoName(musicSystem.currentPlayItem.songFullMsg.songName);
+                refershSongInfoArtist(musicSystem.currentPlayItem.songFullMsg.artistsNameString);
             }
 
             if (obsShowPlayingInfoCheckBox.Checked)
@@ -81,7 +71,7 @@ namespace DanmuMusic
                             result += Common.TEXT("\r\n");
                         }
 
-                        result += string.Format(Common.TEXT("点播用户: {0}"), musicSystem.currentPlayItem.nickName);
+                        result += string.Format(Common.TEXT("点播用户: {0}"), musicSystem.currentPlayItem.username);
                     }
                 }
                 catch
@@ -120,42 +110,42 @@ namespace DanmuMusic
                             playingText += Common.TEXT("\r\n          ");
                         }
 
-                        string order = playingInfoItem.nickName;
+                        string order = playingInfoItem.username;
                         string playTitle = "";
                         string playArtist = "";
-                        if (playingInfoItem.songInfo == null)
+                        if (playingInfoItem.songFullMsg == null)
                         {
-                            playTitle = playingInfoItem.keyword;
-                            playArtist = playingInfoItem.artists;
+                            playTitle = playingInfoItem.name;
+                            playArtist = playingInfoItem.artist;
 
                         }
                         else
                         {
-                            playTitle = playingInfoItem.songInfo.title;
-                            playArtist = playingInfoItem.songInfo.artists;
+                            playTitle = playingInfoItem.songFullMsg.songName;
+                            playArtist = playingInfoItem.songFullMsg.artistsNameString;
                         }
                         if (!string.IsNullOrEmpty(playArtist))
                         {
                             playArtist = Common.TEXT("-") + playArtist;
                         }
                         string msg = "";
-                        if (playingInfoItem.cachePlayCachePercent >= 100)
+                        if (playingInfoItem.downloadProgress >= 100)
                         {
                             msg = Common.TEXT("缓存完毕");
                         }
-                        else if (playingInfoItem.cachePlayCachePercent >= 0)
+                        else if (playingInfoItem.downloadProgress >= 0)
                         {
-                            msg = Common.TEXT("缓存中") + playingInfoItem.cachePlayCachePercent + Common.TEXT("%");
+                            msg = Common.TEXT("缓存中") + playingInfoItem.downloadProgress + Common.TEXT("%");
                         }
-                        else if (playingInfoItem.cachePlayCachePercent == -1)
+                        else if (playingInfoItem.downloadProgress == -1)
                         {
                             msg = Common.TEXT("缓存失败1次");
                         }
-                        else if (playingInfoItem.cachePlayCachePercent == -2)
+                        else if (playingInfoItem.downloadProgress == -2)
                         {
                             msg = Common.TEXT("缓存失败2次");
                         }
-                        else if (playingInfoItem.cachePlayCachePercent == -3)
+                        else if (playingInfoItem.downloadProgress == -3)
                         {
                             msg = Common.TEXT("缓存失败3次");
                         }
@@ -291,7 +281,7 @@ namespace DanmuMusic
             {
                 if (musicSystem.currentPlayItem != null)
                 {
-                    result = result.Replace(Common.TEXT("$order$"), musicSystem.currentPlayItem.nickName.Trim());
+                    result = result.Replace(Common.TEXT("$order$"), musicSystem.currentPlayItem.username.Trim());
                 }
                 else
                 {
@@ -345,19 +335,19 @@ namespace DanmuMusic
             {
                 if (playingInfoItem != null)
                 {
-                    string order = playingInfoItem.nickName;
+                    string order = playingInfoItem.username;
                     string playTitle = "";
                     string playArtist = "";
-                    if (playingInfoItem.songInfo == null)
+                    if (playingInfoItem.songFullMsg == null)
                     {
-                        playTitle = playingInfoItem.keyword;
-                        playArtist = playingInfoItem.artists;
+                        playTitle = playingInfoItem.name;
+                        playArtist = playingInfoItem.artist;
 
                     }
                     else
                     {
-                        playTitle = playingInfoItem.songInfo.title;
-                        playArtist = playingInfoItem.songInfo.artists;
+                        playTitle = playingInfoItem.songFullMsg.songName;
+                        playArtist = playingInfoItem.songFullMsg.artistsNameString;
                     }
                     if (string.IsNullOrEmpty(playArtist))
                     {
@@ -613,7 +603,7 @@ namespace DanmuMusic
 
                                     switch (result)
                                     {
-                                        case OrderResult.add:
+                                        case OrderResult.Success:
                                             addcount++;
                                             break;
                                         default:
@@ -715,10 +705,10 @@ namespace DanmuMusic
 
                                     switch (result)
                                     {
-                                        case OrderResult.add:
+                                        case OrderResult.Success:
                                             addcount++;
                                             break;
-                                        case OrderResult.exist:
+                                        case OrderResult.队列中已有歌曲:
                                             existcount++;
                                             break;
                                         default:
@@ -1011,12 +1001,12 @@ namespace DanmuMusic
 
         public string getCacheCachePath(PlayItem item)
         {
-            if (item == null || item.songInfo == null)
+            if (item == null || item.songFullMsg == null)
             {
                 return "";
             }
 
-            return Path.Combine(getCacheCachePath(), item.songInfo.db_source + Common.TEXT(".") + item.songType);
+            return Path.Combine(getCacheCachePath(), item.songFullMsg.songSavedNameInFilesystem + Common.TEXT(".") + item.songType);
         }
 
         public string getCacheIdlePath()
@@ -1026,12 +1016,12 @@ namespace DanmuMusic
 
         public string getCacheIdlePath(PlayItem item)
         {
-            if (item == null || item.songInfo == null)
+            if (item == null || item.songFullMsg == null)
             {
                 return "";
             }
 
-            return Path.Combine(getCacheIdlePath(), item.songInfo.db_source + Common.TEXT(".") + item.songType);
+            return Path.Combine(getCacheIdlePath(), item.songFullMsg.songSavedNameInFilesystem + Common.TEXT(".") + item.songType);
         }
     }
 }

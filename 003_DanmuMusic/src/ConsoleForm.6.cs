@@ -66,10 +66,7 @@ namespace DanmuMusic
             try
             {
                 string cacheSubFolder = System.IO.Path.Combine(cacheFolder, Common.TEXT("cache"));
-                // Path.Combine gets a single argument here, so "idle" is glued straight onto the
-                // folder text with no separator. For example, C:\Music becomes C:\Musicidle, a
-                // sibling of the chosen folder rather than a subfolder of it.
-                string idleSubFolder = System.IO.Path.Combine(cacheFolder + Common.TEXT("idle"));
+                string idleSubFolder = System.IO.Path.Combine(cacheFolder, Common.TEXT("idle"));
                 //缓存目录是否存在
                 if (!System.IO.Directory.Exists(cacheFolder))
                 {
@@ -351,10 +348,7 @@ namespace DanmuMusic
         {
             try
             {
-                // The path is built by plain concatenation, not Path.Combine. It only finds the
-                // file when defaultSettingPath already ends with a separator. If it does not, the
-                // whole load branch is skipped and only initIni runs.
-                if (System.IO.File.Exists(defaultSettingPath + defaultIniName))
+                if (System.IO.File.Exists(getIniPath()))
                 {
                     initIni();
                     //控制台
@@ -454,19 +448,18 @@ namespace DanmuMusic
                         //网易
                         neteaseSourceRadioButton, qqSourceRadioButton, kugouSourceRadioButton
                         );
-
-                    //歌单
-                    label22.Visible = false;
-                    // These items are added on every call, so calling this method again would
-                    // duplicate the platform entries.
-                    platformComboBox.Items.Add("网易云音乐-歌单号");
-                    platformComboBox.Items.Add("QQ音乐-歌单号");
-                    platformComboBox.SelectedIndex = 0;
                 }
                 else
                 {
                     initIni();
                 }
+                //歌单
+                label22.Visible = false;
+                // These items are added on every call, so calling this method again would
+                // duplicate the platform entries.
+                platformComboBox.Items.Add("网易云音乐-歌单号");
+                platformComboBox.Items.Add("QQ音乐-歌单号");
+                platformComboBox.SelectedIndex = 0;
                 // The tray icon is shown even when no ini file exists and when loading failed
                 // part-way, so the hidden form can still be reached.
                 mainNotifyIcon.Visible = true;

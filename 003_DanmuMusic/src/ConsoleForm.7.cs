@@ -5,13 +5,12 @@ using System.Windows.Forms;
 using System.Drawing;
 using Microsoft.CSharp;
 using System.Text;
-using Danmu;
+using Common = Danmu.Common;
 using GalriVia;
 using MusicProtocol;
 using CalabashConvertTools;
 
 using Platforms;
-using CalabashDialog;
 
 namespace DanmuMusic
 {

@@ -186,7 +186,8 @@ namespace DanmuMusic
                 orderMaxCheckBox,
                 orderMaxTextBox,
                 queryBalanceCheckBox,
-                onlyIdlelistCheckBox
+                onlyIdlelistCheckBox,
+                foreColorPanel, backgroundPanel, outlineColorPanel
                 );
             MessageBox.Show(Common.TEXT("恢复默认设置成功"));
         }
@@ -595,8 +596,8 @@ namespace DanmuMusic
                 //加入空闲列表
                 MusicProtocol.PlayItem item1 = new MusicProtocol.PlayItem(musicTitle, albumArtist, userName, true);
                 // The song is built with placeholder id "0", empty md5 and empty duration; only
-                // the title, size, artists, album and the path in f come from the file.
-                item1.a = 100;
+                // the title, size, artists, album and the path in songSavedNameInFilesystem come from the file.
+                item1.downloadProgress = 100;
                 //2. 构造播放项
                 string id = Common.TEXT("0");
                 // The cast to int overflows for files of 2 GB or more.
@@ -616,11 +617,11 @@ namespace DanmuMusic
                     MusicProtocol.MusicPlatforms.Kugou, Common.TEXT("0"), file.Tag.Album, -1, -1, 0);
                 MusicProtocol.Song song = new MusicProtocol.Song(
                     MusicProtocol.MusicPlatforms.Kugou, id, musicTitle, size, md5, duration, artists, album);
-                item1.b = song;
-                item1.b.a = MusicProtocol.MusicPlatforms.Kugou;
-                item1.b.f = fullname;
-                item1.b.h = Common.TEXT("lyric");
-                item1.c = file.MimeType;
+                item1.songFullMsg = song;
+                item1.songFullMsg.musicPlatform = MusicProtocol.MusicPlatforms.Kugou;
+                item1.songFullMsg.songSavedNameInFilesystem = fullname;
+                item1.songFullMsg.fType = Common.TEXT("lyric");
+                item1.songType = file.MimeType;
                 // The item joins the idle list only after every field is set, and the list view is
                 // refreshed right after.
                 musicSystem.playlist.pushIdlelist(item1);
@@ -796,10 +797,8 @@ namespace DanmuMusic
                     //鼠标焦点变化
                     pictureBox.Cursor = Cursors.Hand;
                     //点击浏览器地址
-                    pictureBox.Click += new EventHandler((object e1, EventArgs v1) =>
-                    {
-                        GalriVia.Contact.OpenSiteByDefaultBrowser(url);
-                    });
+                    if (pictureBox.Tag == null) pictureBox.Click += (o, a) => GalriVia.Contact.OpenSiteByDefaultBrowser(pictureBox.Tag as string);
+                    pictureBox.Tag = url;
                     //提示内容
                     toolTip1.SetToolTip(pictureBox, text);
                 }
@@ -831,70 +830,70 @@ namespace DanmuMusic
         private Platforms.DanmuItem ConvertToOld(CalabashConvertTools.DanmuItem newDanmu)
         {
             // Roles not matched below stay User.
-            Platforms.Base.RoleType role = Platforms.Base.RoleType.User;
+            Platforms.Base.RoleType role = Platforms.Base.RoleType.观众;
             ///////////////////////////////////////////////////////////////////////////////////////////
             //弹幕用户角色
             //define role BF:RoleType.MUSIC_USER    CONVERT:RoleType.User
-            if (newDanmu.role == CalabashConvertTools.Base.RoleType.User)
+            if (newDanmu.role == CalabashConvertTools.Base.RoleType.观众)
             {
-                role = Platforms.Base.RoleType.User;
+                role = Platforms.Base.RoleType.观众;
             }
             //define role BF:RoleType.MUSIC_GUARDMASTER
-            else if (newDanmu.role == CalabashConvertTools.Base.RoleType.Crewman)
+            else if (newDanmu.role == CalabashConvertTools.Base.RoleType.特殊)
             {
-                role = Platforms.Base.RoleType.Crewman;
+                role = Platforms.Base.RoleType.特殊;
             }
             //define role BF:RoleType.MUSIC_MANAGER   CONVERT:RoleType.Housemaster
-            else if (newDanmu.role == CalabashConvertTools.Base.RoleType.Manager)
+            else if (newDanmu.role == CalabashConvertTools.Base.RoleType.房管)
             {
                 // Manager in the new type maps to Housemaster in the old one; the other roles keep
                 // their names.
-                role = Platforms.Base.RoleType.Housemaster;
+                role = Platforms.Base.RoleType.房管;
             }
             //define role BF:RoleType.MUSIC_ANCHOR
-            else if (newDanmu.role == CalabashConvertTools.Base.RoleType.Anchor)
+            else if (newDanmu.role == CalabashConvertTools.Base.RoleType.主播)
             {
-                role = Platforms.Base.RoleType.Anchor;
+                role = Platforms.Base.RoleType.主播;
             }
             //define role BF:RoleType.MUSIC_CONTRIBUTOR_27 CONVERT:RoleType.Dayhelp
-            else if (newDanmu.role == CalabashConvertTools.Base.RoleType.Dayhelp)
+            else if (newDanmu.role == CalabashConvertTools.Base.RoleType.特殊)
             {
-                role = Platforms.Base.RoleType.Dayhelp;
+                role = Platforms.Base.RoleType.特殊;
             }
             //define role BF:RoleType.MUSIC_CONTRIBUTOR_72 CONVERT:RoleType.Weekhelp
-            else if (newDanmu.role == CalabashConvertTools.Base.RoleType.Weekhelp)
+            else if (newDanmu.role == CalabashConvertTools.Base.RoleType.特殊)
             {
-                role = Platforms.Base.RoleType.Weekhelp;
+                role = Platforms.Base.RoleType.特殊;
             }
             //define role BF:RoleType.MUSIC_CONTRIBUTOR_86 CONVERT:RoleType.Monthhelp
-            else if (newDanmu.role == CalabashConvertTools.Base.RoleType.Monthhelp)
+            else if (newDanmu.role == CalabashConvertTools.Base.RoleType.特殊)
             {
-                role = Platforms.Base.RoleType.Monthhelp;
+                role = Platforms.Base.RoleType.特殊;
             }
             ///////////////////////////////////////////////////////////////////////////////////////////
-            Platforms.Base.ClientPlatformType clientType = Platforms.Base.ClientPlatformType.Other;
+            Platforms.Base.ClientPlatformType clientType = Platforms.Base.ClientPlatformType.其他;
             CalabashConvertTools.Base.ClientPlatformType t = newDanmu.clientType;
-            if (newDanmu.clientType == CalabashConvertTools.Base.ClientPlatformType.Desktop)
+            if (newDanmu.clientType == CalabashConvertTools.Base.ClientPlatformType.PC客户端)
             {
-                clientType = Platforms.Base.ClientPlatformType.Desktop;
+                clientType = Platforms.Base.ClientPlatformType.PC客户端;
             }
-            else if (newDanmu.clientType == CalabashConvertTools.Base.ClientPlatformType.Mobile)
+            else if (newDanmu.clientType == CalabashConvertTools.Base.ClientPlatformType.手机)
             {
-                clientType = Platforms.Base.ClientPlatformType.Mobile;
+                clientType = Platforms.Base.ClientPlatformType.手机;
             }
-            else if (newDanmu.clientType == CalabashConvertTools.Base.ClientPlatformType.Bilibili)
+            else if (newDanmu.clientType == CalabashConvertTools.Base.ClientPlatformType.其他)
             {
-                clientType = Platforms.Base.ClientPlatformType.Bilibili;
+                clientType = Platforms.Base.ClientPlatformType.其他;
             }
-            else if (newDanmu.clientType == CalabashConvertTools.Base.ClientPlatformType.Douyu)
+            else if (newDanmu.clientType == CalabashConvertTools.Base.ClientPlatformType.其他)
             {
                 //CalabashConvertTools.Base.ClientPlatformType.Douyu:Platforms.Base.ClientPlatformType.MUSIC_CLIENTTYPE_Douyu
-                clientType = Platforms.Base.ClientPlatformType.Douyu;
+                clientType = Platforms.Base.ClientPlatformType.其他;
             }
-            else if (newDanmu.clientType == CalabashConvertTools.Base.ClientPlatformType.Huya)
+            else if (newDanmu.clientType == CalabashConvertTools.Base.ClientPlatformType.其他)
             {
                 //CalabashConvertTools.Base.ClientPlatformType.Huya:Platforms.Base.ClientPlatformType.MUSIC_CLIENTTYPE_Huya
-                clientType = Platforms.Base.ClientPlatformType.Huya;
+                clientType = Platforms.Base.ClientPlatformType.其他;
             }
             Platforms.DanmuItem result = new Platforms.DanmuItem(
                 newDanmu.ori,
@@ -909,21 +908,6 @@ namespace DanmuMusic
             result.userGrade = newDanmu.userGrade;
             result.userGradeName = newDanmu.userGradeName;
             return result;
-        }
-
-        /// <summary>
-        /// 释放资源
-        /// </summary>
-        /// <param name="disposing"></param>
-        protected override void Dispose(bool disposing)
-        {
-            // Only managed components are disposed, and only when called from Dispose rather than
-            // from a finaliser.
-            if (disposing && components != null)
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
     }
 }

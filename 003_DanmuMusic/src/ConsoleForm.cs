@@ -1,5 +1,5 @@
 using CalabashConvertTools;
-using Calabash.Dialog.Model;
+using GalriVia.Model.Protocol;
 using MusicProtocol;
 using NAudio.Wave;
 using System;
@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using GalriVia.Adv;
 
 namespace DanmuMusic
 {
@@ -25,7 +24,7 @@ namespace DanmuMusic
 
         private long logOverTimeStamp = 0;
         private string logString = "";
-        private bool allowSaveComboBoxOutputDevice = true;
+        private bool allowSaveComboBoxOutputDevice = false;
         public static SharedMemery sharedMemory;
         private int obsPid = 0;
         private int obsVersion = 1;
@@ -49,7 +48,7 @@ namespace DanmuMusic
         private string freeGiftUnit = "";
         private string payGiftUnit = "";
 
-        private delegate void PlayDelegate();
+        private delegate bool PlayDelegate(MusicProtocol.PlayItem playItem);
         private PlayDelegate playDelegate;
         private Thread playCtrlThread;
 
@@ -76,7 +75,41 @@ namespace DanmuMusic
 
         public GalriVia.Adv.AdvModel advModel;
 
-        private System.ComponentModel.IContainer components;
+        // The music system is created with the class, because the constructor reaches initAbout,
+        // which reads it, before anything else could set it.
+        public static MusicProtocol.MusicSystem musicSystem = new MusicProtocol.MusicSystem();
+        public static bool isDebug = false;
+        // Numeric platform code; "5" is the code's own fallback until InitPlatformRoom finds the room's platform.
+        public static string platformIndex = "5";
+        // 0 DirectSound, 1 WasapiOut, 2 WaveOut, 3 WMP, 1000 ASIO.
+        static int outputDevice = 2;
+
+        /// <summary>
+        /// The chat command keys. They hold the defaults until initControl loads the saved keys.
+        /// </summary>
+        private class KeySetting
+        {
+            public string orderSongKey = "点歌";
+            public string cutSongKey = "切歌";
+            public string priorSongKey = "优先";
+            public string splitKey = ",";
+        }
+        private KeySetting setting = new KeySetting();
+
+        // Settings folder, ending with a separator; the files below are kept in it.
+        public static string defaultSettingPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DanmuMusic") + System.IO.Path.DirectorySeparatorChar;
+        private string defaultIniName = "setting.ini";
+        private string defaultIdlefileName = "idlelist.json";
+        private string defaultBlackName = "blacklist.json";
+        private static string defaultGiftStatFile = "giftstat.json";
+
+        /// <summary>
+        /// The launcher's hook, run by the room switch before the form closes. May be null.
+        /// </summary>
+        public System.Action o;
+
+        private delegate void RefershPlayInfoNameDelegate(string s);
+
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.Panel panel2;
         private System.Windows.Forms.Panel panel3;

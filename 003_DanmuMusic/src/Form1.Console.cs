@@ -2,15 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Threading;
-using System.Management;
 using System.Timers;
 using TagLib;
 using TagLib.Id3v2;
 
 using MusicProtocol;
-using MusicProtocol.Result;
+using static MusicProtocol.Result;
 
-using Calabash.Dialog.Model;
 using GalriVia.Model.Protocol;
 using Calabash.Platform.Model;
 using CalabashConvertTools;
@@ -105,14 +103,13 @@ namespace DanmuMusic
                             if (isDebug && danmuItem.content.Trim().Contains(setting.orderSongKey) || !isDebug && danmuItem.content.Trim().StartsWith(setting.orderSongKey))
                             {
                                 // In grab mode a request is refused while a song is still playing
-                                // or anything is queued. The return ends the whole batch, not just
-                                // this message.
+                                // or anything is queued.
                                 if (grabSongCheckBox.Checked)
                                 {
-                                    if ((musicSystem.currentPlayItem != null && !musicSystem.currentPlayItem.d) || musicSystem.playlist.playlist.Count != 0)
+                                    if ((musicSystem.currentPlayItem != null && !musicSystem.currentPlayItem.isIdle) || musicSystem.playlist.playlist.Count != 0)
                                     {
                                         appendSysLogRichTextBox(String.Format(Danmu.Common.TEXT("当前为抢歌模式, 请在歌曲播放完后开始点歌"), new object[0]));
-                                        return;
+                                        continue;
                                     }
                                 }
 
@@ -133,7 +130,7 @@ namespace DanmuMusic
                                         if (playlistListView.Items.Count >= orderMax)
                                         {
                                             SetText(String.Format(Danmu.Common.TEXT("{0}点歌失败(已达到点歌上限, 请等待空余位置): {1}"), danmuItem.userName, danmuItem.content));
-                                            return;
+                                            continue;
                                         }
                                     }
                                 }
@@ -147,12 +144,12 @@ namespace DanmuMusic
                                 }
                                 if (orderlimitRMFreeCheckBox.Checked)
                                 {
-                                    if (danmuItem.role == RoleType.Manager || danmuItem.role == RoleType.Owner)
+                                    if (danmuItem.role == RoleType.房管 || danmuItem.role == RoleType.主播)
                                     {
                                         ok = true;
                                     }
                                 }
-                                if (danmuItem.role == RoleType.Owner)//房主拥有特权
+                                if (danmuItem.role == RoleType.主播)//房主拥有特权
                                 {
                                     ok = true;
                                 }
@@ -167,7 +164,7 @@ namespace DanmuMusic
                                     // request that fails for a grammar, duplicate, blacklist or
                                     // cooldown reason is never charged.
                                     DrawResult drawResult = musicSystem.giftStat.query(danmuItem.userName, freeCoin, true);
-                                    if (drawResult == DrawResult.ok)
+                                    if (drawResult == DrawResult.Success)
                                     {
                                         ok = true;
                                     }
@@ -176,7 +173,7 @@ namespace DanmuMusic
                                 {
                                     double payCoin = Double.Parse(orderlimitPayGiftPriceTextBox.Text.Trim());
                                     DrawResult drawResult = musicSystem.giftStat.query(danmuItem.userName, payCoin, false);
-                                    if (drawResult == DrawResult.ok)
+                                    if (drawResult == DrawResult.Success)
                                     {
                                         ok = true;
                                     }
@@ -187,7 +184,7 @@ namespace DanmuMusic
                                 {
                                     //点歌
                                     OrderResult r = musicSystem.addSong(getSplitKeys(), grammarSplitCheckBox.Checked, setting.orderSongKey, danmuItem.content, danmuItem.userName, 1, coldSameUserCheckBox.Checked, (Int32)Int32.Parse(coldSameUserSecondTextBox.Text), isDebug, willIdlelist);
-                                    if (r == OrderResult.ok)
+                                    if (r == OrderResult.Success)
                                     {
                                         //排队列表变化
                                         refershPlaylistListView();
@@ -213,7 +210,7 @@ namespace DanmuMusic
                                         }
                                         if (!tmpok && orderlimitRMFreeCheckBox.Checked)
                                         {
-                                            if (danmuItem.role == RoleType.Manager || danmuItem.role == RoleType.Owner)
+                                            if (danmuItem.role == RoleType.房管 || danmuItem.role == RoleType.主播)
                                             {
                                                 tmpok = true;
                                             }
@@ -222,7 +219,7 @@ namespace DanmuMusic
                                         {
                                             double freeCoin = Double.Parse(orderlimitFreeGiftPriceTextBox.Text.Trim());
                                             DrawResult drawResult = musicSystem.giftStat.draw(danmuItem.userName, freeCoin, true);
-                                            if (drawResult == DrawResult.ok)
+                                            if (drawResult == DrawResult.Success)
                                             {
                                                 tmpok = true;
                                             }
@@ -232,34 +229,34 @@ namespace DanmuMusic
                                         {
                                             double payCoin = Double.Parse(orderlimitPayGiftPriceTextBox.Text.Trim());
                                             DrawResult drawResult = musicSystem.giftStat.draw(danmuItem.userName, payCoin, false);
-                                            if (drawResult == DrawResult.ok)
+                                            if (drawResult == DrawResult.Success)
                                             {
                                                 tmpok = true;
                                             }
                                             saveGiftStat();//礼物状态
                                         }
                                     }
-                                    else if (r == OrderResult.grammerError)
+                                    else if (r == OrderResult.错误点歌命令)
                                     {
                                         appendSysLogRichTextBox(danmuItem.userName + Danmu.Common.TEXT("点歌失败, 点歌命令错误: ") + danmuItem.content);
                                     }
-                                    else if (r == OrderResult.sameError)
+                                    else if (r == OrderResult.队列中已有歌曲)
                                     {
                                         appendSysLogRichTextBox(danmuItem.userName + Danmu.Common.TEXT("点歌失败, 队列中已有此歌曲: ") + danmuItem.content);
                                     }
-                                    else if (r == OrderResult.blacksongError)
+                                    else if (r == OrderResult.黑名单歌曲)
                                     {
                                         appendSysLogRichTextBox(danmuItem.userName + Danmu.Common.TEXT("点歌失败, 黑名单歌曲禁止点播: ") + danmuItem.content);
                                     }
-                                    else if (r == OrderResult.error1)
+                                    else if (r == OrderResult.未到冷却时间)
                                     {
                                         appendSysLogRichTextBox(danmuItem.userName + Danmu.Common.TEXT("点歌失败, 未到冷却时间: ") + danmuItem.content);
                                     }
-                                    else if (r == OrderResult.error)
+                                    else if (r == OrderResult.未知错误)
                                     {
                                         appendSysLogRichTextBox(danmuItem.userName + Danmu.Common.TEXT("点歌失败, 未知错误, 请稍后再试: ") + danmuItem.content);
                                     }
-                                    else if (r == OrderResult.idlelistError)
+                                    else if (r == OrderResult.只允许点播空闲列表中的歌曲)
                                     {
                                         appendSysLogRichTextBox(danmuItem.userName + Danmu.Common.TEXT("点歌失败, 只允许点播空闲列表中的歌曲: ") + danmuItem.content);
                                     }
@@ -291,7 +288,7 @@ namespace DanmuMusic
                                 bool ok = false;
                                 bool needHandle = false;
                                 //霸王票判断
-                                if (danmuItem.role == RoleType.Owner || (cutmodeRMCheckBox.Checked && danmuItem.role == RoleType.Manager))
+                                if (danmuItem.role == RoleType.主播 || (cutmodeRMCheckBox.Checked && danmuItem.role == RoleType.房管))
                                 {
                                     needHandle = true;
                                     ok = true;
@@ -301,7 +298,7 @@ namespace DanmuMusic
                                     needHandle = true;
                                     double freeCoin = Double.Parse(cutmodeFreeGiftPriceTextBox.Text.Trim());
                                     DrawResult drawResult = musicSystem.giftStat.query(danmuItem.userName, freeCoin, true);
-                                    if (drawResult == DrawResult.ok)
+                                    if (drawResult == DrawResult.Success)
                                     {
                                         ok = true;
                                     }
@@ -311,7 +308,7 @@ namespace DanmuMusic
                                     needHandle = true;
                                     double payCoin = Double.Parse(cutmodePayGiftPriceTextBox.Text.Trim());
                                     DrawResult drawResult = musicSystem.giftStat.query(danmuItem.userName, payCoin, false);
-                                    if (drawResult == DrawResult.ok)
+                                    if (drawResult == DrawResult.Success)
                                     {
                                         ok = true;
                                     }
@@ -336,14 +333,14 @@ namespace DanmuMusic
                                         // A charge is skipped only when the manager option is on
                                         // and the sender is a manager or owner. With that option
                                         // off, the owner also goes through the draw below.
-                                        if (!(cutmodeRMCheckBox.Checked && (danmuItem.role == RoleType.Manager || danmuItem.role == RoleType.Owner)))
+                                        if (!(cutmodeRMCheckBox.Checked && (danmuItem.role == RoleType.房管 || danmuItem.role == RoleType.主播)))
                                         {
                                             bool b_save = false;
                                             if (cutmodeFreeGiftCheckBox.Checked)
                                             {
                                                 double freeCoin = Double.Parse(cutmodeFreeGiftPriceTextBox.Text.Trim());
                                                 DrawResult drawResult = musicSystem.giftStat.draw(danmuItem.userName, freeCoin, true);
-                                                if (drawResult == DrawResult.ok)
+                                                if (drawResult == DrawResult.Success)
                                                 {
                                                     b_save = true;
                                                 }
@@ -355,7 +352,7 @@ namespace DanmuMusic
                                                 {
                                                     double payCoin = Double.Parse(cutmodePayGiftPriceTextBox.Text.Trim());
                                                     DrawResult drawResult = musicSystem.giftStat.draw(danmuItem.userName, payCoin, false);
-                                                    if (drawResult == DrawResult.ok)
+                                                    if (drawResult == DrawResult.Success)
                                                     {
                                                         b_save = true;
                                                     }
@@ -376,7 +373,7 @@ namespace DanmuMusic
                                 bool ok = false;
                                 bool needHandle = false;
                                 //霸王票判断
-                                if (danmuItem.role == RoleType.Owner || (priormodeRMCheckBox.Checked && danmuItem.role == RoleType.Manager))
+                                if (danmuItem.role == RoleType.主播 || (priormodeRMCheckBox.Checked && danmuItem.role == RoleType.房管))
                                 {
                                     needHandle = true;
                                     ok = true;
@@ -386,7 +383,7 @@ namespace DanmuMusic
                                     needHandle = true;
                                     double freeCoin = Double.Parse(priormodeFreeGiftPriceTextBox.Text.Trim());
                                     DrawResult drawResult = musicSystem.giftStat.query(danmuItem.userName, freeCoin, true);
-                                    if (drawResult == DrawResult.ok)
+                                    if (drawResult == DrawResult.Success)
                                     {
                                         ok = true;
                                     }
@@ -396,7 +393,7 @@ namespace DanmuMusic
                                     needHandle = true;
                                     double payCoin = Double.Parse(priormodePayGiftPriceTextBox.Text.Trim());
                                     DrawResult drawResult = musicSystem.giftStat.query(danmuItem.userName, payCoin, false);
-                                    if (drawResult == DrawResult.ok)
+                                    if (drawResult == DrawResult.Success)
                                     {
                                         ok = true;
                                     }
@@ -412,17 +409,17 @@ namespace DanmuMusic
                                         priorResult = musicSystem.priorSong(getSplitKeys(), grammarSplitCheckBox.Checked, setting.priorSongKey, item);
                                         // A charge is drawn only on ok. Not-found, grammar and
                                         // other errors leave the balance unchanged.
-                                        if (priorResult == PriorResult.ok)
+                                        if (priorResult == PriorResult.Success)
                                         {
                                             SetText(danmuItem.userName + Danmu.Common.TEXT("优先成功: ") + danmuItem.content + Danmu.Common.TEXT(", 将下一首播放"));
-                                            if (!(priormodeRMCheckBox.Checked && (danmuItem.role == RoleType.Manager || danmuItem.role == RoleType.Owner)))
+                                            if (!(priormodeRMCheckBox.Checked && (danmuItem.role == RoleType.房管 || danmuItem.role == RoleType.主播)))
                                             {
                                                 bool b_s = false;
                                                 if (priormodeFreeGiftCheckBox.Checked)
                                                 {
                                                     double freeCoin = Double.Parse(priormodeFreeGiftPriceTextBox.Text.Trim());
                                                     DrawResult drawResult = musicSystem.giftStat.draw(danmuItem.userName, freeCoin, true);
-                                                    if (drawResult == DrawResult.ok)
+                                                    if (drawResult == DrawResult.Success)
                                                     {
                                                         b_s = true;
                                                     }
@@ -434,7 +431,7 @@ namespace DanmuMusic
                                                     {
                                                         double payCoin = Double.Parse(priormodePayGiftPriceTextBox.Text.Trim());
                                                         DrawResult drawResult = musicSystem.giftStat.draw(danmuItem.userName, payCoin, false);
-                                                        if (drawResult == DrawResult.ok)
+                                                        if (drawResult == DrawResult.Success)
                                                         {
                                                             b_s = true;
                                                         }
@@ -444,15 +441,15 @@ namespace DanmuMusic
                                             }
                                             refershPlaylistListView();
                                         }
-                                        else if (priorResult == PriorResult.emptyError)
+                                        else if (priorResult == PriorResult.未找到相应歌曲)
                                         {
                                             appendSysLogRichTextBox(danmuItem.userName + Danmu.Common.TEXT("优先失败, 未找到相应歌曲: ") + danmuItem.content);
                                         }
-                                        else if (priorResult == PriorResult.grammerError)
+                                        else if (priorResult == PriorResult.错误优先命令)
                                         {
                                             appendSysLogRichTextBox(danmuItem.userName + Danmu.Common.TEXT("优先失败, 优先命令错误: ") + danmuItem.content);
                                         }
-                                        else if (priorResult == PriorResult.error)
+                                        else if (priorResult == PriorResult.未知错误)
                                         {
                                             appendSysLogRichTextBox(danmuItem.userName + Danmu.Common.TEXT("优先失败, 请稍后再试: ") + danmuItem.content);
                                         }
@@ -564,10 +561,10 @@ namespace DanmuMusic
         
         private void CheckToSever()
         {
-            GalriVia.Check.Type type = GalriVia.Check.Type.Console;
-            // obsVersion 2 registers as the Message type. Every other value registers as Console.
+            GalriVia.Check.Type type = GalriVia.Check.Type.music;
+            // obsVersion 2 registers as the musicStudio type. Every other value registers as music.
             if(obsVersion == 2){
-                type = GalriVia.Check.Type.Message;
+                type = GalriVia.Check.Type.musicStudio;
             }
             // Int32.Parse throws if platformIndex is empty or not numeric.
             check.start(Int32.Parse(platformIndex), type, musicSystem.VersionCode, sysRoomIdTextBox.Text, "", "", "");
@@ -628,7 +625,6 @@ namespace DanmuMusic
                     refershPlaylistListView();
                     refershIdlelistListView();
                     //获取播放信息与进度
-                    playTimer.Tick += new System.EventHandler(playTimer_Tick);
                     playTimer.Start();
 
                     // The check service is told the room again because the start may follow a room

@@ -254,7 +254,7 @@ namespace Calabash.Monitor.UC
         private void CheckToService()
         {
             var check2 = new Check2();
-            check2.start(0, Check2.Type.Name, 1);
+            check2.start(0, Check2.Type.calabashservice, 1);
         }
 
 

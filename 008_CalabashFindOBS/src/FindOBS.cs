@@ -1,7 +1,6 @@
 using Calabash.Log;
 using Calabash.Log.Appender;
 using Calabash.Log.Core;
-using Calabash.Log.Inerface;
 using GalriVia;
 using System;
 using System.Collections.Generic;

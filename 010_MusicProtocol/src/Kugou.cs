@@ -133,7 +133,7 @@ namespace MusicProtocol
                     JObject jsonObj = null;
                     jsonObj = JObject.Parse(jsonString);
 
-                    string identifier = bingoSong.songId;
+                    string identifier = bingoSong.id;
                     string url = jsonObj[Common.TEXT("url")].ToString();
                     int quality = int.Parse(jsonObj[Common.TEXT("bitRate")].ToString()) * 1000;
                     int fileSize = int.Parse(jsonObj[Common.TEXT("fileSize")].ToString());
@@ -169,7 +169,7 @@ namespace MusicProtocol
                         int second = int.Parse(gc[Common.TEXT("second")].Value);
                         int ms = int.Parse(gc[Common.TEXT("ms")].Value);
                         string content = gc[Common.TEXT("content")].Value;
-                        list.Add(new Lyric.Item(ms * 10 + 1000 * (second + 60 * minute), content));
+                        list.Add(new Lyric.Item((gc[Common.TEXT("ms")].Value.Length == 3 ? ms : ms * 10) + 1000 * (second + 60 * minute), content));
                     }
                 }
             }

@@ -2,7 +2,7 @@ using GalriVia;
 using Danmu;
 using Newtonsoft.Json;
 using Platforms;
-using Platforms.Base;
+using static Platforms.Base;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -229,7 +229,7 @@ namespace MusicProtocol
                 {
                     if (isUserSplit)
                     {
-                        item = Regex.Split(orderString, splitKey[0]);
+                        item = Regex.Split(orderString, Regex.Escape(splitKey[0]));
                     }
                     else
                     {
@@ -275,8 +275,8 @@ namespace MusicProtocol
                     bool found = false;
                     foreach (var _item in playlist.idlelist)
                     {
-                        string itemName = _item.song != null ? _item.song.songName : _item.name;
-                        string itemArtist = _item.song != null ? _item.song.artist : _item.artist;
+                        string itemName = _item.songFullMsg != null ? _item.songFullMsg.songName : _item.name;
+                        string itemArtist = _item.songFullMsg != null ? _item.songFullMsg.artistsNameString : _item.artist;
                         if (itemName.ToLower().Equals(name.ToLower()))
                         {
                             if (string.IsNullOrEmpty(artist) || (!string.IsNullOrEmpty(artist) && itemArtist.ToLower().Equals(artist.ToLower())))
@@ -292,8 +292,8 @@ namespace MusicProtocol
                     {
                         foreach (var _item in playlist.idlelist)
                         {
-                            string itemName = _item.song != null ? _item.song.songName : _item.name;
-                            string itemArtist = _item.song != null ? _item.song.artist : _item.artist;
+                            string itemName = _item.songFullMsg != null ? _item.songFullMsg.songName : _item.name;
+                            string itemArtist = _item.songFullMsg != null ? _item.songFullMsg.artistsNameString : _item.artist;
                             if (itemName.ToLower().Contains(name.ToLower()))
                             {
                                 if (string.IsNullOrEmpty(artist) || (!string.IsNullOrEmpty(artist) && itemArtist.ToLower().Contains(artist.ToLower())))
@@ -406,7 +406,7 @@ namespace MusicProtocol
             string[] item;
             if (isUserSplit)
             {
-                item = Regex.Split(orderString, splitKeys[0]);
+                item = Regex.Split(orderString, Regex.Escape(splitKeys[0]));
             }
             else
             {
@@ -431,7 +431,7 @@ namespace MusicProtocol
                 for (int i = 0; i < playlist.playlist.Count; i++)
                 {
                     var _item = playlist.playlist[i];
-                    if ((_item.username.Trim() == username.Trim()) || (danmu.role == RoleType.OWNER) || (danmu.role == RoleType.ADMIN))
+                    if ((_item.username.Trim() == username.Trim()) || (danmu.role == RoleType.主播) || (danmu.role == RoleType.房管))
                     {// 同一用户、主播或房管才给予优先
                         if (_item.name.Trim() == name.Trim())
                         {
@@ -465,16 +465,16 @@ namespace MusicProtocol
                 playlist.playlist.Remove(item);
                 string songName = item.name;
                 string artist = item.artist;
-                if (item.song != null)
+                if (item.songFullMsg != null)
                 {
-                    songName = item.song.songName;
-                    artist = item.song.artist;
+                    songName = item.songFullMsg.songName;
+                    artist = item.songFullMsg.artistsNameString;
                 }
-                PlayItem playItem2 = new PlayItem(songName, artist, item.username, item.isIdleSong);
-                playItem2.song = item.song;
+                PlayItem playItem2 = new PlayItem(songName, artist, item.username, item.isIdle);
+                playItem2.songFullMsg = item.songFullMsg;
                 playItem2.downloadProgress = item.downloadProgress;
                 playItem2.imagePath = item.imagePath;
-                playItem2.isIdleSong = item.isIdleSong;
+                playItem2.isIdle = item.isIdle;
                 playItem2.index = item.index;
                 playItem2.name = item.name;
                 playItem2.artist = item.artist;
@@ -500,16 +500,16 @@ namespace MusicProtocol
                 playlist.playlist.Remove(item);
                 string songName = item.name;
                 string artist = item.artist;
-                if (item.song != null)
+                if (item.songFullMsg != null)
                 {
-                    songName = item.song.songName;
-                    artist = item.song.artist;
+                    songName = item.songFullMsg.songName;
+                    artist = item.songFullMsg.artistsNameString;
                 }
-                PlayItem playItem2 = new PlayItem(songName, artist, item.username, item.isIdleSong);
-                playItem2.song = item.song;
+                PlayItem playItem2 = new PlayItem(songName, artist, item.username, item.isIdle);
+                playItem2.songFullMsg = item.songFullMsg;
                 playItem2.downloadProgress = item.downloadProgress;
                 playItem2.imagePath = item.imagePath;
-                playItem2.isIdleSong = item.isIdleSong;
+                playItem2.isIdle = item.isIdle;
                 playItem2.index = item.index;
                 playItem2.name = item.name;
                 playItem2.artist = item.artist;
@@ -635,18 +635,18 @@ namespace MusicProtocol
                     List<PlayItem> item = o as List<PlayItem>;
                     foreach (var _item in item)
                     {
-                        var p = new PlayItem(_item.name, _item.artist, _item.username, _item.isIdleSong);
-                        p.song = _item.song;
-                        if (p.song != null)
+                        var p = new PlayItem(_item.name, _item.artist, _item.username, _item.isIdle);
+                        p.songFullMsg = _item.songFullMsg;
+                        if (p.songFullMsg != null)
                         {
                             string thumb = "";
-                            if (File.Exists(_item.song.albumid))
+                            if (File.Exists(_item.songFullMsg.albumid))
                             {
-                                thumb = _item.song.albumid;
+                                thumb = _item.songFullMsg.albumid;
                             }
                             else
                             {
-                                thumb = Path.Combine(path, _item.song.albumid + Common.TEXT(".") + _item.imagePath);
+                                thumb = Path.Combine(path, _item.songFullMsg.albumid + Common.TEXT(".") + _item.imagePath);
                             }
                             if (File.Exists(thumb) && _item.downloadProgress >= 100)
                             {
@@ -697,7 +697,7 @@ namespace MusicProtocol
                     List<BlackItem> item = o as List<BlackItem>;
                     foreach (var _item in item)
                     {
-                        var p = new BlackItem(_item.name, _item.artist, _item.username, _item.from);
+                        var p = new BlackItem(_item.name, _item.artist, _item.username, _item.reason);
                         if (!string.IsNullOrEmpty(p.name))
                         {
                             playlist.pushBlacklist(p);
@@ -736,7 +736,7 @@ namespace MusicProtocol
                     int second = int.Parse(gc[Common.TEXT("second")].Value);
                     int ms = int.Parse(gc[Common.TEXT("ms")].Value);
                     string content = gc[Common.TEXT("content")].Value;
-                    list.Add(new Lyric.Item(ms * 10 + 1000 * (second + 60 * minute), content));
+                    list.Add(new Lyric.Item((gc[Common.TEXT("ms")].Value.Length == 3 ? ms : ms * 10) + 1000 * (second + 60 * minute), content));
                 }
             }
             catch (Exception e)

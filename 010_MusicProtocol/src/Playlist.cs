@@ -188,7 +188,7 @@ namespace MusicProtocol
                 {
                     string name = Common.TEXT("未指定");
                     string artist = Common.TEXT("未指定");
-                    if (item.song == null)
+                    if (item.songFullMsg == null)
                     {
                         name = item.name;
                         if (!string.IsNullOrEmpty(item.artist))
@@ -198,8 +198,8 @@ namespace MusicProtocol
                     }
                     else
                     {
-                        name = item.song.songName;
-                        artist = item.song.artist;
+                        name = item.songFullMsg.songName;
+                        artist = item.songFullMsg.artistsNameString;
                     }
                     ret += string.Format(Common.TEXT("{0},{1}\r\n"), name, artist);
                 }

@@ -13,18 +13,21 @@ namespace MusicProtocol
 {
     public class PlayItem: BaseItem
     {
-        public int songType;
+        public string songType;
         public Song songFullMsg;
         public string remark;
         public bool isIdle;
+        public int downloadProgress;
+        public string imagePath;
+        public string cachepath;
 
         public PlayItem() {
-            id = -1;
-            songName = "";
+            index = -1;
+            name = "";
             artist = "";
-            addUsername = "";
-            addTime = Danmu.Common.GetTimeStamp();
-            songType = 0;
+            username = "";
+            timestamp = Danmu.Common.GetTimeStamp();
+            songType = "";
             remark = "";
            cloud163MusicID = "";
             songFullMsg = null;
@@ -32,12 +35,12 @@ namespace MusicProtocol
         }
         public PlayItem(string songName, string artist, string addUsername, bool isIdle)
         {
-            id = -1;
-            this.songName = songName;
+            index = -1;
+            this.name = songName;
             this.artist = artist;
-            this.addUsername = addUsername;
-            addTime = Danmu.Common.GetTimeStamp();
-            songType = 0;
+            this.username = addUsername;
+            timestamp = Danmu.Common.GetTimeStamp();
+            songType = "";
             remark = "";
             this.cloud163MusicID = "";
             songFullMsg = null;
@@ -46,12 +49,12 @@ namespace MusicProtocol
 
         public PlayItem(string songName, string artist, string addUsername, bool isIdle, string cloud163MusicID)
         {
-            id = -1;
-            this.songName = songName;
+            index = -1;
+            this.name = songName;
             this.artist = artist;
-            this.addUsername = addUsername;
-            addTime = Danmu.Common.GetTimeStamp();
-            songType = 0;
+            this.username = addUsername;
+            timestamp = Danmu.Common.GetTimeStamp();
+            songType = "";
             remark = "";
             this.cloud163MusicID = cloud163MusicID;
             songFullMsg = null;
@@ -66,11 +69,11 @@ namespace MusicProtocol
         public string reason;
         public BlackItem(string songName, string artist, string addUsername, string reason)
         {
-            id = -1;
-            this.songName = songName;
+            index = -1;
+            this.name = songName;
             this.artist = artist;
-            this.addUsername = addUsername;
-            addTime = Danmu.Common.GetTimeStamp();
+            this.username = addUsername;
+            timestamp = Danmu.Common.GetTimeStamp();
             this.reason = reason;
         }
 
@@ -291,7 +294,7 @@ namespace MusicProtocol
                             var ms = int.Parse(groups[Danmu.Common.TEXT("ms")].Value);
                             string sentence = groups[Danmu.Common.TEXT("content")].Value;
 
-                            items.Add(new Lyric.Item(ms * 10 + 1000 * (second + 60 * minute), sentence));
+                            items.Add(new Lyric.Item((groups[Danmu.Common.TEXT("ms")].Value.Length == 3 ? ms : ms * 10) + 1000 * (second + 60 * minute), sentence));
                         }
                     }
                 }

@@ -13,6 +13,8 @@ namespace MusicProtocol
         public string artistsNameString;
         public string songSavedNameInFilesystem;
         public string localTempPath;
+        public string albumid;
+        public string fType;
 
         public Song(MusicPlatforms musicPlatform, string id, string name, int duration, string alias, string hashid, List<Artist> artists, Album album)
         {
@@ -22,6 +24,7 @@ namespace MusicProtocol
             this.duration = duration;
             this.hashid = hashid;
             this.artistsNameString = getArtistsNameString(artists);
+            this.albumid = album != null ? album.id : "";
 
             this.songSavedNameInFilesystem = ""; //会在加入播放列表的时候自动升成
             this.localTempPath = ""; //会在歌曲开始播放前自动更新。

@@ -781,10 +781,10 @@ namespace GalriVia.ClientIPC
                     if (this.SetText != null)
                     {
                         this.SetText("已与服务器断开连接");
-                        if (this.OnDisconned != null)
-                        {
-                            this.OnDisconned();
-                        }
+                    }
+                    if (this.OnDisconned != null)
+                    {
+                        this.OnDisconned();
                     }
                     Console.WriteLine("已与服务器断开连接");
                     this.DisConnect();
@@ -795,7 +795,7 @@ namespace GalriVia.ClientIPC
                 PacketMessage packet;
                 while ((packet = userClient.parser.TryParseMessage()) != null)
                 {
-                    string message = Encoding.ASCII.GetString(packet.MsgContent);
+                    string message = Encoding.UTF8.GetString(packet.MsgContent);
                     Console.WriteLine(string.Format(Encrypt.TEXT("[INFO] packet.message:{0}"), message));
                     if (SetText != null)
                     {

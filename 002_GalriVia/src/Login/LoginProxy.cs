@@ -1,5 +1,5 @@
 using System;
-using Calabash.Serializer;
+using GalriVia.Model.Serialize;
 using GalriVia.Login.Cache;
 using GalriVia.Excep;
 using GalriVia.Login.Resp;

@@ -1,5 +1,3 @@
-using Calabash.Platform.Extension;
-
 namespace DanmuMusic.Conf {
     /// <summary>
     /// Holds no members, so an instance carries no settings.

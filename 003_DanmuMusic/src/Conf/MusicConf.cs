@@ -1,5 +1,4 @@
 using ColorConvert = System.Drawing.Color;
-using Calabash.Platform.Extension;
 using CalabashConvertTools;
 
 namespace DanmuMusic.Conf

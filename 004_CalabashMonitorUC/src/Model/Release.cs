@@ -1,4 +1,4 @@
-using Calabash.Serializer;
+using GalriVia.Model.Serialize;
 
 namespace Calabash.Monitor.UC.Model
 {

@@ -1,7 +1,7 @@
 /*
  * Serializable cached sign-in fields with an expiry deadline.
  */
-using Calabash.Serializer;
+using GalriVia.Model.Serialize;
 
 namespace GalriVia.Login.Cache
 {

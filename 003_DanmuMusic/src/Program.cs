@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using GalriVia;
+using GalriVia.Model.Protocol;
+
+namespace DanmuMusic
+{
+    static class Program
+    {
+        /// <summary>
+        /// The scene settings: the rooms that the room chooser (DialogChoosePlatform) reads and writes as JSON.
+        /// </summary>
+        public static readonly string ScenePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DanmuMusic", "scenes.json");
+
+        /// <summary>
+        /// Starts the console for the selected room of the scene settings; without one, the room
+        /// chooser is asked first (ROOM_CHOOSER: built with CalabashDialogV2). The process arguments go to the console (index 1: OBS pid,
+        /// index 5: OBS version).
+        /// </summary>
+        [STAThread]
+        static void Main(string[] args)
+        {
+            GalriVia.WebRedirect.Apply();
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            SceneSettingModel scenes = SerializeJson<SceneSettingModel>.Instance(FileIO.ReadFromFile(ScenePath));
+#if ROOM_CHOOSER
+            if (scenes == null || scenes.SelectedSceneElement() == null || scenes.SelectedSceneElement().UniqueRoom == null)
+            {
+                scenes = RoomChooser.Choose(ScenePath);
+            }
+#endif
+            if (scenes == null)
+            {
+                return;
+            }
+            Application.Run(CreateConsole(args, scenes));
+        }
+
+        /// <summary>
+        /// The console for a room; switching the room (o) asks the room chooser again and opens a
+        /// console for the room chosen.
+        /// </summary>
+        static ConsoleForm CreateConsole(string[] args, SceneSettingModel scenes)
+        {
+            ConsoleForm form = new ConsoleForm(args, scenes);
+#if ROOM_CHOOSER
+            form.o = () =>
+            {
+                SceneSettingModel chosen = RoomChooser.Choose(ScenePath);
+                if (chosen != null)
+                {
+                    CreateConsole(args, chosen).Show();
+                }
+            };
+#endif
+            return form;
+        }
+    }
+}

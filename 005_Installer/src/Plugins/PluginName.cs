@@ -1,0 +1,13 @@
+namespace Installer.Plugins
+{
+    public enum PluginName
+    {
+        EMOJIGAME,
+        REPLAY,
+        GIFTSHOW,
+        AVATAR,
+        BGM,
+        ZIMU,
+        MUSIC
+    }
+}

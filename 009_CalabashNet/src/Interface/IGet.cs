@@ -1,0 +1,9 @@
+namespace Calabash.Net.Interface
+{
+    /// <summary>
+    /// GET请求
+    /// </summary>
+    public interface IGet
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Calabash.Net.Interface
+{
+    /// <summary>
+    /// HTTP请求
+    /// </summary>
+    public interface IHttp
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Platforms
+{
+    public class PlatformInfo
+    {
+        public List<PlatformGift> gifts = new List<PlatformGift>();
+    }
+}
