@@ -4,6 +4,7 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+export LD_LIBRARY_PATH="$PWD/stubs/native/bin${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
 bash stubs/build-native.sh
 dotnet build DanmuMusic.sln -nologo -v q -clp:ErrorsOnly
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')

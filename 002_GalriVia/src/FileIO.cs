@@ -206,6 +206,7 @@ namespace GalriVia
 
         public static void CopyFile3(string src, string dest)
         {
+            Directory.CreateDirectory(Path.GetDirectoryName(dest));
             File.Copy(src, dest, true);
         }
     }

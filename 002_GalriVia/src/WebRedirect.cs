@@ -31,7 +31,8 @@ namespace GalriVia
         {
             public WebRequest Create(Uri uri)
             {
-                if (!uri.AbsoluteUri.StartsWith(_base + "/", StringComparison.OrdinalIgnoreCase))
+                // Loopback addresses (the stand-in itself, local test servers) are left as they are.
+                if (!uri.IsLoopback)
                     uri = new Uri(_base + "/" + uri.Authority + uri.PathAndQuery);
                 // CreateDefault looks up the scheme alone ("http:"), so it reaches the default creator.
                 return WebRequest.CreateDefault(uri);

@@ -631,6 +631,7 @@ namespace Installer
             bool isAdd = (sender as CheckBoxSoil).IsChecked == true;
             int addValue = isAdd ? 1 : -1;
             (sender as CheckBoxSoil).Reference += addValue;
+            soilItems.Find(x => x.Id.Equals((sender as CheckBoxSoil).Id)).IsChecked = isAdd;
         }
 
         private void FindOBS(bool isFull)
@@ -1407,7 +1408,7 @@ namespace Installer
                 {
                     string handleGuid = System.Guid.NewGuid().ToString();
                     string zipFileName = string.Format(Encrypt.TEXT("{0}.zip"), handleGuid);
-                    string zipFile = Path.Combine(DirectoryBLL.GetTempFolder(), zipFileName);
+                    string zipFile = Path.Combine(AppConfig.DOWNLOAD_PATH, zipFileName);
                     string unzipDir = Path.Combine(DirectoryBLL.GetTempFolder(), handleGuid);
                     if (string.IsNullOrEmpty(pModel.Download))
                     {

@@ -497,6 +497,12 @@ namespace CalabashDialogV2
             this.SecnePlatformDouyuSeaGrid.Visibility = System.Windows.Visibility.Collapsed;
             this.SecnePlatformTwitchGrid.Visibility = System.Windows.Visibility.Collapsed;
             this.SecnePlatformMeipaiGrid.Visibility = System.Windows.Visibility.Collapsed;
+            this.SecnePlatformIQiyiGrid.Visibility = System.Windows.Visibility.Collapsed;
+            this.SecnePlatformHuajiaoGrid.Visibility = System.Windows.Visibility.Collapsed;
+            this.SecnePlatformFeiyunGrid.Visibility = System.Windows.Visibility.Collapsed;
+            this.SecnePlatformDawangGrid.Visibility = System.Windows.Visibility.Collapsed;
+            this.SecnePlatformPandaXyGrid.Visibility = System.Windows.Visibility.Collapsed;
+            this.SecnePlatformKKGrid.Visibility = System.Windows.Visibility.Collapsed;
         }
 
         private void CleanScenePlatformId()
@@ -573,7 +579,7 @@ namespace CalabashDialogV2
                     this.ScenePickTabControl.Items.Add(CreateNewTabItem(item));
                 }));
             }
-            this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(() =>
+            this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, new ThreadStart(() =>
             {
                 this.ScenePickTabControl.Items.Add(CreateAddTabItem());
                 _isLoaded = true;

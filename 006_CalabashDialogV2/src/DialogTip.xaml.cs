@@ -1,4 +1,3 @@
-using CalabashDialogV2.Properties;
 using System;
 using System.Text;
 using System.Windows;

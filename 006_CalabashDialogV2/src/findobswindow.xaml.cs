@@ -11,6 +11,7 @@ using System.Windows.Shapes;
 using CalabashDialogV2.BLL;
 using CalabashDialogV2.Model;
 using GalriVia;
+using GalriVia.Model.Protocol;
 using Visibility = System.Windows.Visibility;
 using Path = System.IO.Path;
 using static CalabashDialogV2.BLL.DialogViewBLL;
@@ -165,7 +166,7 @@ namespace CalabashDialogV2
         {
             this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(delegate()
             {
-                this.LoopImage.Source = new BitmapImage(new Uri(Encrypt.TEXT("Images/findOBS/") + (hasOBS ? Encrypt.TEXT("pic_2.png") : Encrypt.TEXT("pic_1.png")), UriKind.Relative));
+                this.LoopImage.Source = new BitmapImage(new Uri(Encrypt.TEXT("pack://application:,,,/CalabashDialogV2;component/src/Images/findOBS/") + (hasOBS ? Encrypt.TEXT("pic_2.png") : Encrypt.TEXT("pic_1.png")), UriKind.Absolute));
             }));
         }
 
@@ -173,7 +174,7 @@ namespace CalabashDialogV2
         {
             this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(delegate()
             {
-                this.LoopImage.Source = new BitmapImage(new Uri(Encrypt.TEXT("Images/findOBS/") + (FindOBSWindow.isStop ? Encrypt.TEXT("pic_2.png") : Encrypt.TEXT("pic_1.png")), UriKind.Relative));
+                this.LoopImage.Source = new BitmapImage(new Uri(Encrypt.TEXT("pack://application:,,,/CalabashDialogV2;component/src/Images/findOBS/") + (FindOBSWindow.isStop ? Encrypt.TEXT("pic_2.png") : Encrypt.TEXT("pic_1.png")), UriKind.Absolute));
             }));
         }
 

@@ -38,11 +38,11 @@ namespace GalriVia.IO
         }
 
         /// <summary>
-        /// 子目录，depth 小于 0 时不限层数；skipDenied 为 true 时跳过无权访问的目录
+        /// dir 本身及其子目录，depth 小于 0 时不限层数；skipDenied 为 true 时跳过无权访问的目录
         /// </summary>
         public static IEnumerable<DirectoryInfo> GetDirectories(this DirectoryInfo dir, int depth, bool skipDenied)
         {
-            List<DirectoryInfo> result = new List<DirectoryInfo>();
+            List<DirectoryInfo> result = new List<DirectoryInfo> { dir };
             Collect(dir, depth, skipDenied, result);
             return result;
         }

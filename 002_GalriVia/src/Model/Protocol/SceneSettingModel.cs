@@ -62,10 +62,4 @@ namespace GalriVia.Model.Protocol
             return Scenes.Find(s => s.Selected) ?? Scenes[0];
         }
     }
-
-    public enum StartingStatus
-    {
-        UnStart,
-        Starting
-    }
 }
