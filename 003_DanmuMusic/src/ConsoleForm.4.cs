@@ -351,8 +351,9 @@ namespace DanmuMusic {
         public WaveCallbackStrategy CallbackStrategy {
             get {
                 var item = new CallbackComboItem(Danmu.Common.TEXT("Window"), WaveCallbackStrategy.NewWindow);
-                // A new-window callback is always used, so WaveOut callbacks run through a hidden
-                // window's message loop.
+                // A new-window callback is used on Windows, so WaveOut callbacks run through a hidden
+                // window's message loop; without Windows' message windows (Unix) an event callback.
+                if (Environment.OSVersion.Platform == PlatformID.Unix) { item = new CallbackComboItem(Danmu.Common.TEXT("Event"), WaveCallbackStrategy.Event); }
                 return item.Strategy;
             }
         }

@@ -603,6 +603,8 @@ namespace DanmuMusic
 
                     string platformId = scenesModel.SelectedSceneElement().UniqueRoom.PlatformId;
                     string roomName = scenesModel.SelectedSceneElement().UniqueRoom.RoomName;
+                    // The platform's properties for the room first: its default currency prices the paid gifts.
+                    clientProxy.ReqPlatformProperty(platformId, roomName, null);
                     // The room is connected before the state is reported as running. If
                     // ConnectRoom throws, the catch shows the error while the caption already
                     // reads stop.

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using GalriVia;
@@ -15,7 +16,7 @@ namespace DanmuMusic
 
         /// <summary>
         /// Starts the console for the selected room of the scene settings; without one, the room
-        /// chooser is asked first (ROOM_CHOOSER: built with CalabashDialogV2). The process arguments go to the console (index 1: OBS pid,
+        /// chooser is asked first. The process arguments go to the console (index 1: OBS pid,
         /// index 5: OBS version).
         /// </summary>
         [STAThread]
@@ -25,12 +26,11 @@ namespace DanmuMusic
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             SceneSettingModel scenes = SerializeJson<SceneSettingModel>.Instance(FileIO.ReadFromFile(ScenePath));
-#if ROOM_CHOOSER
-            if (scenes == null || scenes.SelectedSceneElement() == null || scenes.SelectedSceneElement().UniqueRoom == null)
+            if (scenes == null || scenes.SelectedSceneElement() == null || scenes.SelectedSceneElement().UniqueRoom == null
+                || string.IsNullOrEmpty(scenes.SelectedSceneElement().UniqueRoom.PlatformId) || string.IsNullOrEmpty(scenes.SelectedSceneElement().UniqueRoom.RoomName))
             {
                 scenes = RoomChooser.Choose(ScenePath);
             }
-#endif
             if (scenes == null)
             {
                 return;
@@ -39,22 +39,21 @@ namespace DanmuMusic
         }
 
         /// <summary>
-        /// The console for a room; switching the room (o) asks the room chooser again and opens a
-        /// console for the room chosen.
+        /// The console for a room; switching the room (o) asks the room chooser again and, once a
+        /// room is chosen (saved to the scene settings), restarts the program, which opens the
+        /// console for that room.
         /// </summary>
         static ConsoleForm CreateConsole(string[] args, SceneSettingModel scenes)
         {
             ConsoleForm form = new ConsoleForm(args, scenes);
-#if ROOM_CHOOSER
             form.o = () =>
             {
-                SceneSettingModel chosen = RoomChooser.Choose(ScenePath);
-                if (chosen != null)
+                if (RoomChooser.Choose(ScenePath) != null)
                 {
-                    CreateConsole(args, chosen).Show();
+                    Process.Start(Application.ExecutablePath, string.Join(" ", args));
+                    form.ExitSystem();
                 }
             };
-#endif
             return form;
         }
     }

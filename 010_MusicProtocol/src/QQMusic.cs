@@ -19,7 +19,6 @@ namespace MusicProtocol
         public bool isIdle;
         public int downloadProgress;
         public string imagePath;
-        public string cachepath;
 
         public PlayItem() {
             index = -1;

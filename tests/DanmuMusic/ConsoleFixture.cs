@@ -179,8 +179,8 @@ namespace Tests.DanmuMusic
         }
 
         /// <summary>
-        /// Empties the lists, the gift ledger and the log, and sets the request rules the tests start from:
-        /// anybody may order, no cooldown, no limits, no gift modes, no idle songs.
+        /// Stops the player, empties the lists, the gift ledger and the log, and sets the request rules the tests start
+        /// from: anybody may order, no cooldown, no limits, no gift modes, no idle songs.
         /// </summary>
         public void Reset()
         {
@@ -193,7 +193,7 @@ namespace Tests.DanmuMusic
                 ConsoleForm.musicSystem.giftStat = new global::MusicProtocol.GiftStat();
                 ConsoleForm.musicSystem.currentPlayItem = null;
                 foreach (string box in new[] { "orderlimitRMFreeCheckBox", "orderlimitFreeGiftCheckBox", "orderlimitPayGiftCheckBox", "grabSongCheckBox",
-                    "orderMaxCheckBox", "coldSameUserCheckBox", "onlyIdlelistCheckBox", "queryBalanceCheckBox", "idlelistEnabledCheckBox",
+                    "orderMaxCheckBox", "coldSameUserCheckBox", "onlyIdlelistCheckBox", "queryBalanceCheckBox", "idlelistEnabledCheckBox", "idlelistCutCheckBox",
                     "cutmodeRMCheckBox", "cutmodeFreeGiftCheckBox", "cutmodePayGiftCheckBox", "priormodeRMCheckBox", "priormodeFreeGiftCheckBox", "priormodePayGiftCheckBox" })
                 {
                     Find<CheckBox>(box).Checked = false;
@@ -203,8 +203,11 @@ namespace Tests.DanmuMusic
                 {
                     Find<ListView>(list).Items.Clear();
                 }
-                Find<RichTextBox>("sysLogRichTextBox").Text = "";
+                // A song still playing from an earlier test ends (下一首).
+                Find<Button>("nextSongButton").PerformClick();
             });
+            WaitFor(() => Find<TextBox>("playInfoTotalTimeTextBox").Text == "", "the song did not stop");
+            Ui(() => Find<RichTextBox>("sysLogRichTextBox").Text = "");
         }
     }
 

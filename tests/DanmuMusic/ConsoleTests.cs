@@ -121,13 +121,18 @@ namespace Tests.DanmuMusic
         }
 
         [Fact]
-        public void FreeGiftIsCreditedAndSaved()
+        public void GiftsAreCreditedAndSaved()
         {
             fx.FreeGift("viewerD", 5);
             string saved = Path.Combine(fx.SettingFolder, "giftstat.json");
             fx.WaitFor(() => File.Exists(saved) && File.ReadAllText(saved).Contains("viewerD"), "the gift was not saved");
             Assert.Equal(5, fx.Ui(() => FreeBalance("viewerD")));
             Assert.Contains("收到礼物: viewerD:鱼丸*5", fx.Log);
+
+            // A paid gift counts at its price in the platform's default currency (飞机: 100 鱼翅 on douyu).
+            fx.Daemon.Feed("gift viewerD 196 2");
+            fx.WaitFor(() => Music.giftStat.giftStatList.Single(i => i.username == "viewerD").payCoin == 200 && fx.Log.Contains("收到礼物: viewerD:飞机*2 等于200鱼翅"),
+                "the paid gift was not credited with its price");
         }
 
         [Fact]
