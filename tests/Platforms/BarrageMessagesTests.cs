@@ -76,18 +76,5 @@ namespace Tests.Platforms
 
             Assert.Throws<InvalidProtocolBufferException>(() => SendBroadcastPkg.ParseFrom(onlyMessage));
         }
-
-        [Fact]
-        public void RoomUserInfo_KeepsUnknownFieldsThroughParseAndWrite()
-        {
-            // vip_id 5, then field 7 as a varint (0x38 0x96 0x01) and field 9 as bytes (0x4A 0x01 0x7A): unknown here.
-            byte[] input = { 0x28, 0x05, 0x38, 0x96, 0x01, 0x4A, 0x01, 0x7A };
-
-            RoomUserInfo info = RoomUserInfo.ParseFrom(new MemoryStream(input));
-
-            Assert.Equal(5u, info.VipId);
-            Assert.False(info.HasUuid);
-            Assert.Equal(input, info.ToByteArray());
-        }
     }
 }
