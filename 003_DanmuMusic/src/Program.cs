@@ -41,7 +41,8 @@ namespace DanmuMusic
         /// <summary>
         /// The console for a room; switching the room (o) asks the room chooser again and, once a
         /// room is chosen (saved to the scene settings), restarts the program, which opens the
-        /// console for that room.
+        /// console for that room. Either way this console ends: the switch has closed its room and
+        /// takes away its tray icon.
         /// </summary>
         static ConsoleForm CreateConsole(string[] args, SceneSettingModel scenes)
         {
@@ -51,8 +52,8 @@ namespace DanmuMusic
                 if (RoomChooser.Choose(ScenePath) != null)
                 {
                     Process.Start(Application.ExecutablePath, string.Join(" ", args));
-                    form.ExitSystem();
                 }
+                form.ExitSystem();
             };
             return form;
         }

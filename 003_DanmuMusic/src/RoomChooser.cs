@@ -14,7 +14,7 @@ namespace DanmuMusic
     {
         /// <summary>The platforms the chooser offers that the console knows (PlatformsMapping).</summary>
         static readonly IList<string> PlatformIds = new List<string> { "douyu", "panda", "longzhu", "bilibili", "quanmin", "zhanqi", "huya", "yingke", "yy", "huomao", "momo",
-            "zhangyu", "chushou", "yizhibo", "laifeng", "qiees", "qie", "iqiyi", "huajiao", "feiyun", "dawang", "pandaxy", "douyusea", "twitch", "kk" };
+            "zhangyu", "chushou", "yizhibo", "laifeng", "qiees", "qie", "iqiyi", "huajiao", "feiyun", "dawang", "pandaxy", "173", "douyusea", "twitch", "kk" };
 
         /// <summary>
         /// The scene settings as chosen (the chooser saves them to scenePath when it closes), or

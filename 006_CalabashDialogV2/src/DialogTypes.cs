@@ -36,7 +36,7 @@ namespace CalabashDialogV2
     }
 
     /// <summary>
-    /// 反馈提交后的回调，data 为服务器返回内容（失败时为 null）
+    /// 反馈提交后的回调，data 为服务器返回内容（请求失败时为空字符串）
     /// </summary>
     public delegate void FeedbackResponeHandler(object sender, string data);
 }

@@ -40,14 +40,11 @@ namespace GalriVia.ClientIPC.PacketWrapper
     {
         public PacketMessage(PacketHead head, byte[] body)
         {
-            Head = head;
             MsgContent = body;
             RawData = new byte[PacketHead.HeadSize + body.Length];
             head.ToBytes().CopyTo(RawData, 0);
             body.CopyTo(RawData, PacketHead.HeadSize);
         }
-
-        public PacketHead Head { get; private set; }
 
         public byte[] MsgContent { get; private set; }
 

@@ -32,6 +32,7 @@ namespace GalriVia.Model.Protocol
             { "huomao", new PlatformCell(8, "火猫") },
             { "qie", new PlatformCell(9, "企鹅直播") },
             { "zhangyu", new PlatformCell(10, "章鱼") },
+            { "173", new PlatformCell(11, "173") },
             { "kk", new PlatformCell(13, "KK") },
             { "momo", new PlatformCell(14, "陌陌") },
             { "chushou", new PlatformCell(15, "触手") },
