@@ -19,7 +19,7 @@ web_port="${WEB_PORT:-47801}"
 export DANMU_WEB_STANDIN="http://127.0.0.1:$web_port"
 
 if [ ! -f 003_DanmuMusic/bin/Debug/DanmuMusic.exe ] || [ ! -f stubs/WebStandIn/bin/Debug/WebStandIn.exe ] || [ ! -f stubs/DaemonStandIn/bin/Debug/DaemonStandIn.exe ] \
-    || [ ! -f stubs/ObsReader/bin/Debug/ObsReader.exe ] || [ ! -f stubs/native/bin/libwinmm.so ]; then
+    || [ ! -f stubs/ObsReader/bin/Debug/ObsReader.exe ] || [ ! -f stubs/native/bin/libwinmm.so ] || [ ! -f stubs/native/bin/libMsacm32.so ]; then
     bash stubs/build-native.sh
     dotnet build DanmuMusic.sln -nologo -v q -clp:ErrorsOnly
 fi

@@ -555,8 +555,7 @@ namespace DanmuMusic
                 // "song".
                 if (string.IsNullOrEmpty(musicTitle))
                 {
-                    musicTitle = file.Name.Substring(
-                        file.Name.LastIndexOf(Common.TEXT("\\"))).Replace(Common.TEXT("\\"), "");
+                    musicTitle = Path.GetFileName(file.Name);
                     //过滤.mp3 .wma
                     musicTitle = musicTitle.Substring(0, musicTitle.LastIndexOf(Common.TEXT(".")));
                 };
@@ -618,7 +617,7 @@ namespace DanmuMusic
                 MusicProtocol.Song song = new MusicProtocol.Song(
                     MusicProtocol.MusicPlatforms.Kugou, id, musicTitle, size, md5, duration, artists, album);
                 item1.songFullMsg = song;
-                item1.songFullMsg.musicPlatform = MusicProtocol.MusicPlatforms.Kugou;
+                item1.songFullMsg.musicPlatform = MusicProtocol.MusicPlatforms.Local;
                 item1.songFullMsg.songSavedNameInFilesystem = fullname;
                 item1.songFullMsg.fType = Common.TEXT("lyric");
                 item1.songType = file.MimeType;

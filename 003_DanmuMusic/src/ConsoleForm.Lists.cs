@@ -12,6 +12,7 @@ namespace DanmuMusic
         // Rows are filled in list order, so the row index of a selected row is the item's index in
         // its list. Each row keeps its item in Tag; the selection follows the items across a refresh.
         // Callers run on worker threads as well, so the refresh is moved onto the UI thread.
+        // The idle list and the blacklist are written to their files at each refresh, after every change.
 
         private void refershPlaylistListView()
         {
@@ -26,11 +27,13 @@ namespace DanmuMusic
         private void refershIdlelistListView()
         {
             refershListView(idlelistListView, musicSystem.playlist.idlelist, item => new string[] { getItemTitle(item), getItemArtist(item), getCacheStatusText(item.downloadProgress), getTimeText(item.timestamp) });
+            musicSystem.saveIdleList2File(getIdlefilePath(), isDebug);
         }
 
         private void refershBlacklistListView()
         {
             refershListView(blacklistListView, musicSystem.playlist.blacklist, item => new string[] { item.name, item.artist, item.reason, getTimeText(item.timestamp) });
+            musicSystem.saveBlackList2File(getBlackfilePath(), isDebug);
         }
 
         private void refershListView<T>(ListView listView, List<T> list, Func<T, string[]> cells) where T : BaseItem

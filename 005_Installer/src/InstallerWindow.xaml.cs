@@ -534,7 +534,7 @@ namespace Installer
                 wrapPanel.Children.Add(tbSize);
 
                 checkbox.Content = wrapPanel;
-                checkbox.IsChecked = pluginItem.Type == 1;
+                checkbox.IsChecked = pluginItem.IsChecked = pluginItem.Type == 1;
                 checkbox.IsEnabled = pluginItem.Type != 1;
                 checkbox.Click += OnPluginItemClick;
                 PluginPanel.Children.Add(checkbox);

@@ -173,6 +173,18 @@ namespace WebStandIn
             return ms.ToArray();
         });
 
+        /// <summary>The song's audio as MP3: silent MPEG-1 Layer III frames (44.1 kHz mono, 32 kbit/s, 1152 samples each) for "duration" s.</summary>
+        private static byte[] Mp3(JObject song)
+        {
+            int frames = (int)Math.Ceiling((double)song["duration"] * 44100 / 1152), size = 144 * 32000 / 44100;
+            var bytes = new byte[frames * size];
+            for (int i = 0; i < bytes.Length; i += size)
+            {
+                bytes[i] = 0xFF; bytes[i + 1] = 0xFB; bytes[i + 2] = 0x10; bytes[i + 3] = 0xC0;
+            }
+            return bytes;
+        }
+
         /// <summary>A 240x60 24-bit BMP filled with the colour "RRGGBB".</summary>
         private static byte[] Bmp(string rgb)
         {

@@ -247,7 +247,7 @@ namespace WebStandIn
 
             // audio, pictures and packages
             if ((m = Regex.Match(r.Host + r.Path, @"^dl\.stream\.qqmusic\.qq\.com/M500(.+)\.mp3$")).Success && Find("qq", "mediamid", m.Groups[1].Value) is JObject qs)
-                return r["vkey"] == Vkey(r.Path.Substring(1), r["guid"]) ? new Reply(Wav(qs), "audio/wav") : new Reply(403, "bad vkey");
+                return r["vkey"] == Vkey(r.Path.Substring(1), r["guid"]) ? new Reply(Mp3(qs), "audio/mpeg") : new Reply(403, "bad vkey");
             if ((m = Regex.Match(r.Host + r.Path, @"^fs\.open\.kugou\.com/(\w+)\.wav$")).Success && Find("kugou", "hash", m.Groups[1].Value) is JObject ks)
                 return new Reply(Wav(ks), "audio/wav");
             if ((m = Regex.Match(r.Host + r.Path, @"^m10\.music\.126\.net/(\d+)\.wav$")).Success && Find("netease", "id", m.Groups[1].Value) is JObject ns)

@@ -225,6 +225,33 @@ namespace Tests.DanmuMusic
         }
 
         [Fact]
+        public void IdleListIsSavedAndLoadedByTheNextConsole()
+        {
+            fx.Ui(() =>
+            {
+                fx.Find<TabControl>("playlistTabControl").SelectedIndex = 2;
+                fx.Find<TextBox>("idlelistAddTextBox").Text = "点歌,测试甲";
+                fx.Find<Button>("idlelistAddButton").PerformClick();
+                fx.Find<TabControl>("playlistTabControl").SelectedIndex = 0;
+            });
+            Assert.Contains("测试甲", File.ReadAllText(Path.Combine(fx.SettingFolder, "idlelist.json")));
+
+            string[] loaded = fx.Ui(() =>
+            {
+                ConsoleForm.musicSystem.playlist.idlelist.Clear();
+                ConsoleForm next = fx.CreateConsole();
+                next.Show();
+                string[] names = ConsoleForm.musicSystem.playlist.idlelist.Select(i => i.name).ToArray();
+                ConsoleFixture.Find<Button>(next, "sysRestartButton").PerformClick();
+                next.Dispose();
+                return names;
+            });
+            Assert.Equal(new[] { "测试甲" }, loaded);
+            fx.Click("sysStartButton");
+            fx.StartRoom();
+        }
+
+        [Fact]
         public void GiftStatisticsWindowShowsTheBalances()
         {
             fx.FreeGift("viewerH", 2);

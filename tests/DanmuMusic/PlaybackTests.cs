@@ -73,6 +73,27 @@ namespace Tests.DanmuMusic
         }
 
         [Fact]
+        public void Mp3SongPlaysWithItsLength()
+        {
+            // 9 s of silent MPEG-1 Layer III frames (44.1 kHz mono, 32 kbit/s: 104 bytes, 1152 samples each), imported as a local song.
+            string file = Path.Combine(fx.Root, "静夜.mp3");
+            byte[] mp3 = new byte[(int)Math.Ceiling(9 * 44100 / 1152.0) * 104];
+            for (int i = 0; i < mp3.Length; i += 104)
+            {
+                mp3[i] = 0xFF; mp3[i + 1] = 0xFB; mp3[i + 2] = 0x10; mp3[i + 3] = 0xC0;
+            }
+            File.WriteAllBytes(file, mp3);
+            fx.Ui(() =>
+            {
+                fx.Find<CheckBox>("idlelistEnabledCheckBox").Checked = true;
+                typeof(ConsoleForm).GetMethod("addLocalMusic2Idlelist", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fx.Form, new object[] { file });
+            });
+            fx.WaitFor(() => fx.Find<TextBox>("playInfoNameTextBox").Text == "静夜" && fx.Find<TextBox>("playInfoCurrentTimeTextBox").Text == "00:01", "the MP3 song did not play");
+            Assert.Equal("00:09", Box("playInfoTotalTimeTextBox"));
+            Assert.DoesNotContain("不支持", fx.Log);
+        }
+
+        [Fact]
         public void PlayerControls()
         {
             fx.Chat("viewerN", "点歌 Morning Light");

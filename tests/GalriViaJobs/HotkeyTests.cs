@@ -31,8 +31,7 @@ namespace Tests.GalriViaJobs
             {
                 var pressed = new List<int>();
                 var disconnected = new ManualResetEventSlim();
-                var socket = new IPCSocket(IPAddress.Loopback, service.Port,
-                    new List<HotkeyRequestInfo> { new HotkeyRequestInfo("", 7, new List<int> { 17, 65 }, 500, 0) });
+                var socket = new IPCSocket(IPAddress.Loopback, service.Port);
                 socket.OnHotkeyPressed = id => { lock (pressed) pressed.Add(id); };
                 socket.OnDisconned += () => disconnected.Set();
                 // The heartbeat goes every 30 s; the test shortens the client's own timer to see it sooner.
@@ -40,7 +39,7 @@ namespace Tests.GalriViaJobs
                     .GetValue(socket)).Interval = 200;
 
                 Assert.True(socket.Connect());
-                Assert.True(socket.RegisterHotkey());
+                Assert.True(socket.RegisterHotkey(new HotkeyRequestInfo("", 7, new List<int> { 17, 65 }, 500, 0)));
                 var reg = service.WaitFor(m => (int)m["Action"] == (int)ActionType.CLIENT_REGISTER_REQUEST);
                 Assert.Equal(new[] { 17, 65 }, reg["HotKeyInfoList"][0]["KeyList"].Select(k => (int)k));
 

@@ -90,10 +90,8 @@ namespace GalriVia.ClientIPC
 
         #endregion
 
-        public IPCSocket(IPAddress ipAddress, int port)
+        public IPCSocket(IPAddress ipAddress, int port) : this(ipAddress, port, null)
         {
-            this.localAddress = ipAddress;
-            this.tcpPort = port;
         }
 
         public IPCSocket(IPAddress ipAddress, int port, List<HotkeyRequestInfo> list = null)
