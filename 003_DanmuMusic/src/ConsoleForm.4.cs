@@ -186,6 +186,8 @@ namespace DanmuMusic {
             }
         }
         private void OnPlaybackStopped(object sender, StoppedEventArgs e) {
+            // A late stop of a device that play() has already replaced leaves the new song alone.
+            if (waveOut != null && sender != waveOut) { return; }
             try {
                 try {
                     if (this.audioFileReader != null) {

@@ -94,6 +94,34 @@ namespace Tests.DanmuMusic
         }
 
         [Fact]
+        public void IdleSongChosenWithPlayKeepsItsInfo()
+        {
+            fx.Ui(() =>
+            {
+                fx.Find<CheckBox>("idlelistEnabledCheckBox").Checked = true;
+                fx.Find<TabControl>("playlistTabControl").SelectedIndex = 2;
+                foreach (string song in new[] { "红砖旧巷", "夜航星" })
+                {
+                    fx.Find<TextBox>("idlelistAddTextBox").Text = "点歌," + song;
+                    fx.Find<Button>("idlelistAddButton").PerformClick();
+                }
+            });
+            fx.WaitFor(() => fx.Find<TextBox>("playInfoNameTextBox").Text != "" && ConsoleForm.musicSystem.playlist.idlelist.All(i => i.downloadProgress == 100), "the idle songs did not play and cache");
+            string chosen = Box("playInfoNameTextBox") == "夜航星" ? "红砖旧巷" : "夜航星";
+            fx.Ui(() =>
+            {
+                foreach (ListViewItem row in fx.Find<ListView>("idlelistListView").Items)
+                {
+                    row.Selected = row.SubItems[1].Text == chosen;
+                }
+                ((ToolStripMenuItem)typeof(ConsoleForm).GetField("idlelistPlayToolStripMenuItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fx.Form)).PerformClick();
+            });
+            Thread.Sleep(2000);
+            Assert.Equal(chosen, Box("playInfoNameTextBox"));
+            Assert.Contains("正在播放: " + chosen, Box("obsShowTextBox"));
+        }
+
+        [Fact]
         public void PlayerControls()
         {
             fx.Chat("viewerN", "点歌 Morning Light");
