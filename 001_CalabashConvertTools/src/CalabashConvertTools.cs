@@ -154,6 +154,7 @@ namespace CalabashConvertTools
             {
                 var exx = ex.Message;
                 Log.Write(exx);
+                _daemonClient = null;
             }
         }
 
@@ -885,7 +886,7 @@ namespace CalabashConvertTools
             else
             {
                 Calabash.Platform.Model.Gift gift = ModelBLL.GetGiftById(giftMessage.GiftId);
-                if (gift != null && gift.Prices != null)
+                if (gift != null && gift.Prices != null && ClientProxy.Instance().DefaultCurrency != null)
                 {
                     string currencyName = ClientProxy.Instance().DefaultCurrency.Name;
                     foreach (Money item in gift.Prices)
