@@ -61,7 +61,7 @@ namespace CalabashConvertTools {
         }
 
         public String Output() {
-            String ret = String.Format(Common.TEXT("[{0}] {1}赠送了{2}个{3}"), Common.GetTimeHHMMSS(), userName, giftNumber, gift.nickname);
+            String ret = String.Format(Common.TEXT("[{0}] {1}赠送了{2}个{3}"), Common.GetTimeHHMMSSByTimeStamp(sendTime), userName, giftNumber, gift.nickname);
             return ret + (combo > 1 ? Common.TEXT(" ×") + combo : "") + Common.TEXT("\r\n");
         }
     }
