@@ -187,6 +187,7 @@ namespace GalriVia
 
                         for (int i = 0; i < images.Count(); i++)
                         {
+                            if (!File.Exists(picPathList[i])) continue;
                             int index = lotteryList[i];
                             System.Windows.Controls.Image valvozoImage = images[i];
                             TextBlock hintTextBlock = new TextBlock();
@@ -205,13 +206,21 @@ namespace GalriVia
                 };
 
                 bw.RunWorkerAsync();
-                while (isPlay)
+                if (isPlay)
                 {
-                    Thread.Sleep(15 * 1000);
-                    if (bw != null)
+                    Thread playThread = new Thread(() =>
                     {
-                        if (!bw.IsBusy) bw.RunWorkerAsync();
-                    }
+                        while (isPlay)
+                        {
+                            Thread.Sleep(15 * 1000);
+                            if (bw != null)
+                            {
+                                if (!bw.IsBusy) bw.RunWorkerAsync();
+                            }
+                        }
+                    });
+                    playThread.IsBackground = true;
+                    playThread.Start();
                 }
             }
             #endregion
