@@ -232,25 +232,25 @@ namespace GalriVia.Agent
             BytesCopy(ref sendData, BitConverter.GetBytes(this._sp.plugin_type), startIndex);
             startIndex += 4;
 
-            BytesCopy(ref sendData, Encoding.UTF8.GetBytes(this._sp.plugin_version), startIndex);
+            BytesCopy(ref sendData, Encoding.UTF8.GetBytes(this._sp.plugin_version).Take(16).ToArray(), startIndex);
             startIndex += 16;
 
-            BytesCopy(ref sendData, Encoding.UTF8.GetBytes(this._sp.room_id), startIndex);
+            BytesCopy(ref sendData, Encoding.UTF8.GetBytes(this._sp.room_id).Take(64).ToArray(), startIndex);
             startIndex += 64;
 
-            BytesCopy(ref sendData, Encoding.UTF8.GetBytes(this._sp.param1), startIndex);
+            BytesCopy(ref sendData, Encoding.UTF8.GetBytes(this._sp.param1).Take(64).ToArray(), startIndex);
             startIndex += 64;
 
-            BytesCopy(ref sendData, Encoding.UTF8.GetBytes(this._sp.param2), startIndex);
+            BytesCopy(ref sendData, Encoding.UTF8.GetBytes(this._sp.param2).Take(64).ToArray(), startIndex);
             startIndex += 64;
 
-            BytesCopy(ref sendData, Encoding.UTF8.GetBytes(this._sp.param3), startIndex);
+            BytesCopy(ref sendData, Encoding.UTF8.GetBytes(this._sp.param3).Take(64).ToArray(), startIndex);
             startIndex += 64;
 
             BytesCopy(ref sendData, BitConverter.GetBytes(DateTimeBLL.CurrentSecondStamp()), startIndex);
             startIndex += 4;
 
-            BytesCopy(ref sendData, Encoding.UTF8.GetBytes(this._sp.ip), startIndex);
+            BytesCopy(ref sendData, Encoding.UTF8.GetBytes(this._sp.ip).Take(16).ToArray(), startIndex);
             startIndex += 16;
 
             int seq_id = -1;
