@@ -111,6 +111,9 @@ namespace GalriVia
         [DllImport("user32.dll")]
         public static extern IntPtr GetWindowDC(IntPtr hwnd);
 
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         #endregion
 
 
@@ -127,10 +130,10 @@ namespace GalriVia
             // the Bitmap constructor throw ArgumentException.
             Bitmap destination = new Bitmap(dwidth, dheight, PixelFormat.Format16bppArgb1555);
 
-            using (Graphics graphics = Graphics.FromImage(GetSmall(destination, 10)))
+            using (Graphics graphics = Graphics.FromImage(destination))
             {
                 // 对编辑设备boundsRect进行绘制
-                graphics.CopyFromScreen(dx1, dy1, dx1, dy1, new System.Drawing.Size(dwidth, dheight), CopyPixelOperation.SourceCopy);
+                graphics.CopyFromScreen(dx1, dy1, 0, 0, new System.Drawing.Size(dwidth, dheight), CopyPixelOperation.SourceCopy);
             }
 
             return destination;
@@ -245,14 +248,17 @@ namespace GalriVia
             int w = rect.right - rect.left;
             int h = rect.bottom - rect.top;
             Bitmap destination = new Bitmap(w, h, PixelFormat.Format16bppArgb1555);
+            Bitmap original = destination;
             // GetSmall with factor 1 returns a new bitmap of the same size in 32-bit ARGB, which
             // replaces the 16-bit one created above.
             destination = GetSmall(destination, 1);
+            original.Dispose();
 
             Graphics graphics = Graphics.FromImage(destination);
             // GetWindowRect gave screen coordinates including the frame. The copy reads whatever
             // is shown there now, so windows lying on top appear in the result.
             graphics.CopyFromScreen(rect.left, rect.top, 0, 0, new System.Drawing.Size(w, h), CopyPixelOperation.SourceCopy);
+            graphics.Dispose();
 
             return destination;
 
@@ -273,8 +279,9 @@ namespace GalriVia
             // CopyFromScreen the result is not affected by other windows covering it.
             PrintWindow(hWnd, hmemdc, 0);
             Bitmap bmp = Bitmap.FromHbitmap(hbitmap);
-            DeleteDC(hscrdc); //删除用过的对象
+            ReleaseDC(new HandleRef(null, hWnd), new HandleRef(null, hscrdc)); //删除用过的对象
             DeleteDC(hmemdc); //删除用过的对象
+            DeleteObject(hbitmap);
             return bmp;
          }
 
@@ -289,8 +296,11 @@ namespace GalriVia
                 // The bitmap decoded from the stream is copied into a second Bitmap. GDI+ needs
                 // the source stream open for the life of a stream-based image, and this stream is
                 // closed in finally.
-                Bitmap bitmap = new Bitmap(new Bitmap(ms));
-                return bitmap;
+                using (Bitmap decoded = new Bitmap(ms))
+                {
+                    Bitmap bitmap = new Bitmap(decoded);
+                    return bitmap;
+                }
 
             }
             catch (ArgumentNullException ex)
