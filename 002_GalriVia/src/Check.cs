@@ -95,12 +95,12 @@ namespace GalriVia
 			try
 			{
 				bool flag = platformId != this.item.platformID || roomname != this.item.roomName;
+				this.item.platformID = platformId;
+				this.item.roomName = roomname;
 				if (flag)
 				{
 					this.doWork(null, null);
 				}
-				this.item.platformID = platformId;
-				this.item.roomName = roomname;
 			}
 			catch (Exception ex)
 			{
@@ -110,7 +110,12 @@ namespace GalriVia
 
 		private void doWork(object source, ElapsedEventArgs e)
 		{
-			bool flag = this.isBusy;
+			bool flag;
+			lock (this)
+			{
+				flag = this.isBusy;
+				this.isBusy = true;
+			}
 			if (!flag)
 			{
 				try
@@ -173,6 +178,7 @@ namespace GalriVia
 				}
 				catch (Exception ex)
 				{
+					this.isBusy = false;
 					Log.Write(ex, Log.LogType.Unknown);
 				}
 			}
