@@ -47,6 +47,8 @@ namespace GalriVia
         /// </summary>
         private bool isBusy = false;
 
+        private readonly object busyLock = new object();
+
         /// <summary>
         /// 调试输出文件计数
         /// </summary>
@@ -129,14 +131,15 @@ namespace GalriVia
             {
                 // A check is triggered when either value differs from the stored one, e.g. stored
                 // (3, "a") and a call with (3, "b"). The new values are stored in both cases.
-                if (platformId != item.platformID || roomname != item.roomName)
+                bool changed = platformId != item.platformID || roomname != item.roomName;
+                item.platformID = platformId;
+                item.roomName = roomname;
+                if (changed)
                 {
 
                     // 重新触发检测
                     doWork(null, null);
                 }
-                item.platformID = platformId;
-                item.roomName = roomname;
                 
             }
             catch (Exception e)
@@ -168,9 +171,13 @@ namespace GalriVia
         /// <param name="e"></param>
         private void doWork(object source, ElapsedEventArgs e)
         {
-            if (isBusy)
+            lock (busyLock)
             {
-                return;
+                if (isBusy)
+                {
+                    return;
+                }
+                isBusy = true;
             }
             try
             {
@@ -249,6 +256,7 @@ namespace GalriVia
             }
             catch (Exception E)
             {
+                isBusy = false;
                 Log.Write(E, Log.LogType.Unknown);
             }
 
