@@ -1,24 +1,25 @@
 using System.Runtime.InteropServices;
+using System.Text;
 
 namespace GalriVia
 {
     public class ChineseConvetBLL
     {
         [DllImport("kernel32", CharSet = CharSet.Unicode, SetLastError = true)]
-        private static extern int LCMapString(int Locale, int dwMapFlags, string lpSrcStr, int cchSrc, [Out] string lpDestStr, int cchDest);
+        private static extern int LCMapString(int Locale, int dwMapFlags, string lpSrcStr, int cchSrc, StringBuilder lpDestStr, int cchDest);
 
         public static string ToSimplified(string source)
         {
-            string text = new string(' ', source.Length);
-            ChineseConvetBLL.LCMapString(2048, 33554432, source, source.Length, text, source.Length);
-            return text;
+            StringBuilder text = new StringBuilder(source.Length);
+            int len = ChineseConvetBLL.LCMapString(2048, 33554432, source, source.Length, text, source.Length);
+            return len > 0 ? text.ToString() : source;
         }
 
         public static string ToTraditional(string source)
         {
-            string text = new string(' ', source.Length);
-            ChineseConvetBLL.LCMapString(2048, 67108864, source, source.Length, text, source.Length);
-            return text;
+            StringBuilder text = new StringBuilder(source.Length);
+            int len = ChineseConvetBLL.LCMapString(2048, 67108864, source, source.Length, text, source.Length);
+            return len > 0 ? text.ToString() : source;
         }
 
         private const int LOCALE_SYSTEM_DEFAULT = 2048;
