@@ -32,8 +32,8 @@ namespace GalriVia
             try
             {
                 using (MemoryStream ms = new MemoryStream())
+                using (System.Drawing.Image img = System.Drawing.Image.FromFile(gifPath))
                 {
-                    System.Drawing.Image img = System.Drawing.Image.FromFile(gifPath);
                     System.Drawing.Imaging.FrameDimension objDimension = new System.Drawing.Imaging.FrameDimension(img.FrameDimensionsList[0]);
                     // The frame index is the integer midpoint: 10 frames select index 5, and a
                     // single-frame image selects index 0.
@@ -44,7 +44,7 @@ namespace GalriVia
                     img.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
                     // Reading the JPEG bytes back gives a one-frame image, so callers get a still
                     // picture rather than the animated source.
-                    System.Drawing.Image returnValue = System.Drawing.Image.FromStream(ms);
+                    System.Drawing.Image returnValue = System.Drawing.Image.FromStream(new MemoryStream(ms.ToArray()));
                     ms.Close();
                     return returnValue;
                 }
@@ -61,9 +61,10 @@ namespace GalriVia
         ///</summary>
         public static void ConvertGif2Jpg(string gifPath, string jpgPath, bool del = true)
         {
+            System.Drawing.Image img = null;
             try
             {
-                System.Drawing.Image img = System.Drawing.Image.FromFile(gifPath);
+                img = System.Drawing.Image.FromFile(gifPath);
                 System.Drawing.Imaging.FrameDimension objDimension = new System.Drawing.Imaging.FrameDimension(img.FrameDimensionsList[0]);
                 int nFrameCount = img.GetFrameCount(objDimension);
                 // An existing JPEG ends the method early, so the GIF is neither converted nor
@@ -84,6 +85,11 @@ namespace GalriVia
             catch (Exception ex)
             {
                 Log.Write(ex, Log.LogType.Unknown);
+            }
+            finally
+            {
+                if (img != null)
+                    img.Dispose();
             }
         }
 
@@ -236,8 +242,10 @@ namespace GalriVia
             list.Add(ImageFormat.Tiff, "tif");
             //Wmf”后缀
             list.Add(ImageFormat.Wmf, "wmf");
-            if (list.ContainsKey(image.RawFormat))
-                return list[image.RawFormat];
+            ImageFormat rawFormat = image.RawFormat;
+            image.Dispose();
+            if (list.ContainsKey(rawFormat))
+                return list[rawFormat];
             else
                 return FileIO.Suffix(imageFullName);
         }
@@ -323,7 +331,8 @@ namespace GalriVia
                 // FromStream gives a Metafile for EMF or WMF data, which the as-cast turns into
                 // null, the same result as a decoding failure.
                 retValue = System.Drawing.Image.FromStream(tMemStream) as Bitmap;
-                tMemStream.Close();
+                if (retValue == null)
+                    tMemStream.Close();
             }
             catch
             {
@@ -348,6 +357,7 @@ namespace GalriVia
                     // Only the out string is used: ".jpg", ".gif", ".png" or ".bmp". Any other
                     // format, or any failure, leaves the empty string.
                     ImageFormat format = GetImageFormatDetail(img, out imageFormat);
+                    img.Dispose();
                 }
             }
             catch (Exception)
