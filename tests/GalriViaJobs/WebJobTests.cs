@@ -58,8 +58,11 @@ namespace Tests.GalriViaJobs
 
             // A second start takes the session from the cache without asking the server.
             var again = NewLogin();
+            LoginEventArgs cached = null;
+            again.OnLoginResp += (o, e) => cached = e;
             again.Login();
             Assert.Equal(1, Requests("query_login.php"));
+            Assert.Equal(resp.LoginInfo.AccessToken, cached.LoginInfo.AccessToken);
             Assert.Equal(resp.LoginInfo.UserId, again.LoginInfo.UserId);
             Assert.Equal(resp.LoginInfo.AccessToken, again.LoginInfo.AccessToken);
 

@@ -52,6 +52,7 @@ namespace GalriVia.Login
                 LoginAnonymous();
                 return;
             }
+            long start = DateTimeBLL.CurrentMillisStamp();
             var loginJson = FileIO.ReadFromFile(CachePath, false);
             // 初始化本地登录信息
             LoginInfoCache loginInfoCache = SerializeJson<LoginInfoCache>.Instance(loginJson);
@@ -65,6 +66,15 @@ namespace GalriVia.Login
             }
             // 匿名登录信息可用：进行登录信息恢复
             ResetLoginInfo(loginInfoCache);
+            MillisUsed = DateTimeBLL.CurrentMillisStamp() - start;
+            if (OnLoginResp != null)
+            {
+                OnLoginResp(this, new LoginEventArgs
+                {
+                    MillisConsuming = MillisUsed,
+                    LoginInfo = LoginInfo
+                });
+            }
         }
         /// <summary>
         /// 代理登录--异步
@@ -189,7 +199,7 @@ namespace GalriVia.Login
         private void ParseLoginResponse(String resp)
         {
             LoginResponseModel loginResponse = SerializeJson<LoginResponseModel>.Instance(resp);
-            if (loginResponse == null)
+            if (loginResponse == null || loginResponse.data == null || loginResponse.data.Count <= 0)
             {
                 return;
             }
