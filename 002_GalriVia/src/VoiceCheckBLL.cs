@@ -55,7 +55,8 @@ namespace GalriVia
 
         private void AutoCheck(object sender, ElapsedEventArgs e)
         {
-            Console.WriteLine("AutoCheck:" + DateTimeBLL.GetTimeHHMMSS() + "  UseTimes:" + UseTimes);
+            int reported = UseTimes;
+            Console.WriteLine("AutoCheck:" + DateTimeBLL.GetTimeHHMMSS() + "  UseTimes:" + reported);
             string sendParams = string.Format("{0},{1},{2},{3},{4},{5},{6},{7},{8},{9},{10},{11}",
                 PluginId,
                 PluginVersion,
@@ -64,7 +65,7 @@ namespace GalriVia
                 MachineGuid,
                 (int)ServiceType,
                 (int)ServiceProvider,
-                UseTimes,
+                reported,
                 Param1,
                 Param2,
                 Param3,
@@ -76,13 +77,14 @@ namespace GalriVia
             Console.WriteLine("result:{0}", result);
             lock (this)
             {
-                UseTimes = 0;
+                UseTimes -= reported;
             }
         }
 
         public void ManualCheck()
         {
-            Console.WriteLine("ManualCheck:" + DateTimeBLL.GetTimeHHMMSS() + "  UseTimes:" + UseTimes);
+            int reported = UseTimes;
+            Console.WriteLine("ManualCheck:" + DateTimeBLL.GetTimeHHMMSS() + "  UseTimes:" + reported);
             string sendParams = string.Format("{0},{1},{2},{3},{4},{5},{6},{7},{8},{9},{10},{11}",
                 PluginId,
                 PluginVersion,
@@ -91,7 +93,7 @@ namespace GalriVia
                 MachineGuid,
                 (int)ServiceType,
                 (int)ServiceProvider,
-                UseTimes,
+                reported,
                 Param1,
                 Param2,
                 Param3,
@@ -103,7 +105,7 @@ namespace GalriVia
             Console.WriteLine("result:{0}", result);
             lock (this)
             {
-                UseTimes = 0;
+                UseTimes -= reported;
                 checkTimer.Stop();
                 checkTimer.Start();
             }
