@@ -8,12 +8,14 @@ namespace GalriVia
         {
             try
             {
-                ServiceController sc = new ServiceController();
-                sc.MachineName = "localhost";
-                sc.ServiceName = serviceName;
-                if (sc.Status != ServiceControllerStatus.Running)
+                using (ServiceController sc = new ServiceController())
                 {
-                    sc.Start();
+                    sc.MachineName = "localhost";
+                    sc.ServiceName = serviceName;
+                    if (sc.Status != ServiceControllerStatus.Running)
+                    {
+                        sc.Start();
+                    }
                 }
             }
             catch
