@@ -639,6 +639,10 @@ namespace DanmuMusic
                 {
                     Common.showError(ex);
                 }
+                else
+                {
+                    Common.showError(Common.TEXT("导入文件失败, 请检查格式"));
+                }
             }
         }
 
