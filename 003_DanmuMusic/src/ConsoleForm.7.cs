@@ -336,9 +336,20 @@ namespace DanmuMusic
                     // The new-version flag is set even when no dialog is shown. A silent check
                     // from the background worker can still reveal the update label.
                     this.hasNew = true;
-                    // updateNew runs inside a BackgroundWorker DoWork, so this label and the
-                    // message boxes are reached from a worker thread, not the UI thread.
-                    this.updateFlagToolStripLabel.Visible = true;
+                    // updateNew runs inside a BackgroundWorker DoWork, so the message boxes are
+                    // reached from a worker thread and this label is set on the UI thread once the
+                    // form has its window; the silent check can answer before that.
+                    if (this.IsHandleCreated)
+                    {
+                        this.BeginInvoke((MethodInvoker)delegate
+                        {
+                            this.updateFlagToolStripLabel.Visible = true;
+                        });
+                    }
+                    else
+                    {
+                        this.updateFlagToolStripLabel.Visible = true;
+                    }
                 }
                 else
                 {
