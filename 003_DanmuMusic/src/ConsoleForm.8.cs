@@ -626,10 +626,11 @@ namespace DanmuMusic
                 musicSystem.playlist.pushIdlelist(item1);
                 refershIdlelistListView();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // Any exception, including an unsupported type thrown by TagLib.File.Create, ends
-                // as false with no message.
+                // Any exception, including an unsupported type thrown by TagLib.File.Create, shows
+                // a message and ends as false.
+                MessageBox.Show(Common.TEXT("导入失败: ") + fullname + System.Environment.NewLine + ex.Message);
                 return false;
             }
             return true;
