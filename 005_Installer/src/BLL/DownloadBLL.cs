@@ -88,6 +88,10 @@ namespace Installer.BLL
 
         private static void RunSoil(string unzipDir, string exeName, Action<string> callBack = null)
         {   
+            if (string.IsNullOrEmpty(unzipDir))
+            {
+                return;
+            }
             string exeFullName = Path.Combine(unzipDir, exeName);
             FileInfo exeFile = new FileInfo(exeFullName);
             if (exeFile.Exists)
@@ -111,7 +115,8 @@ namespace Installer.BLL
                     string destFolder = string.Empty;
                     if (kv.Key == OBSType.xOBSS86 || kv.Key == OBSType.xOBSS64)
                     {
-                        destFolder = kv.Value.Replace(Encrypt.TEXT("bin"), Encrypt.TEXT("obs-plugins"));
+                        DirectoryInfo binDir = new DirectoryInfo(kv.Value);
+                        destFolder = Path.Combine(binDir.Parent.Parent.FullName, Encrypt.TEXT("obs-plugins"), binDir.Name);
                     }
                     else
                     {
