@@ -37,6 +37,11 @@ namespace Tests.Installer
             Assert.Equal("dll", File.ReadAllText(Path.Combine(dest, "DanmuMusic.dll")));
             Assert.Equal("[zh-CN]", File.ReadAllText(Path.Combine(dest, "locale", "zh-CN.ini")));
             Assert.Equal(2, messages.Count);
+
+            // A source folder given with a closing separator lands in the same place.
+            string again = Path.Combine(root, "obs", "plugins", "Again");
+            InstallBLL.Install(src + Path.DirectorySeparatorChar, again);
+            Assert.Equal("dll", File.ReadAllText(Path.Combine(again, "DanmuMusic.dll")));
         }
 
         [Fact]

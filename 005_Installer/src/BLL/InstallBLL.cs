@@ -23,7 +23,7 @@ namespace Installer.BLL
             {
                 foreach (FileInfo file in files)
                 {
-                    string destFileName = file.FullName.Replace(sourcePath, destPath);
+                    string destFileName = Path.Combine(destPath, file.FullName.Substring(Path.GetFullPath(sourcePath).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar).Length).TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar));
                     CopyFile(file.FullName, destFileName, callBack);
                 }
             }
@@ -72,8 +72,19 @@ namespace Installer.BLL
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                string oldFile = destFile + Encrypt.TEXT(".old");
+                if (FileIO.ExistFile(oldFile))
+                {
+                    FileIO.DeleteFile(destFile);
+                    FileIO.RenameFile(oldFile, destFile);
+                }
+                if (callBack != null)
+                {
+                    string progress = string.Format("复制文件失败 {0} to {1}: {2}", sourceFile, destFile, ex.Message);
+                    callBack.Invoke(progress);
+                }
             }
         }
     }
