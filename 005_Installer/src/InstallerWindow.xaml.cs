@@ -131,7 +131,16 @@ namespace Installer
                 return;
             }
 
-            string pluginVersion = httpRespModel.Content.Plugin.Find(x => x.Type == 1).Version;
+            if (httpRespModel.Content == null || httpRespModel.Content.Plugin == null)
+            {
+                return;
+            }
+            PluginModel mainPlugin = httpRespModel.Content.Plugin.Find(x => x.Type == 1);
+            if (mainPlugin == null)
+            {
+                return;
+            }
+            string pluginVersion = mainPlugin.Version;
             string versionParams = string.Format("?v={0}", pluginVersion);
             string originParams = string.Format("&o={0}", (int)AppConfig.Origin_Type);
             int systemType = 0;
@@ -1277,8 +1286,8 @@ namespace Installer
         private void InstallSoil()
         {
             ChangeBusinessValue(InstallSoil, 10);
-            int downloadCount = soilItems.Select(x => x.IsChecked && !string.IsNullOrEmpty(x.Download)).Count();
-            int downloadWeight = 60 / downloadCount - 5;
+            int downloadCount = soilItems.Count(x => x.IsChecked && !string.IsNullOrEmpty(x.Download));
+            int downloadWeight = downloadCount == 0 ? 0 : 60 / downloadCount - 5;
             foreach (SoilModel sModel in soilItems)
             {
                 if (sModel.IsChecked && !string.IsNullOrEmpty(sModel.Download))
@@ -1338,7 +1347,8 @@ namespace Installer
                     string path = string.Empty;
                     if (obs.Key == OBSType.xOBSS86 || obs.Key == OBSType.xOBSS64)
                     {
-                        path = obs.Value.Replace(Encrypt.TEXT("bin"), Encrypt.TEXT("obs-plugins"));
+                        DirectoryInfo binDir = new DirectoryInfo(obs.Value);
+                        path = Path.Combine(binDir.Parent.Parent.FullName, Encrypt.TEXT("obs-plugins"), binDir.Name);
                     }
                     else
                     {
@@ -1390,6 +1400,7 @@ namespace Installer
         private List<TaskArgsModel> _installTasks = new List<TaskArgsModel>();
         private Dictionary<string, int> _taskWeight = new Dictionary<string, int>();
         private Dictionary<string, int> _tempTeskWeight = new Dictionary<string, int>();
+        private volatile bool _installWorkDone;
 
         private void StartBusinessTask()
         {
@@ -1578,7 +1589,11 @@ namespace Installer
                            UpdateInstallProgress(newProgress);
                            Thread.Sleep(150);
                        }
-                   } while (_tempTeskWeight[task.Guid] < _taskWeight[task.Guid]);
+                       if (_tempTeskWeight[task.Guid] < _taskWeight[task.Guid])
+                       {
+                           Thread.Sleep(150);
+                       }
+                   } while (!_installWorkDone && _tempTeskWeight[task.Guid] < _taskWeight[task.Guid]);
 
                    if (_tempTeskWeight[task.Guid] == _taskWeight[task.Guid])
                    {
@@ -1638,6 +1653,10 @@ namespace Installer
                 catch (Exception ex)
                 {
                     GalriVia.ConsoleBLL.LogError(ex);
+                }
+                finally
+                {
+                    _installWorkDone = true;
                 }
             };
             worker2.RunWorkerAsync();
