@@ -30,9 +30,8 @@ namespace CalabashDialogV2
         /// <param name="code"></param>
         /// <param name="msg"></param>
         /// <param name="ex"></param>
-        public DialogError(int code, string msg, Exception ex = null)
+        public DialogError(int code, string msg, Exception ex = null) : this()
         {
-            InitializeComponent();
             this.TitleTextBlock.Text = string.Format("错误 {0}", 0 < code ? Convert.ToString(code) : "");
             this.ContentTextBlock.Text = string.Format("{0}{1}如需帮助, 请加群:{2}{3}{4}"
                 , msg
