@@ -142,13 +142,13 @@ namespace CalabashDialogV2
             bw.DoWork += new DoWorkEventHandler((e1, v1) =>
             {
                 string[] pairs = new string[] {
-                    string.Format("a={0}", _pluginName),
-                    string.Format("b={0}", _mail),
-                    string.Format("c={0}", _nickname),
-                    string.Format("d={0}", _content),
-                    string.Format("v={0}", _pluginVersion),
-                    string.Format("p={0}", _platformId), 
-                    string.Format("r={0}", _roomName) 
+                    string.Format("a={0}", EscapeValue(_pluginName)),
+                    string.Format("b={0}", EscapeValue(_mail)),
+                    string.Format("c={0}", EscapeValue(_nickname)),
+                    string.Format("d={0}", EscapeValue(_content)),
+                    string.Format("v={0}", EscapeValue(_pluginVersion)),
+                    string.Format("p={0}", EscapeValue(_platformId)), 
+                    string.Format("r={0}", EscapeValue(_roomName)) 
                 };
                 data = Network.HttpGetConnectToServer(string.Format("{0}?{1}", _url, string.Join("&", pairs)), 15000);
                 RefreshOkButtonRestore();
@@ -161,6 +161,10 @@ namespace CalabashDialogV2
                     _fbr.Invoke(this, data);
             });
             bw.RunWorkerAsync();
+        }
+        private static string EscapeValue(string value)
+        {
+            return string.IsNullOrEmpty(value) ? "" : Uri.EscapeDataString(value);
         }
         private bool IsDataAccess()
         {
