@@ -258,7 +258,9 @@ namespace CalabashDialogV2
         /// <param name="e"></param>
         private void OpacitySlider_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            _pickColor.A = (byte)(255 * OpacitySlider.Value / 100);
+            double percent = _pickColor.A * 100 / 255.0;
+            if (OpacitySlider.Value != (int)percent && OpacitySlider.Value != Math.Round(percent))
+                _pickColor.A = (byte)(255 * OpacitySlider.Value / 100);
             ColorCodeTextBox.Text = IsOpacity ? _pickColor.ToString() : string.Format("#{0:X2}{1:X2}{2:X2}", _pickColor.R, _pickColor.G, _pickColor.B);
             DisplayGrid.Background = new SolidColorBrush(_pickColor);
         }
@@ -364,6 +366,8 @@ namespace CalabashDialogV2
         private void ColorTextBox_LostFocus(object sender, RoutedEventArgs e)
         {
             var text = sender as TextBox;
+            if (string.IsNullOrEmpty(text.Text))
+                text.Text = "0";
             var value = Int32.Parse(text.Text);
             if (value > 255)
                 text.Text = "255";
