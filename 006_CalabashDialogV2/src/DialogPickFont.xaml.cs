@@ -266,7 +266,10 @@ namespace CalabashDialogV2
             if (sender == UnderlineCheckBox)
             {
                 if (UnderlineCheckBox.IsChecked == true)
+                {
+                    RemoveEffectTextDecoration("Underline");
                     FontEffectTextBlock.TextDecorations.Add(TextDecorations.Underline);
+                }
                 else
                     RemoveEffectTextDecoration("Underline");
                 if (_font == null) InitFont();
@@ -275,7 +278,10 @@ namespace CalabashDialogV2
             else if (sender == StrikethroughCheckBox)
             {
                 if (StrikethroughCheckBox.IsChecked == true)
+                {
+                    RemoveEffectTextDecoration("Strikethrough");
                     FontEffectTextBlock.TextDecorations.Add(TextDecorations.Strikethrough);
+                }
                 else
                     RemoveEffectTextDecoration("Strikethrough");
                 if (_font == null) InitFont();
