@@ -63,7 +63,7 @@ namespace CalabashDialogV2
             this.SourceInitialized += delegate(object o, EventArgs e) { DialogViewBLL.DeleteAltMenuWindow_SourceInitialized(this); };
             
             InitSyncBusinessTasks();
-            QuerySplashDisplayAsync();
+            this.Loaded += delegate(object o, RoutedEventArgs e) { QuerySplashDisplayAsync(); };
         }
 
         /// <summary>
@@ -211,16 +211,17 @@ namespace CalabashDialogV2
             BackgroundWorker asyncWorker = new BackgroundWorker();
             asyncWorker.DoWork += new DoWorkEventHandler(delegate(object sender, DoWorkEventArgs e)
             {
-                try
+                foreach (SyncBusinessTask v in _keys)
                 {
-                    foreach (SyncBusinessTask v in _keys)
+                    try
                     {
                         v();
                     }
-                }
-                catch (Exception ex)
-                {
-                    ConsoleBLL.LogError(ex);
+                    catch (Exception ex)
+                    {
+                        ConsoleBLL.LogError(ex);
+                        ChangeBusinessValue(v);
+                    }
                 }
             });
             asyncWorker.RunWorkerAsync();
