@@ -404,37 +404,39 @@ namespace CalabashDialogV2
             try
             {
                 HttpWebRequest Myrq = (HttpWebRequest)HttpWebRequest.Create(URL);
-                HttpWebResponse myrp = (HttpWebResponse)Myrq.GetResponse();
-                long totalBytes = myrp.ContentLength;
-                Stream st = myrp.GetResponseStream();
-                Stream so = new FileStream(filename, FileMode.Create);
-                long totalDownloadedByte = 0;
-                byte[] by = new byte[1024];
-                int osize = st.Read(by, 0, (int)by.Length);
-                while (osize > 0)
+                using (HttpWebResponse myrp = (HttpWebResponse)Myrq.GetResponse())
+                using (Stream st = myrp.GetResponseStream())
+                using (Stream so = new FileStream(filename, FileMode.Create))
                 {
-                    totalDownloadedByte = osize + totalDownloadedByte;
-                    System.Windows.Forms.Application.DoEvents();
-                    so.Write(by, 0, osize);
-                    osize = st.Read(by, 0, (int)by.Length);
-
-                    percent = (int)(((float)totalDownloadedByte / (float)totalBytes) * 100);
-
-                    //执行进度更新
-                    this.Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(delegate
+                    long totalBytes = myrp.ContentLength;
+                    long totalDownloadedByte = 0;
+                    byte[] by = new byte[1024];
+                    int osize = st.Read(by, 0, (int)by.Length);
+                    while (osize > 0)
                     {
-                        textBlock.Text = string.Format(Encrypt.TEXT("正在下载最新版本-{0}%"), percent);
-                    }));
+                        totalDownloadedByte = osize + totalDownloadedByte;
+                        System.Windows.Forms.Application.DoEvents();
+                        so.Write(by, 0, osize);
+                        osize = st.Read(by, 0, (int)by.Length);
 
-                    //执行进度条更新
-                    this.Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(delegate
-                    {
-                        ProgressbarGrid.Width = ((double)percent * (double)ProgressBackgroundGrid.ActualWidth) / 100;
-                    }));
+                        percent = totalBytes > 0 ? (int)(((float)totalDownloadedByte / (float)totalBytes) * 100) : 0;
+
+                        //执行进度更新
+                        this.Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(delegate
+                        {
+                            textBlock.Text = string.Format(Encrypt.TEXT("正在下载最新版本-{0}%"), percent);
+                        }));
+
+                        //执行进度条更新
+                        this.Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(delegate
+                        {
+                            ProgressbarGrid.Width = ((double)percent * (double)ProgressBackgroundGrid.ActualWidth) / 100;
+                        }));
+                    }
+                    so.Close();
+                    st.Close();
+                    return true;
                 }
-                so.Close();
-                st.Close();
-                return true;
             }
             catch (Exception ex)
             {
