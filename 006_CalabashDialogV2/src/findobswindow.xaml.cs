@@ -208,6 +208,8 @@ namespace CalabashDialogV2
                 this.CancelButtonWrapPanel.Visibility = Visibility.Collapsed;
                 this.OBSLocationGrid.IsEnabled = true;
                 this.FullLocationLoopButton.IsEnabled = true;
+                FindOBSWindow.isStop = true;
+                this.RefreshLeftImage();
                 if (!this.hasOBSC86 && !this.hasOBSC64 && !this.hasOBSS86 && !this.hasOBSS64 && !this.hasOther86)
                 {
                     this.TitleTextBlock.Text = Encrypt.TEXT("未发现OBS安装位置");
@@ -339,7 +341,11 @@ namespace CalabashDialogV2
 
         protected override void OnClosing(CancelEventArgs e)
         {
-            this.SaveOBSLocation();
+            base.OnClosing(e);
+            if (this._sceneSettings != null)
+            {
+                this.SaveOBSLocation();
+            }
             if (this.OnWindowClosed != null)
             {
                 this.OnWindowClosed(this._sceneSettings);
@@ -415,6 +421,11 @@ namespace CalabashDialogV2
             this.defaultxOBSS86 = this.OBSSLocation86TextBox.Text;
             this.defaultxOBSS64 = this.OBSSLocation64TextBox.Text;
             this.defaultxOther86 = this.OtherLocation86TextBox.Text;
+            this._sceneSettings.OBSClassical.x86 = "";
+            this._sceneSettings.OBSClassical.x64 = "";
+            this._sceneSettings.OBSStudio.x86 = "";
+            this._sceneSettings.OBSStudio.x64 = "";
+            this._sceneSettings.OtherClassical.x86 = "";
             this.OBSLocation86TextBox.Text = "";
             this.OBSLocation64TextBox.Text = "";
             this.OBSSLocation86TextBox.Text = "";
