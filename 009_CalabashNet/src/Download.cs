@@ -110,24 +110,35 @@ namespace Calabash.Net
             //写入文件
             Stream httpStream = httpWebResponse.GetResponseStream();
             Stream fileStream = new FileStream(downloadFullName, FileMode.Create);
-            long totalDownloadedByte = 0;
-            byte[] buffer = new byte[1024];
-            int size = httpStream.Read(buffer, 0, buffer.Length);
-            while (0 < size)
+            try
             {
-                totalDownloadedByte = size + totalDownloadedByte;
-                Application.DoEvents(); //确保下载过程中托盘图标实时刷新
-                fileStream.Write(buffer, 0, size);
-                size = httpStream.Read(buffer, 0, buffer.Length);
-                downloadProgress = totalDownloadedByte / (double)responseLength * 100;
-                OnProgressChanged?.Invoke(this, downloadProgress);
-                if (100 <= downloadProgress)
+                long totalDownloadedByte = 0;
+                byte[] buffer = new byte[1024];
+                int size = httpStream.Read(buffer, 0, buffer.Length);
+                while (0 < size)
                 {
-                    CloseFileStream(httpStream, fileStream);
-                    HandleDownloadCompleted(downloadFullName);
+                    totalDownloadedByte = size + totalDownloadedByte;
+                    Application.DoEvents(); //确保下载过程中托盘图标实时刷新
+                    fileStream.Write(buffer, 0, size);
+                    size = httpStream.Read(buffer, 0, buffer.Length);
+                    downloadProgress = totalDownloadedByte / (double)responseLength * 100;
+                    OnProgressChanged?.Invoke(this, downloadProgress);
+                    if (100 <= downloadProgress)
+                    {
+                        CloseFileStream(httpStream, fileStream);
+                        HandleDownloadCompleted(downloadFullName);
+                    }
                 }
             }
-            CloseFileStream(httpStream, fileStream);
+            finally
+            {
+                CloseFileStream(httpStream, fileStream);
+            }
+            if (responseLength <= 0)
+            {
+                OnProgressChanged?.Invoke(this, 100);
+                HandleDownloadCompleted(downloadFullName);
+            }
         }
 
         /// <summary>

@@ -16,7 +16,8 @@ namespace Tests.SmallLibs
             var dir = Path.Combine(Path.GetTempPath(), "dl_" + Guid.NewGuid().ToString("N"));
             using (var server = new LoopbackHttp(ctx =>
             {
-                ctx.Response.ContentLength64 = body.Length;
+                if (ctx.Request.Url.AbsolutePath.EndsWith("chunked.zip")) ctx.Response.SendChunked = true;
+                else ctx.Response.ContentLength64 = body.Length;
                 ctx.Response.OutputStream.Write(body, 0, body.Length);
             }))
             {
@@ -37,6 +38,12 @@ namespace Tests.SmallLibs
                     Assert.True(progress[0] > 0 && progress[0] < 100);
                     for (int i = 1; i < progress.Count; i++) Assert.True(progress[i] > progress[i - 1]);
                     Assert.Equal(100.0, progress[progress.Count - 1]);
+
+                    // A reply without a length completes once the stream ends.
+                    completed = null;
+                    new Download(server.BaseUrl + "files/chunked.zip", dir, "chunked.zip") { OnDownloadCompleted = (d, path) => completed = path }.Start();
+                    Assert.Equal(body, File.ReadAllBytes(Path.Combine(dir, "chunked.zip")));
+                    Assert.Equal(Path.Combine(dir, "chunked.zip"), completed);
                 }
                 finally
                 {
