@@ -75,7 +75,7 @@ namespace Calabash.Net
         public string Request(string url, IDictionary<string, string> content, string cookie = "")
         {
             RequestPost request = new RequestPost();
-            return request.Request(url, content, cookie);
+            return request.Request(url, content, cookie, TimeoutMillis);
         }
     }
 
@@ -170,11 +170,12 @@ namespace Calabash.Net
         /// <param name="url"></param>
         /// <param name="content"></param>
         /// <returns></returns>
-        public string Request(string url, IDictionary<string, string> content, string cookie = "")
+        public string Request(string url, IDictionary<string, string> content, string cookie = "", int timeout = 15 * 1000)
         {
             HttpWebRequest request = WebRequest.Create(url) as HttpWebRequest;
             request.Method = "POST";
             request.ContentType = "application/x-www-form-urlencoded";
+            request.Timeout = timeout;
             if (!string.IsNullOrEmpty(cookie))
             {
                 request.Headers.Add("cookie", $"{cookie}");
@@ -211,7 +212,7 @@ namespace Calabash.Net
                 foreach (var entry in data)
                 {
                     postData.Append(0 < postData.Length ? "&" : "");
-                    postData.Append(string.Format("{0}={1}", entry.Key, entry.Value));
+                    postData.Append(string.Format("{0}={1}", WebUtility.UrlEncode(entry.Key), WebUtility.UrlEncode(entry.Value)));
                 }
             }
             return Encoding.UTF8.GetBytes(postData.ToString());

@@ -21,7 +21,7 @@ namespace Tests.SmallLibs
                 var http = new HttpRequest { TimeoutMillis = 10000 };
 
                 Assert.Equal("GET /song?id=3 token=abc application/json ", http.Request(server.BaseUrl + "song?id=3", "abc"));
-                Assert.Equal("POST /order sid=9 application/x-www-form-urlencoded name=晴天&count=2",
+                Assert.Equal("POST /order sid=9 application/x-www-form-urlencoded name=%E6%99%B4%E5%A4%A9&count=2",
                     http.Request(server.BaseUrl + "order", new Dictionary<string, string> { { "name", "晴天" }, { "count", "2" } }, "sid=9"));
             }
         }
