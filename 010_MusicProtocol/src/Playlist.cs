@@ -150,7 +150,7 @@ namespace MusicProtocol
                         {
                             return true;
                         }
-                        if (artist.Trim() == item.artist.Trim())
+                        if (artist != null && artist.Trim() == item.artist.Trim())
                         {
                             return true;
                         }

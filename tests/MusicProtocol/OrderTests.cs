@@ -43,6 +43,8 @@ namespace Tests.MusicProtocol
             Assert.Equal(OrderResult.Success, Order(ms, "点歌 晴天", "主播", 60));
             Assert.Equal(OrderResult.Success, ms.addBlackSong("告白气球,,主播,主播添加"));
             Assert.Equal(OrderResult.黑名单歌曲, Order(ms, "点歌 告白气球,周杰伦", "小红"));
+            Assert.Equal(OrderResult.Success, ms.addBlackSong("稻香,周杰伦,主播,主播添加"));
+            Assert.Equal(OrderResult.Success, ms.playlist.pushBlacklist(new BlackItem("稻香", null, "主播", "主播添加")));
             Assert.Equal(OrderResult.错误点歌命令, Order(ms, "点歌", "小红"));
             Assert.Equal(OrderResult.错误点歌命令, Order(ms, "听歌 晴天", "小红"));
             Assert.Equal(4, ms.playlist.playlist.Count);
