@@ -112,7 +112,7 @@ namespace Platforms
         }
         public virtual void disconnect()
         {
-            connectFinish();
+            state = State.未开始;
         }
         public virtual bool stop()
         {
