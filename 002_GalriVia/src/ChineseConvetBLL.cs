@@ -11,14 +11,14 @@ namespace GalriVia
         public static string ToSimplified(string source)
         {
             StringBuilder text = new StringBuilder(source.Length);
-            int len = ChineseConvetBLL.LCMapString(2048, 33554432, source, source.Length, text, source.Length);
+            int len = ChineseConvetBLL.LCMapString(LOCALE_SYSTEM_DEFAULT, LCMAP_SIMPLIFIED_CHINESE, source, source.Length, text, source.Length);
             return len > 0 ? text.ToString() : source;
         }
 
         public static string ToTraditional(string source)
         {
             StringBuilder text = new StringBuilder(source.Length);
-            int len = ChineseConvetBLL.LCMapString(2048, 67108864, source, source.Length, text, source.Length);
+            int len = ChineseConvetBLL.LCMapString(LOCALE_SYSTEM_DEFAULT, LCMAP_TRADITIONAL_CHINESE, source, source.Length, text, source.Length);
             return len > 0 ? text.ToString() : source;
         }
 
