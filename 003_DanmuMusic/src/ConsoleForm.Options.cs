@@ -305,24 +305,22 @@ namespace DanmuMusic
 
         private void hotkeyBlacklistTextBox_KeyDown(object sender, KeyEventArgs e)
         {
-            StringBuilder keysb = new StringBuilder();
-            keysb.Length = 0;
-            keysb.Append("");
+            StringBuilder hotkeyName = new StringBuilder();
             //1         
             if (e.Modifiers != Keys.None)
             {
                 if (e.Control)
                 {
-                    keysb.Append("Ctrl + ");
+                    hotkeyName.Append("Ctrl + ");
 
                 }
                 if (e.Shift)
                 {
-                    keysb.Append("Shift + ");
+                    hotkeyName.Append("Shift + ");
                 }
                 if (e.Alt)
                 {
-                    keysb.Append("Alt + ");
+                    hotkeyName.Append("Alt + ");
                 }
             }
             //2
@@ -335,19 +333,19 @@ namespace DanmuMusic
                 //如果输入F1-F12
                 //获取 键值，实际对应 Keys 枚举值
                 //输出模拟为枚举值
-                keysb.Append(e.KeyCode);
+                hotkeyName.Append(e.KeyCode);
             }
             else if (e.KeyValue >= 48 && e.KeyValue <= 57)
             {
                 //如果输入0-9之间的
                 //输出模拟为数字文本
-                keysb.Append(e.KeyCode.ToString().Substring(1));
+                hotkeyName.Append(e.KeyCode.ToString().Substring(1));
             }
             // The box is rebuilt from scratch on every key press, so it only ever holds the latest
             // combination and never typed characters.
             this.ActiveControl.Text = "";
-            this.ActiveControl.Text = keysb.ToString();
-            ((TextBox)this.ActiveControl).SelectionStart = keysb.ToString().Length;
+            this.ActiveControl.Text = hotkeyName.ToString();
+            ((TextBox)this.ActiveControl).SelectionStart = hotkeyName.ToString().Length;
 
         }
 

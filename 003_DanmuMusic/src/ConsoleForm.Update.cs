@@ -552,8 +552,6 @@ namespace DanmuMusic
             // in that order. Ctrl+Shift+F5 gives "Ctrl + Shift + F5".
             StringBuilder hotkeyName = new StringBuilder();
             //设置键名
-            hotkeyName.Length = 0;
-            hotkeyName.Append("");
             if (e.Modifiers != Keys.None)
             {
                 if (e.Control)

@@ -462,7 +462,7 @@ namespace DanmuMusic
             if (para.Length > 5 && para[5] != null && !String.IsNullOrEmpty(para[5].ToString()))
             {
                 // If TryParse fails, obsVersion becomes 0 rather than keeping its default of 1.
-                // Because 0 is not 2, that case still takes the "Music" / unionId 3 branch below.
+                // Because 0 is not 2, that case still takes the "Music" / pluginId 3 branch below.
                 int.TryParse(para[5].ToString(), out obsVersion);
             }
             // Created after the debug flag is known, because the flag is passed in. WndProc also
@@ -484,12 +484,12 @@ namespace DanmuMusic
                 this.grammarSplitTipLabel.Text = Danmu.Common.TEXT("注: 不勾选则分隔符将自动被设置为\",\"、\"，\"");
             }
 
-            // Example: OBS version 2 gives unionId 1003 and product "MusicStudio". Versions 1, 0
-            // or any other value give unionId 3 and product "Music".
-            int unionId = 3;
+            // Example: OBS version 2 gives pluginId 1003 and product "MusicStudio". Versions 1, 0
+            // or any other value give pluginId 3 and product "Music".
+            int pluginId = 3;
             if (obsVersion == 2)
             {
-                unionId = 1003;
+                pluginId = 1003;
             }
 
             string product = GalriVia.Encrypt.TEXT("Music");
@@ -500,7 +500,7 @@ namespace DanmuMusic
             // Called last, so it reports the platform chosen by InitPlatformRoom or the debug
             // override, plus the trimmed room id already in sysRoomIdTextBox. An empty room id is
             // passed through unchanged.
-            GalriVia.Agent.AgentBLL.StartAgent(ConsoleForm.platformIndex, unionId, product, this.sysRoomIdTextBox.Text.Trim(), ConsoleForm.musicSystem.VersionName);
+            GalriVia.Agent.AgentBLL.StartAgent(ConsoleForm.platformIndex, pluginId, product, this.sysRoomIdTextBox.Text.Trim(), ConsoleForm.musicSystem.VersionName);
         }
 
         /// <summary>
@@ -570,15 +570,15 @@ namespace DanmuMusic
         private void InitClientProxy()
         {
             clientProxy = ClientProxy.Instance();
-            clientProxy.OnMessage += new EventHandler<DanmuMessageEventArgs>(MainWindow_OnMessage);
-            clientProxy.OnReport += new EventHandler<StringMessageEventArgs>(MainWindow_OnReport);
-            clientProxy.OnError += new EventHandler<StringMessageEventArgs>(MainWindow_OnError);
+            clientProxy.OnMessage += new EventHandler<DanmuMessageEventArgs>(ClientProxy_OnMessage);
+            clientProxy.OnReport += new EventHandler<StringMessageEventArgs>(ClientProxy_OnReport);
+            clientProxy.OnError += new EventHandler<StringMessageEventArgs>(ClientProxy_OnError);
         }
         /// <summary>
         /// Errors and reports go to the same output, SetTextC. A null event args object is ignored,
         /// and so is a message that is null, empty or only whitespace.
         /// </summary>
-        private void MainWindow_OnError(object sender, StringMessageEventArgs e)
+        private void ClientProxy_OnError(object sender, StringMessageEventArgs e)
         {
             if (null == e)
             {
@@ -595,7 +595,7 @@ namespace DanmuMusic
         /// Same handling as errors. Blank reports are dropped so they do not add empty lines to the
         /// log.
         /// </summary>
-        private void MainWindow_OnReport(object sender, StringMessageEventArgs e)
+        private void ClientProxy_OnReport(object sender, StringMessageEventArgs e)
         {
             if (null == e)
             {

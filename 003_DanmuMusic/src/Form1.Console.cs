@@ -36,7 +36,7 @@ namespace DanmuMusic
         /// checks. Any exception ends the rest of the batch and is shown or logged according to
         /// isDebug.
         /// </summary>
-        private void MainWindow_OnMessage(object sender, DanmuMessageEventArgs e)
+        private void ClientProxy_OnMessage(object sender, DanmuMessageEventArgs e)
         {
             try
             {
@@ -114,7 +114,7 @@ namespace DanmuMusic
                                 }
 
                                 bool ok = false;
-                                bool willIdlelist = onlyIdlelistCheckBox.Checked;
+                                bool onlyIdlelist = onlyIdlelistCheckBox.Checked;
 
                                 if (orderMaxCheckBox.Checked)
                                 {
@@ -183,7 +183,7 @@ namespace DanmuMusic
                                 if (ok)
                                 {
                                     //点歌
-                                    OrderResult r = musicSystem.addSong(getSplitKeys(), grammarSplitCheckBox.Checked, setting.orderSongKey, danmuItem.content, danmuItem.userName, 1, coldSameUserCheckBox.Checked, (Int32)Int32.Parse(coldSameUserSecondTextBox.Text), isDebug, willIdlelist);
+                                    OrderResult r = musicSystem.addSong(getSplitKeys(), grammarSplitCheckBox.Checked, setting.orderSongKey, danmuItem.content, danmuItem.userName, 1, coldSameUserCheckBox.Checked, Int32.Parse(coldSameUserSecondTextBox.Text), isDebug, onlyIdlelist);
                                     if (r == OrderResult.Success)
                                     {
                                         //排队列表变化
@@ -202,36 +202,36 @@ namespace DanmuMusic
                                         // check above. The anybody option and the manager-or-owner
                                         // option skip payment. Otherwise the free balance is tried
                                         // first and the paid balance only if the free draw fails.
-                                        bool tmpok = false;
+                                        bool orderPaid = false;
                                         //房主&受信任不扣费 点歌处理
                                         if (orderlimitAnybodyCheckBox.Checked)
                                         {
-                                            tmpok = true;
+                                            orderPaid = true;
                                         }
-                                        if (!tmpok && orderlimitRMFreeCheckBox.Checked)
+                                        if (!orderPaid && orderlimitRMFreeCheckBox.Checked)
                                         {
                                             if (danmuItem.role == RoleType.房管 || danmuItem.role == RoleType.主播)
                                             {
-                                                tmpok = true;
+                                                orderPaid = true;
                                             }
                                         }
-                                        if (!tmpok && orderlimitFreeGiftCheckBox.Checked)
+                                        if (!orderPaid && orderlimitFreeGiftCheckBox.Checked)
                                         {
                                             double freeCoin = Double.Parse(orderlimitFreeGiftPriceTextBox.Text.Trim());
                                             DrawResult drawResult = musicSystem.giftStat.draw(danmuItem.userName, freeCoin, true);
                                             if (drawResult == DrawResult.Success)
                                             {
-                                                tmpok = true;
+                                                orderPaid = true;
                                             }
                                             saveGiftStat();//礼物状态
                                         }
-                                        if (!tmpok && orderlimitPayGiftCheckBox.Checked)
+                                        if (!orderPaid && orderlimitPayGiftCheckBox.Checked)
                                         {
                                             double payCoin = Double.Parse(orderlimitPayGiftPriceTextBox.Text.Trim());
                                             DrawResult drawResult = musicSystem.giftStat.draw(danmuItem.userName, payCoin, false);
                                             if (drawResult == DrawResult.Success)
                                             {
-                                                tmpok = true;
+                                                orderPaid = true;
                                             }
                                             saveGiftStat();//礼物状态
                                         }
@@ -414,18 +414,18 @@ namespace DanmuMusic
                                             SetText(danmuItem.userName + Danmu.Common.TEXT("优先成功: ") + danmuItem.content + Danmu.Common.TEXT(", 将下一首播放"));
                                             if (!(priormodeRMCheckBox.Checked && (danmuItem.role == RoleType.房管 || danmuItem.role == RoleType.主播)))
                                             {
-                                                bool b_s = false;
+                                                bool priorPaid = false;
                                                 if (priormodeFreeGiftCheckBox.Checked)
                                                 {
                                                     double freeCoin = Double.Parse(priormodeFreeGiftPriceTextBox.Text.Trim());
                                                     DrawResult drawResult = musicSystem.giftStat.draw(danmuItem.userName, freeCoin, true);
                                                     if (drawResult == DrawResult.Success)
                                                     {
-                                                        b_s = true;
+                                                        priorPaid = true;
                                                     }
                                                     saveGiftStat();//礼物状态
                                                 }
-                                                if (!b_s)
+                                                if (!priorPaid)
                                                 {
                                                     if (priormodePayGiftCheckBox.Checked)
                                                     {
@@ -433,7 +433,7 @@ namespace DanmuMusic
                                                         DrawResult drawResult = musicSystem.giftStat.draw(danmuItem.userName, payCoin, false);
                                                         if (drawResult == DrawResult.Success)
                                                         {
-                                                            b_s = true;
+                                                            priorPaid = true;
                                                         }
                                                     }
                                                     saveGiftStat();//礼物状态
@@ -531,8 +531,8 @@ namespace DanmuMusic
 
             // On the platform IDs in this list the free-gift options are hidden and unchecked for
             // ordering, cutting and priority, so only paid credit or roles apply there.
-            List<string> towList = new List<string> { "2", "9", "10", "13", "14", "15", "16", "20", "28", "801" };
-            if (towList.Contains(platformIndex))
+            List<string> noFreeGiftPlatformIds = new List<string> { "2", "9", "10", "13", "14", "15", "16", "20", "28", "801" };
+            if (noFreeGiftPlatformIds.Contains(platformIndex))
             {
                 orderlimitFreeGiftCheckBox.Visible = false;
                 orderlimitFreeGiftCheckBox.Checked = false;
@@ -768,9 +768,9 @@ namespace DanmuMusic
             //注销房间
             clientProxy.CloseRoom();
             //注销监听
-            clientProxy.OnMessage -= new EventHandler<DanmuMessageEventArgs>(this.MainWindow_OnMessage);
-            clientProxy.OnReport -= new EventHandler<StringMessageEventArgs>(this.MainWindow_OnReport);
-            clientProxy.OnError -= new EventHandler<StringMessageEventArgs>(this.MainWindow_OnError);
+            clientProxy.OnMessage -= new EventHandler<DanmuMessageEventArgs>(this.ClientProxy_OnMessage);
+            clientProxy.OnReport -= new EventHandler<StringMessageEventArgs>(this.ClientProxy_OnReport);
+            clientProxy.OnError -= new EventHandler<StringMessageEventArgs>(this.ClientProxy_OnError);
 
             if (o != null)
             {

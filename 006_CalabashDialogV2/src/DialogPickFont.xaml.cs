@@ -710,8 +710,8 @@ namespace CalabashDialogV2
             {
                 var target = (item as ListBoxItem);
                 var rawText = target.Content.ToString();
-                var maxLength = text.Length > rawText.Length ? rawText : rawText.Substring(0, text.Length);
-                if (maxLength.ToLower() == text.ToLower())
+                var prefix = text.Length > rawText.Length ? rawText : rawText.Substring(0, text.Length);
+                if (prefix.ToLower() == text.ToLower())
                 {
                     listBox.SelectedItem = item;
                     listBox.ScrollIntoView(item);

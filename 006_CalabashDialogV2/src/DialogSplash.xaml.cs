@@ -241,8 +241,8 @@ namespace CalabashDialogV2
         {
             this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
             {
-                double with11 = ProgressBackgroundGrid.ActualWidth;
-                ProgressbarGrid.Width = with11 * (progress / 100);
+                double trackWidth = ProgressBackgroundGrid.ActualWidth;
+                ProgressbarGrid.Width = trackWidth * (progress / 100);
             }));
         }
 
@@ -314,8 +314,7 @@ namespace CalabashDialogV2
             BackgroundWorker worker = new BackgroundWorker();
             worker.DoWork += new DoWorkEventHandler(delegate(object e1, DoWorkEventArgs v1)
             {
-                string getURL = _splashRequeryUrl;
-                String netString = GalriVia.Network.HttpGetConnectToServer(getURL, 15000);
+                String netString = GalriVia.Network.HttpGetConnectToServer(_splashRequeryUrl, 15000);
                 SplashDisplayModel netModel = SerializeJson<SplashDisplayModel>.Instance(netString);
                 if (netModel == null)
                 {
@@ -325,9 +324,9 @@ namespace CalabashDialogV2
                 _cacheSplashModel = SerializeJson<SplashDisplayModel>.Instance(cacheString);
                 if (_cacheSplashModel != null)
                 {
-                    int netV = netModel.Version;
-                    int catV = _cacheSplashModel.Version;
-                    if (netV == catV)
+                    int serverVersion = netModel.Version;
+                    int cachedVersion = _cacheSplashModel.Version;
+                    if (serverVersion == cachedVersion)
                     {
                         return;
                     }

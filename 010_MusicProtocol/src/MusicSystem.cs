@@ -219,13 +219,13 @@ namespace MusicProtocol
                 {
                     return Result.OrderResult.错误点歌命令;
                 }
-                var searchResultTemp = orderString;
+                var textWithoutSeparators = orderString;
                 foreach (var key in splitKey)
                 {
-                    searchResultTemp = searchResultTemp.Replace(key, "");
+                    textWithoutSeparators = textWithoutSeparators.Replace(key, "");
                 }
                 string[] item;
-                if (Common.CheckIsAllChineseString(searchResultTemp))
+                if (Common.CheckIsAllChineseString(textWithoutSeparators))
                 {
                     if (isUserSplit)
                     {

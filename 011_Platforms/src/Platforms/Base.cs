@@ -34,13 +34,13 @@ namespace Platforms
         {
             get
             {
-                return SenderNameVale;
+                return senderName;
             }
             set
             {
                 // The value is URL-decoded on the way in, so setting "a%20b" stores and returns "a
                 // b".
-                SenderNameVale = HttpUtility.UrlDecode(value);
+                senderName = HttpUtility.UrlDecode(value);
             }
         }
         public State state;
@@ -65,7 +65,7 @@ namespace Platforms
         protected bool canShowGrade = true;
         public int defaultShowGradeDanmu = 10;
         public int defaultShowGradeGift = 10;
-        private string SenderNameVale = "";
+        private string senderName = "";
         protected bool autoRestart = true;
         abstract protected ClientPlatformType GetPlatform(string platform);
         abstract protected string GetFace(string msg);
@@ -212,12 +212,12 @@ namespace Platforms
         public ServerInfo SelectBestServer(List<ServerInfo> serverList)
         {
             ServerInfo best = new ServerInfo();
-            long bestms = 10000;
+            long bestDelayMs = 10000;
             foreach (var item in serverList)
             {
-                if (item.delayMs != -1 && item.delayMs < bestms)
+                if (item.delayMs != -1 && item.delayMs < bestDelayMs)
                 {
-                    bestms = item.delayMs;
+                    bestDelayMs = item.delayMs;
                     best = item;
                 }
             }
@@ -239,9 +239,9 @@ namespace Platforms
         /// <summary>
         /// The base returns the grade unchanged and sets the out string to empty.
         /// </summary>
-        protected virtual string GetGradeString(string grade, out string GetGradeString)
+        protected virtual string GetGradeString(string grade, out string gradeText)
         {
-            GetGradeString = "";
+            gradeText = "";
             return grade;
         }
 
