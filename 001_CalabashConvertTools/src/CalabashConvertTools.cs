@@ -152,8 +152,7 @@ namespace CalabashConvertTools
             }
             catch (Exception ex)
             {
-                var exx = ex.Message;
-                Log.Write(exx);
+                Log.Write(ex.Message);
                 _daemonClient = null;
             }
         }

@@ -557,7 +557,7 @@ namespace DanmuMusic
                 if (so == null) { return false; }    //文件流
                 long totalDownloadedByte = 0; //下载的总量
                 byte[] by = new byte[WM_USER];
-                int osize = st.Read(by, 0, (int)by.Length); //每次读取的byte数
+                int osize = st.Read(by, 0, by.Length); //每次读取的byte数
                 while (osize > 0)
                 {
                     totalDownloadedByte = osize + totalDownloadedByte;
@@ -565,7 +565,7 @@ namespace DanmuMusic
                     // the copy.
                     Application.DoEvents();
                     so.Write(by, 0, osize);
-                    osize = st.Read(by, 0, (int)by.Length);
+                    osize = st.Read(by, 0, by.Length);
                     // downloadProgress carries the download percentage, 0 to 99, while bytes arrive.
                     // For example, 2,500,000 of 5,000,000 bytes gives 50. The value 100 is set
                     // only once the byte count equals ContentLength, and readiness checks

@@ -183,8 +183,7 @@ namespace Calabash.Monitor.UC
 
             };
 
-            var dr = DownloadResult.Success;
-            dr = df.Download();
+            var dr = df.Download();
             switch (dr)
             {
                 case DownloadResult.Success: UpdateZipRunCore(df); break;

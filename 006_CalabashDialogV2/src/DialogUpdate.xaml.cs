@@ -411,13 +411,13 @@ namespace CalabashDialogV2
                     long totalBytes = myrp.ContentLength;
                     long totalDownloadedByte = 0;
                     byte[] by = new byte[1024];
-                    int osize = st.Read(by, 0, (int)by.Length);
+                    int osize = st.Read(by, 0, by.Length);
                     while (osize > 0)
                     {
                         totalDownloadedByte = osize + totalDownloadedByte;
                         System.Windows.Forms.Application.DoEvents();
                         so.Write(by, 0, osize);
-                        osize = st.Read(by, 0, (int)by.Length);
+                        osize = st.Read(by, 0, by.Length);
 
                         percent = totalBytes > 0 ? (int)(((float)totalDownloadedByte / (float)totalBytes) * 100) : 0;
 
@@ -433,8 +433,6 @@ namespace CalabashDialogV2
                             ProgressbarGrid.Width = ((double)percent * (double)ProgressBackgroundGrid.ActualWidth) / 100;
                         }));
                     }
-                    so.Close();
-                    st.Close();
                     return true;
                 }
             }
