@@ -277,14 +277,14 @@ namespace Tests.DanmuMusic
     }
 
     /// <summary>
-    /// Checks for the mended slips of the console.
+    /// The idle cache folder and the handling of a chat batch with a refused request.
     /// </summary>
     [Collection("DanmuMusic console")]
-    public class ConsoleSlipTests
+    public class ConsoleCacheAndChatBatchTests
     {
         readonly ConsoleFixture fx;
 
-        public ConsoleSlipTests(ConsoleFixture fx)
+        public ConsoleCacheAndChatBatchTests(ConsoleFixture fx)
         {
             this.fx = fx;
             fx.Reset();
