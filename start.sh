@@ -18,7 +18,7 @@ export DANMU_DAEMON="${DANMU_DAEMON:-127.0.0.1:47800}"
 web_port="${WEB_PORT:-47801}"
 export DANMU_WEB_STANDIN="http://127.0.0.1:$web_port"
 
-if [ ! -f 003_DanmuMusic/bin/Debug/DanmuMusic.exe ] || [ ! -f stubs/WebStandIn/bin/Debug/WebStandIn.exe ] || [ ! -f stubs/DaemonStandIn/bin/Debug/DaemonStandIn.exe ] \
+if [ ! -f DanmuMusic/bin/Debug/DanmuMusic.exe ] || [ ! -f stubs/WebStandIn/bin/Debug/WebStandIn.exe ] || [ ! -f stubs/DaemonStandIn/bin/Debug/DaemonStandIn.exe ] \
     || [ ! -f stubs/ObsReader/bin/Debug/ObsReader.exe ] || [ ! -f stubs/native/bin/libwinmm.so ] || [ ! -f stubs/native/bin/libMsacm32.so ]; then
     bash stubs/build-native.sh
     dotnet build DanmuMusic.sln -nologo -v q -clp:ErrorsOnly
@@ -45,4 +45,4 @@ sleep infinity > "$run/chat.fifo" & pids+=($!)
 mono stubs/ObsReader/bin/Debug/ObsReader.exe > "$run/obs.log" 2>&1 & pids+=($!)
 sleep 1
 echo "web stand-in: $DANMU_WEB_STANDIN, daemon stand-in: $DANMU_DAEMON; logs and chat.fifo in $run/"
-xvfb-run -a mono 003_DanmuMusic/bin/Debug/DanmuMusic.exe
+xvfb-run -a mono DanmuMusic/bin/Debug/DanmuMusic.exe

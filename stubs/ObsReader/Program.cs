@@ -1,7 +1,7 @@
 // Stand-in for the OBS side (the overlay in OBS) of the shared-memory block that
 // DanmuMusic.SharedMemery writes: opens the block and prints the overlay text, the
 // console's state and the overlay style whenever they change. The layout is the one
-// documented in 003_DanmuMusic/src/SharedMemery.cs.
+// documented in DanmuMusic/src/SharedMemery.cs.
 // Usage: mono ObsReader.exe [block file]   (default: <temp folder>/DanmuMusicSharedMemery)
 using System;
 using System.IO;
