@@ -40,6 +40,18 @@ namespace Tests.GalriViaJobs
         }
 
         [Fact]
+        public void PluginTypeMapping_GivesEachPluginItsOwnTypeOnAPlatform()
+        {
+            // The plugins with a table per platform, on the platforms that vote, donation and gift animation share.
+            foreach (int platform in new[] { 28, 501 })
+            {
+                var types = new[] { 2, 3, 5, 7, 17, 19, 1002, 1003 }.Select(p => global::GalriVia.Agent.PluginTypeMapping.MappingPluginToTypeId(p, platform)).ToList();
+                if (platform == 501) types.Add(global::GalriVia.Agent.PluginTypeMapping.MappingPluginToTypeId(12, platform));
+                Assert.Equal(types.Count, types.Distinct().Count());
+            }
+        }
+
+        [Fact]
         public void AES_RoundTripsUtf8TextAndRefusesAnotherKey()
         {
             string cipher = AES.Encrypt("点歌 song 1", "0123456789abcdef");
