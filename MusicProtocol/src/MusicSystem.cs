@@ -240,19 +240,20 @@ namespace MusicProtocol
                 {
                     if (isUserSplit)
                     {
+                        string splitPattern = splitKey[0];
                         if (splitKey[0] == Common.TEXT("."))
                         {
-                            splitKey[0] = Common.TEXT("\\.");
+                            splitPattern = Common.TEXT("\\.");
                         }
                         else if (splitKey[0] == Common.TEXT("?"))
                         {
-                            splitKey[0] = Common.TEXT("\\?");
+                            splitPattern = Common.TEXT("\\?");
                         }
                         else if (splitKey[0] == Common.TEXT("*"))
                         {
-                            splitKey[0] = Common.TEXT("\\*");
+                            splitPattern = Common.TEXT("\\*");
                         }
-                        item = Regex.Split(orderString, splitKey[0]);
+                        item = Regex.Split(orderString, splitPattern);
                     }
                     else
                     {

@@ -68,6 +68,11 @@ namespace Tests.MusicProtocol
             Assert.Equal(OrderResult.Success, ms.addSong(new[] { "." }, true, "点歌", "点歌.晴天.周杰伦", "小明", Playlist.WHICH_PLAYLIST, false, 0, false));
             Assert.Equal(new[] { "晴天", "周杰伦" }, new[] { ms.playlist.playlist[0].name, ms.playlist.playlist[0].artist });
             Assert.Equal(PriorResult.Success, ms.priorSong(new[] { "?" }, true, "优先", Chat("优先?晴天", "小明", RoleType.观众)));
+            // A separator that regex reads otherwise splits names of other scripts too, request after request with the same keys.
+            var keys = new[] { "." };
+            Assert.Equal(OrderResult.Success, ms.addSong(keys, true, "点歌", "点歌.Yesterday.Beatles", "小红", Playlist.WHICH_PLAYLIST, false, 0, false));
+            Assert.Equal(OrderResult.Success, ms.addSong(keys, true, "点歌", "点歌.Let It Be.Beatles", "小刚", Playlist.WHICH_PLAYLIST, false, 0, false));
+            Assert.Equal("Let It Be", ms.playlist.playlist.Last().name);
         }
 
         [Fact]
