@@ -51,7 +51,8 @@ namespace DanmuMusic
                         {
                             System.IO.Directory.CreateDirectory(downloadPath);
                         }
-                        if (!downloadSongFromInternet(playItem, downloadPath))
+                        int progressBefore = playItem.downloadProgress;
+                        if (!downloadSongFromInternet(playItem, downloadPath) && playItem.downloadProgress == progressBefore)
                         {
                             playItem.downloadProgress--;
                         }
@@ -85,7 +86,8 @@ namespace DanmuMusic
                                 // An idle item's status can fall to -3 between selection and this
                                 // point, so it is checked again before each attempt.
                                 if (playItem.downloadProgress <= -3) { continue; }
-                                if (!downloadSongFromInternet(playItem, downloadPath))
+                                int progressBefore = playItem.downloadProgress;
+                                if (!downloadSongFromInternet(playItem, downloadPath) && playItem.downloadProgress == progressBefore)
                                 {
                                     playItem.downloadProgress--;
                                 }
@@ -726,15 +728,14 @@ namespace DanmuMusic
                                 else if (idlelistSequenceRadioButton.Checked)
                                 {
                                     // Sequence mode resumes after lastIdlelistPlayed and takes the
-                                    // next ready item. If the last one played is the final item, i
-                                    // is reset to -1 so the scan wraps to the start; this wrap
-                                    // happens only when that item is itself ready. If
-                                    // lastIdlelistPlayed is no longer in the list, the first item
+                                    // next ready item. The scan runs over the list twice, so it wraps
+                                    // to the start when no later item is ready. If
+                                    // lastIdlelistPlayed is not found ready in the list, the first item
                                     // is played whatever its status.
                                     bool isFind = (musicSystem.playlist.lastIdlelistPlayed == null);
-                                    for (int i = 0; i < musicSystem.playlist.idlelist.Count; i++)
+                                    for (int i = 0; i < 2 * musicSystem.playlist.idlelist.Count; i++)
                                     {
-                                        PlayItem item = musicSystem.playlist.idlelist[i];
+                                        PlayItem item = musicSystem.playlist.idlelist[i % musicSystem.playlist.idlelist.Count];
                                         if (item.downloadProgress >= 100)
                                         {
                                             if (isFind)

@@ -119,6 +119,18 @@ namespace Tests.DanmuMusic
             Thread.Sleep(2000);
             Assert.Equal(chosen, Box("playInfoNameTextBox"));
             Assert.Contains("正在播放: " + chosen, Box("obsShowTextBox"));
+
+            // In sequence, with no later song ready, the list starts over from the first.
+            var idle = ConsoleForm.musicSystem.playlist.idlelist;
+            fx.Ui(() =>
+            {
+                fx.Find<RadioButton>("idlelistSequenceRadioButton").Checked = true;
+                idle.Add(new global::MusicProtocol.PlayItem("未缓存", "", "主播", true) { downloadProgress = -3 });
+                ConsoleForm.musicSystem.playlist.lastIdlelistPlayed = idle[1];
+                fx.Find<Button>("nextSongButton").PerformClick();
+            });
+            fx.WaitFor(() => ConsoleForm.musicSystem.playlist.lastIdlelistPlayed == idle[0] && fx.Find<TextBox>("playInfoNameTextBox").Text == idle[0].name, "the sequence did not start over");
+            fx.Ui(() => fx.Find<RadioButton>("idlelistRandomRadioButton").Checked = true);
         }
 
         [Fact]
