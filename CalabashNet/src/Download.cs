@@ -87,6 +87,7 @@ namespace Calabash.Net
             HttpWebRequest httpWebRequest = WebRequest.Create(URL) as HttpWebRequest;
             HttpWebResponse httpWebResponse = null;
             int tryTimes = 5;
+            Exception lastError = null;
             while (httpWebResponse == null && tryTimes > 0)
             {
                 try
@@ -94,14 +95,15 @@ namespace Calabash.Net
                     tryTimes--;
                     httpWebResponse = httpWebRequest.GetResponse() as HttpWebResponse;
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    lastError = ex;
                 }
                 Thread.Sleep(2000);
             }
             if (httpWebResponse == null)
             {
-                return;
+                throw lastError;
             }
 
             long responseLength = httpWebResponse.ContentLength;

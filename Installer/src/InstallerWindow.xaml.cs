@@ -1401,6 +1401,7 @@ namespace Installer
         private Dictionary<string, int> _taskWeight = new Dictionary<string, int>();
         private Dictionary<string, int> _tempTeskWeight = new Dictionary<string, int>();
         private volatile bool _installWorkDone;
+        private volatile Exception _installError;
 
         private void StartBusinessTask()
         {
@@ -1608,10 +1609,10 @@ namespace Installer
                 Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
                 {
                     isInstallStop = true;
-                    InstallTipTextBlock.Text = Encrypt.TEXT("插件安装完成！");
+                    InstallTipTextBlock.Text = _installError == null ? Encrypt.TEXT("插件安装完成！") : Encrypt.TEXT("插件安装失败: ") + _installError.Message;
                     InstallNextButton.IsEnabled = true;
                     UpdateInstallProgress(100);
-                    NextButton_Click(null, null);
+                    if (_installError == null) NextButton_Click(null, null);
                 }));
             };
 
@@ -1653,6 +1654,7 @@ namespace Installer
                 catch (Exception ex)
                 {
                     GalriVia.ConsoleBLL.LogError(ex);
+                    _installError = ex;
                 }
                 finally
                 {

@@ -16,6 +16,7 @@ namespace Tests.SmallLibs
             var dir = Path.Combine(Path.GetTempPath(), "dl_" + Guid.NewGuid().ToString("N"));
             using (var server = new LoopbackHttp(ctx =>
             {
+                if (ctx.Request.Url.AbsolutePath.EndsWith("missing.zip")) { ctx.Response.StatusCode = 404; return; }
                 if (ctx.Request.Url.AbsolutePath.EndsWith("chunked.zip")) ctx.Response.SendChunked = true;
                 else ctx.Response.ContentLength64 = body.Length;
                 ctx.Response.OutputStream.Write(body, 0, body.Length);
@@ -44,6 +45,11 @@ namespace Tests.SmallLibs
                     new Download(server.BaseUrl + "files/chunked.zip", dir, "chunked.zip") { OnDownloadCompleted = (d, path) => completed = path }.Start();
                     Assert.Equal(body, File.ReadAllBytes(Path.Combine(dir, "chunked.zip")));
                     Assert.Equal(Path.Combine(dir, "chunked.zip"), completed);
+
+                    // A server that keeps answering with an error is reported to the caller, after the retries.
+                    completed = null;
+                    Assert.Throws<System.Net.WebException>(() => new Download(server.BaseUrl + "files/missing.zip", dir, "missing.zip") { OnDownloadCompleted = (d, path) => completed = path }.Start());
+                    Assert.Null(completed);
                 }
                 finally
                 {
