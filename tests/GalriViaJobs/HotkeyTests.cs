@@ -55,9 +55,22 @@ namespace Tests.GalriViaJobs
                 Assert.Equal(1, service.Press(17, 66));
                 Until(() => { lock (pressed) return pressed.Count == 2; });
 
+                // A hotkey updated through the very info it was registered with keeps its keys.
+                var info8 = new HotkeyRequestInfo("", 8, new List<int> { 17, 67 }, 500, 0);
+                Assert.True(socket.RegisterHotkey(info8));
+                service.WaitFor(m => (int)m["Action"] == (int)ActionType.CLIENT_REGISTER_REQUEST && (int)m["HotKeyInfoList"][0]["FunctionId"] == 8);
+                Assert.True(socket.UpdateHotkey(info8));
+                var update8 = service.WaitFor(m => (int)m["Action"] == (int)ActionType.CLIENT_REG_UPDATE_REQUEST && (int)m["HotKeyInfoList"][0]["FunctionId"] == 8);
+                Assert.Equal(new[] { 17, 67 }, update8["HotKeyInfoList"][0]["KeyList"].Select(k => (int)k));
+
                 Assert.True(socket.UnRegisterHotkey(7));
                 service.WaitFor(m => (int)m["Action"] == (int)ActionType.CLIENT_UNREGISTER_REQUEST);
                 Assert.Equal(0, service.Press(17, 66));
+                // Were the reply late, the resend names the removed hotkey alone: the other stays.
+                typeof(IPCSocket).GetMethod("unregisterResponseTimer_Elapsed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(socket, new object[] { null, null });
+                Until(() => service.Received.Count(m => (int)m["Action"] == (int)ActionType.CLIENT_UNREGISTER_REQUEST) == 2);
+                Assert.All(service.Received.Where(m => (int)m["Action"] == (int)ActionType.CLIENT_UNREGISTER_REQUEST), m => Assert.Equal(7, (int)m["HotKeyInfoList"].Single()["FunctionId"]));
+                Assert.Equal(1, service.Press(17, 67));
 
                 service.Stop();
                 Assert.True(disconnected.Wait(5000));

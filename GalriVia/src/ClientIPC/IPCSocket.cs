@@ -77,6 +77,7 @@ namespace GalriVia.ClientIPC
         private System.Timers.Timer regUpdateResponseTimer;
 
         private System.Timers.Timer unregisterResponseTimer;
+        private List<HotkeyRequestInfo> unregisterRequestList;
 
         public bool IsRegisterSuccess
         {
@@ -185,7 +186,7 @@ namespace GalriVia.ClientIPC
 
             this.SendHotkeySettingRequest(
                 ActionType.CLIENT_UNREGISTER_REQUEST,
-                this.hotkeyInfoDictionary.Values.ToList());
+                this.unregisterRequestList);
         }
 
         private void heartbeatResponseTimer_Elapsed(object sender, ElapsedEventArgs e)
@@ -373,8 +374,9 @@ namespace GalriVia.ClientIPC
                     {
                         lock (this.hotkeyInfoDictionaryLocker)
                         {
+                            var newKeyList = new List<int>(keyList);
                             this.hotkeyInfoDictionary[functionId].KeyList.Clear();
-                            this.hotkeyInfoDictionary[functionId].KeyList = new List<int>(keyList);
+                            this.hotkeyInfoDictionary[functionId].KeyList = newKeyList;
                             this.hotkeyInfoDictionary[functionId].ColdTime = codeTime;
                             this.hotkeyInfoDictionary[functionId].TimeStamp = IPCUtils.GetTimeStampMs();
                         }
@@ -430,8 +432,9 @@ namespace GalriVia.ClientIPC
                         {
                             lock (this.hotkeyInfoDictionaryLocker)
                             {
+                                var newKeyList = new List<int>(info.KeyList);
                                 this.hotkeyInfoDictionary[info.FunctionId].KeyList.Clear();
-                                this.hotkeyInfoDictionary[info.FunctionId].KeyList = new List<int>(info.KeyList);
+                                this.hotkeyInfoDictionary[info.FunctionId].KeyList = newKeyList;
                                 this.hotkeyInfoDictionary[info.FunctionId].ColdTime = info.ColdTime;
                                 this.hotkeyInfoDictionary[info.FunctionId].TimeStamp = info.TimeStamp;
                             }
@@ -479,8 +482,9 @@ namespace GalriVia.ClientIPC
                     {
                         lock (this.hotkeyInfoDictionaryLocker)
                         {
+                            var newKeyList = new List<int>(keyInfo.KeyList);
                             this.hotkeyInfoDictionary[keyInfo.FunctionId].KeyList.Clear();
-                            this.hotkeyInfoDictionary[keyInfo.FunctionId].KeyList = new List<int>(keyInfo.KeyList);
+                            this.hotkeyInfoDictionary[keyInfo.FunctionId].KeyList = newKeyList;
                             this.hotkeyInfoDictionary[keyInfo.FunctionId].ColdTime = keyInfo.ColdTime;
                             this.hotkeyInfoDictionary[keyInfo.FunctionId].TimeStamp = keyInfo.TimeStamp;
                         }
@@ -590,6 +594,7 @@ namespace GalriVia.ClientIPC
                         this.regUpdateResponseTimer.Start();
                         break;
                     case ActionType.CLIENT_UNREGISTER_REQUEST:
+                        this.unregisterRequestList = list;
                         this.unregisterResponseTimer.Start();
                         break;
                 }
