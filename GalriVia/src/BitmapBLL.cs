@@ -268,11 +268,10 @@ namespace GalriVia
         public static Bitmap GetWindow(IntPtr hWnd)
         {
             IntPtr hscrdc = GetWindowDC(hWnd);
-            // Control.FromHandle returns null for a handle that is not a Windows Forms control of
-            // this process, and the next line then throws NullReferenceException. The size comes
-            // from the control, not from the window rectangle.
-            Control control = Control.FromHandle(hWnd);
-            IntPtr hbitmap = CreateCompatibleBitmap(hscrdc, control.Width, control.Height);
+            // The size comes from the window rectangle, so any window handle can be captured.
+            User32.Rect rect = new User32.Rect();
+            User32.GetWindowRect(hWnd, ref rect);
+            IntPtr hbitmap = CreateCompatibleBitmap(hscrdc, rect.right - rect.left, rect.bottom - rect.top);
             IntPtr hmemdc = CreateCompatibleDC(hscrdc);
             SelectObject(hmemdc, hbitmap);
             // PrintWindow asks the window to paint itself into the memory DC, so unlike
